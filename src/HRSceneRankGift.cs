@@ -1,0 +1,376 @@
+using ZalveFen;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using PublicClass;
+
+public class HRSceneRankGift : GTScene
+{
+    protected GameObject mItems;
+    protected bool mRankbol;
+    protected GameObject mBtnClose;
+    protected UIScrollView mUIScrollView;
+
+    public HRSceneRankGift()
+    {
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        if (DebugLogSwitch)
+        {
+        }
+    }
+
+    protected override void OnOnDestroy()
+    {
+        base.OnOnDestroy();
+        base.StopAllCoroutines();
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+    }
+
+    protected override void OnLateUpdate()
+    {
+        base.OnLateUpdate();
+    }
+
+    protected override void OnSecondUpdate()
+    {
+        base.OnSecondUpdate();
+    }
+
+    protected override void OnClickUIButton(GameObject click)
+    {
+        base.OnClickUIButton(click);
+        DealClickUIButtonLevel(click);
+    }
+
+    protected override void OnRefreshData()
+    {
+        base.OnRefreshData();
+    }
+
+    protected override void OnInitScenePath()
+    {
+        base.OnInitScenePath();
+        base.SetScenePath("UI/GiftPack/PanelRegistration.prefab");
+    }
+
+    protected override void OnInitMsgData()
+    {
+        base.OnInitMsgData();
+        this.RegisterMessage();
+        HRLogicGiftPack.GetInstance().SendInitLevelGift("ReturnInitRankGift");
+    }
+
+    protected override void OnInitSceneData()
+    {
+        base.OnInitSceneData();
+        this.mItems = PublicFunction.GetComponentByLocalPath<Transform>(this.mUI, "PanelList/Items").gameObject;
+        this.mUIScrollView = PublicFunction.GetComponentByLocalPath<UIScrollView>(this.mUI, "PanelList");
+        HRLogicMainUI.GetInstance().SetHomeChatSceneState(false);
+        HRLogicMainUI.GetInstance().SetHomeMailSceneState(false);
+        HRLogicMainUI.GetInstance().SetBottomBtnState(true);
+        HRLogicMainUI.GetInstance().SetSpriteBlackState(true);
+        HRLogicMainUI.GetInstance().SetSceneIsBigPanel(false);
+        HRLogicMainUI.GetInstance().SetLeftRightArrowState(false);
+        HRLogicMainUI.GetInstance().SetScrollBarState(this.mUIScrollView);
+        HRLogicMainUI.GetInstance().SetTopLineState(true);
+        HRLogicMainUI.GetInstance().SetTopTitleState(PLocalization.Localize("UIGiftPackLabelLevelGift"));
+        HRLogicMainUI.GetInstance().SetBottomTextState(null);
+        HRLogicMainUI.GetInstance().SetTopButtonState(null);
+        HRLogicMainUI.GetInstance().SetBottomBtnLeftState(false, true, "btn_130_n", null);
+        HRLogicMainUI.GetInstance().SetBottomBtnRightState(false, true, "btn_131_n", null);
+        HRLogicMainUI.GetInstance().SetBottomBtnCenterState(false, string.Empty, null);
+        HRLogicMainUI.GetInstance().ShowPublicScene();
+        this.FindGameObject();
+    }
+
+    private void RegisterMessage()
+    {
+        NotificationCenter.DefaultCenter().AddObserver(this, "ReturnInitRankGift");
+        NotificationCenter.DefaultCenter().AddObserver(this, "ReturnOnclickBtnGet");
+        NotificationCenter.DefaultCenter().AddObserver(this, "ReturnSceneRankGiftOpenNoviceGuide");
+        NotificationCenter.DefaultCenter().AddObserver(this, "ReturnGetRankGift");
+    }
+
+    private void ReturnInitRankGift(Notification ev)
+    {
+        HRSceneManager.GetInstance().ShowWaitingScene(false);
+        ResultData resultData = (ResultData)ev.data;
+        if (resultData.Result != 0)
+        {
+            GTSceneManager.GetInstance().DestoryScene(this);
+        }
+        else
+        {
+            this.SetMsgOverFlag(true);
+        }
+    }
+
+    private void ReturnGetRankGift(Notification ev)
+    {
+        HRSceneManager.GetInstance().ShowWaitingScene(false);
+        ResultData resultData = (ResultData)ev.data;
+        if (resultData.Result == 0)
+        {
+            int levelGiftGetLevel = HRLogicGiftPack.GetInstance().GetLevelGiftGetLevel();
+            List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
+            int index1 = 0;
+            for (int index2 = 0; index2 < giftRankDataList.Count; ++index2)
+            {
+                if (giftRankDataList[index2].Levels == levelGiftGetLevel)
+                {
+                    index1 = index2;
+                }
+            }
+            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[index1].Levels);
+            List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
+            publicRewardDataList.Clear();
+            if (giftPackDataforLevels == null)
+                Debug.LogError("mListGoodss=NULL");
+            for (int index2 = 0; index2 < giftPackDataforLevels.GiftList.Count; ++index2)
+            {
+                PublicRewardData publicRewardData = new PublicRewardData();
+                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                if (tipSforId == TIPSTYPE.Equipment)
+                {
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    int icon = equipmentDataforId.ImageID;
+                    publicRewardData.Level = equipmentDataforId.Quality;
+                    publicRewardData.ImageId = icon;
+                    publicRewardData.Name = equipmentDataforId.EquipName;
+                }
+                else if (tipSforId == TIPSTYPE.Generals)
+                {
+                    MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    int icon = generalDataForId.IconImageID;
+                    publicRewardData.Name = generalDataForId.Name;
+                    publicRewardData.Level = generalDataForId.Quality;
+                    publicRewardData.ImageId = icon;
+                }
+                else if (tipSforId == TIPSTYPE.Props)
+                {
+                    PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
+                    publicRewardData.Level = propsDataForId.Quality;
+                    publicRewardData.ImageId = icon;
+                    publicRewardData.Name = propsDataForId.Name;
+                }
+                else if (tipSforId == TIPSTYPE.Treasure)
+                {
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    int icon = equipmentDataforId.IconID;
+                    publicRewardData.Name = equipmentDataforId.EquipName;
+                    publicRewardData.Level = equipmentDataforId.Quality;
+                    publicRewardData.ImageId = icon;
+                }
+                publicRewardData.Id = giftPackDataforLevels.GiftList[index2].GoodsId;
+                publicRewardData.Num = giftPackDataforLevels.GiftList[index2].GoodsNum;
+                publicRewardDataList.Add(publicRewardData);
+            }
+            if (!HRLogicNoviceGuide.GetInstance().CloseNoviceGuide())
+                HRSceneManager.GetInstance().ShowSceneGetRewardList(publicRewardDataList, string.Empty);
+            this.mRankbol = true;
+            this.FindGameObject();
+        }
+    }
+
+    private void ReturnOnclickBtnGet()
+    {
+    }
+
+    private void FindGameObject()
+    {
+        List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
+        giftRankDataList.Sort((a, b) => a.Levels.CompareTo(b.Levels));
+        int index1 = 0;
+        for (int index2 = 0; index2 < giftRankDataList.Count; ++index2)
+        {
+            GiftRankData giftRankData = giftRankDataList[index2];
+            if (giftRankData != null && giftRankData.GetGift != 1)
+            {
+                index1 = index2;
+                break;
+            }
+        }
+        bool flag = HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, null, Vector2.zero, false, false);
+        if (flag)
+            HRSceneManager.GetInstance().ShowWaitingScene(true, false);
+        PUIWrapContent component = this.mItems.GetComponent<PUIWrapContent>();
+        component.maxNum = HRLogicGiftPack.GetInstance().GetGiftRankDataList().Count;
+        component.first = index1;
+        component.updateItemCallback = new PUIWrapContent.Callback(this.InitLevelItemDatas);
+        component.clickCallback = new UIEventListener.VoidDelegate(DealClickUIButtonLevel);
+        component.moveEffectFinishCallback = new PUIWrapContent.Callback(LevelItemMoveFinishBack);
+        if (this.mRankbol)
+            component.Reset(false);
+        else
+            component.Reset(true);
+    }
+
+    private void InitLevelItemDatas(GameObject item, int index)
+    {
+        if (item == null)
+            return;
+        List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
+        UILabel componentByLocalPath1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelName");
+        UILabel componentByLocalPath2 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText");
+        GameObject gameObject1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelRmb").gameObject;
+        UILabel componentByLocalPath3 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText1");
+        UISprite componentByLocalPath4 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SepritGet");
+        UISprite componentByLocalPath5 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon");
+        GameObject gameObject2 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel").gameObject;
+        UISprite componentByLocalPath6 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon/SpriteIconQulity");
+        UISprite componentByLocalPath7 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel");
+        componentByLocalPath1.enabled = true;
+        componentByLocalPath2.enabled = true;
+        gameObject1.SetActive(true);
+        componentByLocalPath3.enabled = true;
+        componentByLocalPath4.enabled = true;
+        componentByLocalPath6.enabled = true;
+        componentByLocalPath5.enabled = true;
+        HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath7, "panel_list_1");
+        HRSceneManager.GetInstance().SetPublicIconImage(0, componentByLocalPath5, 203021, componentByLocalPath6, 4, true);
+        componentByLocalPath4.enabled = false;
+        componentByLocalPath1.text = PLocalization.Localize("UIGiftPackBtn6").Replace("{0}", giftRankDataList[index].Levels.ToString());
+        componentByLocalPath2.text = PLocalization.Localize("UIGiftPackBtn3").Replace("{0}", giftRankDataList[index].Levels + "/" + 80);
+        componentByLocalPath3.text = PLocalization.Localize("UIGiftPackBtn7").Replace("{0}", giftRankDataList[index].Levels.ToString());
+        if (giftRankDataList[index].GetGift == 1)
+        {
+            gameObject1.SetActive(false);
+            componentByLocalPath4.enabled = true;
+            componentByLocalPath4.transform.localPosition = new Vector3(260f, 0.0f, 0.0f);
+            HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath4, "label_138_2");
+            gameObject2.GetComponent<BoxCollider>().enabled = false;
+        }
+        else if (giftRankDataList[index].GetGift == 2)
+        {
+            gameObject1.SetActive(false);
+            componentByLocalPath4.enabled = true;
+            HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath4, "label_138_1");
+            gameObject2.GetComponent<BoxCollider>().enabled = true;
+        }
+        else
+        {
+            if (giftRankDataList[index].GetGift != 3)
+                return;
+            gameObject1.SetActive(true);
+            componentByLocalPath4.enabled = false;
+            gameObject2.GetComponent<BoxCollider>().enabled = true;
+        }
+    }
+
+    private void LevelItemMoveFinishBack(GameObject item, int index)
+    {
+        if (index != 0)
+            return;
+        BoxCollider componentByLocalPath1 = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel");
+        BoxCollider componentByLocalPath2 = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel/SpriteIcon");
+        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, componentByLocalPath1.transform, componentByLocalPath1.size, false, true))
+        {
+            HRSceneManager.GetInstance().ShowWaitingScene(false);
+            componentByLocalPath2.enabled = false;
+            UIDragScrollView component = componentByLocalPath1.GetComponent<UIDragScrollView>();
+            if (component == null)
+                return;
+            component.enabled = false;
+        }
+        else
+            componentByLocalPath2.enabled = true;
+    }
+
+    private void DealClickUIButtonLevel(GameObject clickBtn)
+    {
+        if (DebugLogSwitch)
+            Debug.Log("Click=" + clickBtn.name);
+        if (clickBtn.name.Equals("BtnClose"))
+        {
+            HRLogicNoviceGuide.GetInstance().CloseNoviceGuide();
+            GTSceneManager.GetInstance().DestoryScene(this);
+            NotificationCenter.DefaultCenter().PostNotification(this, "StartMainUINoviceTask");
+        }
+        if (clickBtn.name.Equals("SpriteIcon"))
+        {
+            int result = 0;
+            int.TryParse(clickBtn.transform.parent.parent.name, out result);
+            if (this.DebugLogSwitch)
+                Debug.Log("使用的物体ID = " + result.ToString() + "物体名字叫" + result.ToString());
+            List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
+            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[result].Levels);
+            List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
+            publicRewardDataList.Clear();
+            if (giftPackDataforLevels == null)
+                Debug.LogError("mListGoodss=NULL");
+            for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
+            {
+                PublicRewardData publicRewardData = new PublicRewardData();
+                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                if (tipSforId == TIPSTYPE.Equipment)
+                {
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                    int icon = equipmentDataforId.ImageID;
+                    publicRewardData.Level = equipmentDataforId.Quality;
+                    publicRewardData.ImageId = icon;
+                    publicRewardData.Name = equipmentDataforId.EquipName;
+                }
+                else if (tipSforId == TIPSTYPE.Generals)
+                {
+                    MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
+                    int icon = generalDataForId.IconImageID;
+                    publicRewardData.Name = generalDataForId.Name;
+                    publicRewardData.Level = generalDataForId.Quality;
+                    publicRewardData.ImageId = icon;
+                }
+                else if (tipSforId == TIPSTYPE.Props)
+                {
+                    PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
+                    int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
+                    publicRewardData.Level = propsDataForId.Quality;
+                    publicRewardData.ImageId = icon;
+                    publicRewardData.Name = propsDataForId.Name;
+                }
+                else if (tipSforId == TIPSTYPE.Treasure)
+                {
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                    int icon = equipmentDataforId.IconID;
+                    publicRewardData.Name = equipmentDataforId.EquipName;
+                    publicRewardData.Level = equipmentDataforId.Quality;
+                    publicRewardData.ImageId = icon;
+                }
+                publicRewardData.Id = giftPackDataforLevels.GiftList[index].GoodsId;
+                publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;
+                publicRewardDataList.Add(publicRewardData);
+            }
+            HRSceneGetOpenGift component = GTSceneManager.GetInstance().ShowScene(typeof (HRSceneGetOpenGift), PANELTYPE.PanelBox).GetComponent<HRSceneGetOpenGift>();
+            component.mNum = giftPackDataforLevels.GiftList.Count;
+            component.mList = publicRewardDataList;
+            component.mLablebol = 2;
+        }
+        if (!clickBtn.name.Equals("BtnSpritePanel"))
+            return;
+        int result1 = 0;
+        int.TryParse(clickBtn.transform.parent.name, out result1);
+        if (this.DebugLogSwitch)
+            Debug.Log("使用的物体ID = " + result1.ToString() + "物体名字叫" + result1.ToString());
+        List<GiftRankData> giftRankDataList1 = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
+        PublicClass.GiftRankData data = giftRankDataList1[result1];
+        if (HRSceneManager.GetInstance().JudgeBagIfFullByData())
+            return;
+        if (result1 == 0)
+        {
+            HRLogicGiftPack.GetInstance().SendLevelGiftGet("ReturnGetRankGift", data.Levels);
+            HRSceneManager.GetInstance().ShowWaitingScene(true);
+        }
+        else
+        {
+            HRLogicGiftPack.GetInstance().SendLevelGiftGet("ReturnGetRankGift", data.Levels);
+            HRSceneManager.GetInstance().ShowWaitingScene(true);
+        }
+    }
+}

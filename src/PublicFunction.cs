@@ -117,7 +117,7 @@ public static class PublicFunction /// 公共函数类
     /// <summary>
     /// 找到某物体下相应的子物体的某控件
     /// </summary>
-    public static T GetComponentByLocalPath<T>(GameObject go, string localPath) where T : Component
+    public static T GetComponentByLocalPath<T>(this GameObject go, string localPath) where T : Component
     {
         return GetComponentByLocalPath<T>(go, localPath, true);
     }
@@ -484,6 +484,26 @@ public static class PublicFunction /// 公共函数类
                     }
                 }
             }
+        }
+        return dicReturn;
+    }
+
+    /// <summary>
+    /// 解压后数据处理,da为单层数据
+    /// </summary>
+    public static Dictionary<string, string> DecodeJson(string jsonString, out Dictionary<string, string> dicData)
+    {
+        Dictionary<string, string> dicReturn = new Dictionary<string, string>();
+        dicData = new Dictionary<string, string>();
+        jsonString = TransJsonToCode(jsonString);
+        Dictionary<string, string> dic = JsonDeserializeObject(jsonString);
+        if (dic.ContainsKey("st"))
+        {
+            dicReturn = JsonDeserializeObject(TransCodeToJson(dic["st"]));
+        }
+        if (dic.ContainsKey("da"))
+        {
+            dicData = JsonDeserializeObject(TransCodeToJson(dic["da"]));
         }
         return dicReturn;
     }
@@ -941,6 +961,10 @@ public static class PublicFunction /// 公共函数类
         Debug.LogWarning(string.Format("GetIntFromDic：Key1={0}/Key2={1}/字典为空或者关键字不存在！", key1, key2));
         return 0;
     }
+    public static int GetIntFromDic(Dictionary<string, Dictionary<string, Dictionary<string, string>>> dic, string key)
+    {
+        return GetIntFromDic(dic, key, null);
+    }
     public static Dictionary<string, Dictionary<string, string>> GetDicFromDic(Dictionary<string, Dictionary<string, Dictionary<string, string>>> dic, string key)
     {
         if (dic != null)
@@ -1112,7 +1136,7 @@ public static class PublicFunction /// 公共函数类
     /// <summary>
     /// 返回星级1 - 4
     /// </summary>
-    public static int StarConditions(int star)
+    public static int StarConditions(this int star)
     {
         if (star < 1)
         {

@@ -1,0 +1,169 @@
+// The host: does Unity's part for the game. It creates the start object (HRSceneManager), runs the
+// frames and reads typed commands from standard input, one a line (README: "The host's commands").
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using ZalveFen;
+
+public static class Program
+{
+	private static readonly Stopwatch mClock = Stopwatch.StartNew();
+	private static double mLastFrame;
+
+	public static void Main()
+	{
+		new GameObject("HRSceneManager").AddComponent<HRSceneManager>();
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		new Thread(() => { string line; while ((line = Console.ReadLine()) != null) lines.Add(line); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+		Settle();
+		while (!EngineLoop.IsQuitting)
+		{
+			string line;
+			if (lines.TryTake(out line, 0))
+			{
+				if (line.Trim() == "quit") break;
+				Execute(line.Trim());
+				Settle();
+			}
+			else if (lines.IsCompleted) break;
+			else Frame();
+		}
+	}
+
+	private static void Frame()
+	{
+		Thread.Sleep(15);
+		double now = mClock.Elapsed.TotalSeconds;
+		EngineLoop.Step((float)(now - mLastFrame));
+		mLastFrame = now;
+	}
+
+	// frames until the game is idle: a few frames and no request in flight
+	private static void Settle()
+	{
+		double end = mClock.Elapsed.TotalSeconds + 10;
+		for (int i = 0; !EngineLoop.IsQuitting && (i < 20 || EngineLoop.PendingRequests > 0) && mClock.Elapsed.TotalSeconds < end; i++) Frame();
+	}
+
+	private static void Execute(string line)
+	{
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		switch (words[0])
+		{
+			case "click":
+				GameObject node = FindNode(words.ElementAtOrDefault(1));
+				if (node == null || !UICamera.Click(node)) Console.WriteLine("cannot click " + words.ElementAtOrDefault(1));
+				break;
+			case "type":
+				GameObject input = FindNode(words.ElementAtOrDefault(1));
+				if (input == null || input.GetComponent<UIInput>() == null) Console.WriteLine("no input " + words.ElementAtOrDefault(1));
+				else input.GetComponent<UIInput>().value = string.Join(" ", words.Skip(2));
+				break;
+			case "key":
+				Input.SimulateKeyUp((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				break;
+			case "wait":
+				double end = mClock.Elapsed.TotalSeconds + double.Parse(words[1]);
+				while (!EngineLoop.IsQuitting && mClock.Elapsed.TotalSeconds < end) Frame();
+				break;
+			case "show":
+				Show();
+				break;
+			case "open":
+				Open(words);
+				break;
+			default:
+				Console.WriteLine("commands: click PATH, type PATH TEXT, key KEY, wait SECONDS, show, open SCENE [field=value ...], quit");
+				break;
+		}
+	}
+
+	// the panels (GTScene roots), newest first: the first active node whose path ends with PATH
+	private static GameObject FindNode(string path)
+	{
+		if (path == null) return null;
+		foreach (GameObject root in EngineLoop.GetRootObjects().AsEnumerable().Reverse())
+		{
+			GameObject found = FindNode(root.transform, "", "/" + path);
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	private static GameObject FindNode(Transform node, string path, string suffix)
+	{
+		if (!node.gameObject.activeSelf) return null;
+		path += "/" + node.name;
+		if (path.EndsWith(suffix)) return node.gameObject;
+		foreach (Transform child in node)
+		{
+			GameObject found = FindNode(child, path, suffix);
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	private static void Show()
+	{
+		StringBuilder text = new StringBuilder();
+		foreach (GameObject root in EngineLoop.GetRootObjects())
+		{
+			if (root.activeSelf && root.GetComponent<GTScene>() != null) ShowNode(root.transform, 0, text);
+		}
+		Console.Write(text.ToString());
+	}
+
+	private static void ShowNode(Transform node, int depth, StringBuilder text)
+	{
+		if (!node.gameObject.activeSelf) return;
+		text.Append(new string(' ', depth * 2)).Append(node.name);
+		UILabel label = node.GetComponent<UILabel>();
+		UISprite sprite = node.GetComponent<UISprite>();
+		UIInput input = node.GetComponent<UIInput>();
+		BoxCollider button = node.GetComponent<BoxCollider>();
+		if (input != null) text.Append(" input=\"").Append(input.value).Append('"');
+		else if (label != null && label.enabled) text.Append(" \"").Append(label.text).Append('"');
+		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(" sprite=").Append(sprite.spriteName);
+		if (button != null && button.enabled) text.Append(" [button]");
+		if (node.localPosition.x != 0 || node.localPosition.y != 0) text.Append(" at ").Append(node.localPosition);
+		text.AppendLine();
+		foreach (Transform child in node) ShowNode(child, depth + 1, text);
+	}
+
+	// open SCENE [field=value ...]: Class.Member=value is set before the panel opens, field=value on the panel
+	private static void Open(string[] words)
+	{
+		Type type = typeof(GTScene).Assembly.GetType(words.ElementAtOrDefault(1) ?? "");
+		if (type == null) { Console.WriteLine("no scene " + words.ElementAtOrDefault(1)); return; }
+		foreach (string pair in words.Skip(2).Where(p => p.Split('=')[0].Contains('.')))
+		{
+			string[] names = pair.Split('=')[0].Split('.');
+			Type owner = typeof(GTScene).Assembly.GetType(names[0]);
+			MethodInfo getInstance = owner.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static);
+			SetMember(owner, getInstance == null ? null : getInstance.Invoke(null, null), names[1], pair.Substring(pair.IndexOf('=') + 1));
+		}
+		GTScene scene = GTSceneManager.GetInstance().ShowScene(type, PANELTYPE.PanelBox);
+		foreach (string pair in words.Skip(2).Where(p => !p.Split('=')[0].Contains('.')))
+		{
+			SetMember(type, scene, pair.Split('=')[0], pair.Substring(pair.IndexOf('=') + 1));
+		}
+	}
+
+	private static void SetMember(Type type, object target, string name, string value)
+	{
+		const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+		FieldInfo field = type.GetField(name, flags);
+		PropertyInfo property = type.GetProperty(name, flags);
+		Type valueType = field != null ? field.FieldType : property != null ? property.PropertyType : null;
+		if (valueType == null) { Console.WriteLine("no member " + name); return; }
+		object converted = valueType.IsEnum ? Enum.Parse(valueType, value) : Convert.ChangeType(value, valueType);
+		if (field != null) field.SetValue(target, converted);
+		else property.SetValue(target, converted);
+	}
+}

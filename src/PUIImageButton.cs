@@ -1,0 +1,37 @@
+using UnityEngine;
+
+//**************************		PUIImageButton		***********************
+//三态图片按钮: 普通/按下/不可用, 切换同节点UISprite的图片
+
+public class PUIImageButton : MonoBehaviour {
+
+	public enum BTNTYPE{
+		Normal,
+		Downed,
+		Disabled,
+	}
+
+	public string normalSprite;
+	public string downedSprite;
+	public string disabledSprite;
+
+	private BTNTYPE mCurrentType;
+
+	public BTNTYPE currentType{
+		get{ return mCurrentType; }
+		set{
+			mCurrentType=value;
+			UISprite sprite=GetComponent<UISprite>();
+			if(sprite==null){
+				return;
+			}
+			if(normalSprite==null){
+				normalSprite=sprite.spriteName;
+			}
+			string name=value==BTNTYPE.Downed?downedSprite:(value==BTNTYPE.Disabled?disabledSprite:normalSprite);
+			if(!string.IsNullOrEmpty(name)){
+				sprite.spriteName=name;
+			}
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Base of the tests: a fresh engine, an own persistent folder and a game server stand-in on a free port.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string mTempDir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+	protected GameServer.Server mServer;
+
+	protected GameTest()
+	{
+		EngineLoop.ResetAll();
+		Application.persistentDataPath = Path.Combine(mTempDir, "Persistent");
+		Directory.CreateDirectory(Path.Combine(mTempDir, "Data", "Resource"));
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		mServer = new GameServer.Server(port, Path.Combine(mTempDir, "Data"));
+		mServer.Start();
+		HRServerManager.GetInstance().mServerUrl = string.Format("http://127.0.0.1:{0}/", port);
+	}
+
+	// frames of 0.05 s until the condition holds
+	protected static void RunUntil(Func<bool> condition, double timeoutSeconds = 10)
+	{
+		DateTime end = DateTime.Now.AddSeconds(timeoutSeconds);
+		while (!condition())
+		{
+			Assert.True(DateTime.Now < end, "timed out");
+			EngineLoop.Step(0.05f);
+			Thread.Sleep(2);
+		}
+	}
+
+	protected static void RunFrames(int count)
+	{
+		for (int i = 0; i < count; i++) EngineLoop.Step(0.05f);
+	}
+
+	protected static GameObject FindRoot(string name)
+	{
+		return EngineLoop.GetRootObjects().Find(go => go.name == name);
+	}
+
+	public void Dispose()
+	{
+		mServer.Stop();
+		EngineLoop.ResetAll();
+		Directory.Delete(mTempDir, true);
+	}
+}

@@ -39,9 +39,8 @@ namespace GameServer
 				HttpListenerContext context;
 				try { context = mListener.GetContext(); }
 				catch (Exception) { return; }
-				try { Answer(context); }
-				catch (Exception e) { Console.Error.WriteLine("GameServer: " + e); context.Response.StatusCode = 500; }
-				context.Response.Close();
+				try { Answer(context); context.Response.Close(); }
+				catch (Exception e) { Console.Error.WriteLine("GameServer: " + e.Message); context.Response.Abort(); }
 			}
 		}
 

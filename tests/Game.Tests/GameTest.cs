@@ -52,8 +52,8 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
-		mServer.Stop();
 		EngineLoop.ResetAll();
+		mServer.Stop();
 		Directory.Delete(mTempDir, true);
 	}
 }

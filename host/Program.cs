@@ -43,11 +43,15 @@ public static class Program
 		mLastFrame = now;
 	}
 
-	// frames until the game is idle: a few frames and no request in flight
+	// frames until the game is idle: no request in flight for 1.2 s (10 s at most)
 	private static void Settle()
 	{
-		double end = mClock.Elapsed.TotalSeconds + 10;
-		for (int i = 0; !EngineLoop.IsQuitting && (i < 20 || EngineLoop.PendingRequests > 0) && mClock.Elapsed.TotalSeconds < end; i++) Frame();
+		double end = mClock.Elapsed.TotalSeconds + 10, idle = mClock.Elapsed.TotalSeconds + 1.2;
+		while (!EngineLoop.IsQuitting && mClock.Elapsed.TotalSeconds < Math.Min(idle, end))
+		{
+			Frame();
+			if (EngineLoop.PendingRequests > 0) idle = mClock.Elapsed.TotalSeconds + 1.2;
+		}
 	}
 
 	private static void Execute(string line)
@@ -84,7 +88,7 @@ public static class Program
 		}
 	}
 
-	// the panels (GTScene roots), newest first: the first active node whose path ends with PATH
+	// the panels (GTScene roots) and popups, newest first: the first active node whose path ends with PATH
 	private static GameObject FindNode(string path)
 	{
 		if (path == null) return null;
@@ -114,7 +118,7 @@ public static class Program
 		StringBuilder text = new StringBuilder();
 		foreach (GameObject root in EngineLoop.GetRootObjects())
 		{
-			if (root.activeSelf && root.GetComponent<GTScene>() != null) ShowNode(root.transform, 0, text);
+			if (root.activeSelf && (root.GetComponent<GTScene>() != null || root.GetComponent<HRSceneManager>() != null)) ShowNode(root.transform, 0, text);
 		}
 		Console.Write(text.ToString());
 	}

@@ -1,7 +1,10 @@
 using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
 
 //**************************		HRServerManager		***********************
 //与游戏服务器的通讯; 设置文件 Assets/Settings.txt (每行 key=value)
+//请求: POST {ServerUrl}msg, 表单 m=消息名 d=内容 s=会话; 回复: 第一行为回复, 其后每行 "消息名 推送内容"
 
 public class HRServerManager : MonoBehaviour {
 
@@ -10,6 +13,9 @@ public class HRServerManager : MonoBehaviour {
 	public string mServerUrl="http://127.0.0.1:8917/";
 	public bool mSetActiveCode=false;
 	public bool SwitchAntiAddiction=false;
+	public string mSession=string.Empty;
+
+	private Dictionary<string,string> mDicMessage=new Dictionary<string,string>();
 
 	public static HRServerManager GetInstance(){
 		if(mInstance==null){
@@ -21,6 +27,51 @@ public class HRServerManager : MonoBehaviour {
 
 	void Awake(){
 		LoadSettings();
+		NotificationCenter.DefaultCenter().AddObserver(this,"SendPhpMessage");
+	}
+
+	//服务器推送的消息以notificationName转发
+	public void AddMessageToDic(string messageKey,string notificationName,bool flag){
+		mDicMessage[messageKey]=notificationName;
+	}
+
+	private void SendPhpMessage(Notification ev){
+		MessageData data=ev.data as MessageData;
+		if(data!=null){
+			StartCoroutine(DelaySendPhpMessage(data));
+		}
+	}
+
+	private IEnumerator DelaySendPhpMessage(MessageData data){
+		WWWForm form=new WWWForm();
+		form.AddField("m",data.mMessage.ToString());
+		form.AddField("d",data.mJson);
+		form.AddField("s",mSession);
+		WWW www=new WWW(mServerUrl+"msg",form);
+		yield return www;
+
+		string[] lines=www.error==null?www.text.Split('\n'):new string[0];
+		NotificationCenter.DefaultCenter().PostNotification(this,data.mCallBackName,CreateResultData(www.error,lines.Length>0?lines[0]:string.Empty));
+		for(int i=1;i<lines.Length;i++){
+			string[] push=lines[i].Split(new char[]{' '},2);
+			string name;
+			if(push.Length==2 && mDicMessage.TryGetValue(push[0],out name)){
+				NotificationCenter.DefaultCenter().PostNotification(this,name,CreateResultData(null,push[1]));
+			}
+		}
+	}
+
+	private ResultData CreateResultData(string error,string json){
+		ResultData result=new ResultData();
+		if(error!=null){
+			result.Result=-100;
+			result.Detail=error;
+			result.JsonData=string.Empty;
+		}else{
+			result.Result=PublicFunction.JudgeDataResultAndDetail(PublicFunction.DecodeJsonResult(json),out result.Detail);
+			result.JsonData=json;
+		}
+		return result;
 	}
 
 	private void LoadSettings(){

@@ -47,4 +47,12 @@ namespace PublicClass
 		DynamicFont2,
 		PublicUI,
 	}
+
+	//**************************		版本更新类型		***********************
+	public enum LOGINUPDATETYPE
+	{
+		None,
+		Optional,
+		Force,
+	}
 }

@@ -1,19 +1,27 @@
 // Game server stand-in (not the real game server): answers the client's requests over HTTP on 127.0.0.1.
 // Resource update: GET res/list (the files of Data/Resource with their sizes), GET res/NAME (one file).
+// Messages: POST msg with the form fields m (message name), d (body: flat JSON), s (session); the reply is one
+// envelope, then one line "MESSAGE envelope" for each push waiting for that role. Each message is answered by the
+// method of this class named like it (partial files, one a feature), from the role of the session.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Reflection;
+using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Web;
 using System.Threading;
 
 namespace GameServer
 {
-	public class Server
+	public partial class Server
 	{
 		private readonly HttpListener mListener = new HttpListener();
 		private readonly string mDataDir;
+		private readonly Dictionary<string, Role> mSessions = new Dictionary<string, Role>();
 
 		public Server(int port, string dataDir)
 		{
@@ -48,7 +56,12 @@ namespace GameServer
 		{
 			string path = context.Request.Url.AbsolutePath.TrimStart('/');
 			byte[] body;
-			if (path == "res/list")
+			if (path == "msg")
+			{
+				string form = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+				lock (mSessions) body = Encoding.UTF8.GetBytes(Message(HttpUtility.ParseQueryString(form)));
+			}
+			else if (path == "res/list")
 			{
 				body = Encoding.UTF8.GetBytes(Reply(ListResources()));
 			}
@@ -62,6 +75,25 @@ namespace GameServer
 				return;
 			}
 			context.Response.OutputStream.Write(body, 0, body.Length);
+		}
+
+		private string Message(System.Collections.Specialized.NameValueCollection form)
+		{
+			MethodInfo handler = GetType().GetMethod(form["m"] ?? "", BindingFlags.Instance | BindingFlags.NonPublic);
+			Role role;
+			mSessions.TryGetValue(form["s"] ?? "", out role);
+			Dictionary<string, string> body = JsonSerializer.Deserialize<Dictionary<string, string>>(string.IsNullOrEmpty(form["d"]) ? "{}" : form["d"]);
+			string reply = handler == null ? Reply(null, 1, "unknown message") : (string)handler.Invoke(this, new object[] { role, body });
+			if (role == null) return reply;
+			foreach (string push in role.Pushes) reply += "\n" + push;
+			role.Pushes.Clear();
+			return reply;
+		}
+
+		// data of one feature: Data/NAME.json
+		private JsonNode Data(string name)
+		{
+			return JsonNode.Parse(File.ReadAllText(Path.Combine(mDataDir, name + ".json")));
 		}
 
 		// one envelope: {"st":{"cd":"0","dt":""},"da":...}, every value a string

@@ -13,19 +13,31 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string mTempDir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 	protected GameServer.Server mServer;
+	private readonly string mServerUrl;
 
 	protected GameTest()
 	{
-		EngineLoop.ResetAll();
 		Application.persistentDataPath = Path.Combine(mTempDir, "Persistent");
 		Directory.CreateDirectory(Path.Combine(mTempDir, "Data", "Resource"));
+		foreach (string file in Directory.GetFiles(Path.Combine(EngineLoop.ProjectRoot, "stubs", "GameServer", "Data"), "*.json"))
+		{
+			File.Copy(file, Path.Combine(mTempDir, "Data", Path.GetFileName(file)));
+		}
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		mServer = new GameServer.Server(port, Path.Combine(mTempDir, "Data"));
 		mServer.Start();
-		HRServerManager.GetInstance().mServerUrl = string.Format("http://127.0.0.1:{0}/", port);
+		mServerUrl = string.Format("http://127.0.0.1:{0}/", port);
+		Restart();
+	}
+
+	// a fresh engine whose game talks to this test's server
+	protected void Restart()
+	{
+		EngineLoop.ResetAll();
+		HRServerManager.GetInstance().mServerUrl = mServerUrl;
 	}
 
 	// frames of 0.05 s until the condition holds
@@ -38,6 +50,13 @@ public abstract class GameTest : IDisposable
 			EngineLoop.Step(0.05f);
 			Thread.Sleep(2);
 		}
+	}
+
+	// until no request is in flight and the replies are handled
+	protected static void RunUntilIdle()
+	{
+		RunUntil(() => EngineLoop.PendingRequests == 0);
+		RunFrames(2);
 	}
 
 	protected static void RunFrames(int count)

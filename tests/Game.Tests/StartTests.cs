@@ -26,12 +26,13 @@ public class StartTests : GameTest
 		Assert.Equal(1024 * 1024, new FileInfo(external + "/a.bin").Length);
 		Assert.Null(FindRoot("HRSceneLoadPrompt"));
 
-		// a second start finds nothing to download
-		EngineLoop.ResetAll();
+		// a second start finds nothing to download and goes on to the login
+		Restart();
 		new GameObject("HRSceneManager").AddComponent<HRSceneManager>();
-		RunUntil(() => FindRoot("HRSceneLoadResource") != null && EngineLoop.PendingRequests == 0);
-		RunFrames(20);
+		RunUntil(() => FindRoot("HRSceneLoginBg") != null);
+		RunFrames(1);
 		Assert.Null(FindRoot("HRSceneLoadPrompt"));
+		Assert.Null(FindRoot("HRSceneLoadResource"));
 	}
 
 	[Fact]

@@ -76,6 +76,8 @@ namespace ZalveFen.NetWork
 		private void FinishCheck()
 		{
 			LogManager.Log(this,"CheckResource Finish");
+			GTSceneManager.GetInstance().DestoryScene(mScene);
+			GTSceneManager.GetInstance().ShowScene(typeof(HRSceneLoginBg),PANELTYPE.PanelScene);
 		}
 	}
 }

@@ -118,7 +118,7 @@ public static class Program
 		StringBuilder text = new StringBuilder();
 		foreach (GameObject root in EngineLoop.GetRootObjects())
 		{
-			if (root.activeSelf && (root.GetComponent<GTScene>() != null || root.GetComponent<HRSceneManager>() != null)) ShowNode(root.transform, 0, text);
+			if (root.activeSelf && (root.GetComponent<GTScene>() != null || root.GetComponent<HRSceneManager>() != null || root.GetComponent<HRLogicMainUI>() != null)) ShowNode(root.transform, 0, text);
 		}
 		Console.Write(text.ToString());
 	}
@@ -134,6 +134,8 @@ public static class Program
 		if (input != null) text.Append(" input=\"").Append(input.value).Append('"');
 		else if (label != null && label.enabled) text.Append(" \"").Append(label.text).Append('"');
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(" sprite=").Append(sprite.spriteName);
+		UITexture texture = node.GetComponent<UITexture>();
+		if (texture != null && texture.mainTexture != null) text.Append(" texture=").Append(texture.mainTexture.name);
 		if (button != null && button.enabled) text.Append(" [button]");
 		if (node.localPosition.x != 0 || node.localPosition.y != 0) text.Append(" at ").Append(node.localPosition);
 		text.AppendLine();
@@ -152,7 +154,7 @@ public static class Program
 			MethodInfo getInstance = owner.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static);
 			SetMember(owner, getInstance == null ? null : getInstance.Invoke(null, null), names[1], pair.Substring(pair.IndexOf('=') + 1));
 		}
-		GTScene scene = GTSceneManager.GetInstance().ShowScene(type, PANELTYPE.PanelBox);
+		GTScene scene = HRLogicMainUI.GetInstance().MainShowScene(type, PANELTYPE.PanelBox, true, null, true);
 		foreach (string pair in words.Skip(2).Where(p => !p.Split('=')[0].Contains('.')))
 		{
 			SetMember(type, scene, pair.Split('=')[0], pair.Substring(pair.IndexOf('=') + 1));

@@ -168,6 +168,8 @@ public class HRLogicLogin : GTLogic {
 			HRServerManager.GetInstance().mSession=PublicFunction.GetStringFromDic(temp,"a");
 			HRLogicRole.GetInstance().SetMainRoleData(temp);
 			mAllowShowAdFlag=PublicFunction.GetIntFromDic(temp,"i")==1;
+			HRLogicNoviceGuide.GetInstance().SetListGuide(PublicFunction.GetListIntBySplitString(PublicFunction.GetStringFromDic(temp,"l"),'-'));
+			HRLogicBag.GetHRLogicBag().SendInitBag(string.Empty);
 			PlayerPrefs.SetString("Account",mLoginAccount);
 			PlayerPrefs.SetString("Password",mLoginPassword);
 		}
@@ -190,7 +192,7 @@ public class HRLogicLogin : GTLogic {
 	//****************************			数据表			*************************************
 
 	public IEnumerator DelayInitXmlDataLoadingStart(){
-		HRXmlData[] tables=new HRXmlData[]{};
+		HRXmlData[] tables=new HRXmlData[]{HRXmlEquipment.GetInstance(),HRXmlProps.GetInstance(),HRXmlMilitaryGeneral.GetInstance(),HRXmlGiftPack.GetInstance(),HRXmlVip.GetInstance(),HRXmlSoulSystem.GetInstance()};
 		foreach(HRXmlData table in tables){
 			yield return HRSceneManager.GetInstance().StartCoroutine(table.DelayLoadXmlData());
 		}

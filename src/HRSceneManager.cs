@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using ZalveFen;
 using PublicClass;
 
@@ -93,6 +94,76 @@ public class HRSceneManager : MonoBehaviour {
 	//1打开网址, 3重新提示, 其他继续
 	public void ShowSceneVersionUpdatePrompt(LOGINUPDATETYPE type,string callbackName){
 		ShowScenePrompt(PLocalization.Localize("UILoginLabelVersionUpdate"+type),callbackName,1,type==LOGINUPDATETYPE.Force?3:2);
+	}
+
+	//确认框: 1确定, 0取消
+	public void ShowScenePromptText(string text,string callbackName){
+		ShowScenePrompt(text,callbackName,1,0);
+	}
+
+	//奖励列表, 关闭时发出closeName
+	public void ShowSceneGetRewardList(List<PublicRewardData> list,string closeName){
+		HRSceneGetRewardList scene=GTSceneManager.GetInstance().ShowScene(typeof(HRSceneGetRewardList),PANELTYPE.PanelBox) as HRSceneGetRewardList;
+		scene.mList=list;
+		scene.mNum=list.Count;
+		scene.mCloseName=closeName;
+	}
+
+	public bool JudgeBagIfFullByData(){
+		if(HRLogicBag.GetHRLogicBag().GetBagIsFull()){
+			AddDisplayWarmingText(PLocalization.Localize("UIPublicWarmingBagFull"));
+			return true;
+		}
+		return false;
+	}
+
+	//****************************			公共图片			*************************************
+
+	public void SetUISpriteName(UISprite sprite,string spriteName){
+		if(sprite!=null && !GTResourceManager.SetSpriteName(sprite,spriteName)){
+			sprite.spriteName=spriteName;
+		}
+	}
+
+	//图标(图片编号)与品质框
+	public void SetPublicIconImage(int id,UISprite icon,int imageId,UISprite quality,int qualityLevel,bool enable){
+		if(icon!=null && !GTResourceManager.SetSpriteIcon(icon,imageId.ToString(),enable)){
+			icon.spriteName=imageId.ToString();
+		}
+		SetUISpriteName(quality,"quality_"+qualityLevel);
+	}
+
+	public void SetPublicIconImage(int id,UISprite icon,int imageId,UISprite quality,int qualityLevel,bool enable,bool effect){
+		SetPublicIconImage(id,icon,imageId,quality,qualityLevel,enable);
+	}
+
+	//品质颜色: 1白 2绿 3蓝 4紫 5橙
+	public void SetPublicLabelColor(UILabel label,int quality){
+		Color[] colors={Color.white,Color.white,new Color(0,1,0),new Color(0,0.5f,1),new Color(0.7f,0,1),new Color(1,0.5f,0)};
+		if(label!=null){
+			label.color=colors[System.Math.Max(0,System.Math.Min(quality,colors.Length-1))];
+		}
+	}
+
+	public void SetEquipCardPanel(UISprite sprite,int quality){
+		SetUISpriteName(sprite,"card_panel_"+quality);
+	}
+
+	public void SetPublicCampType(UISprite sprite,int camp){
+		SetUISpriteName(sprite,"camp_"+camp);
+	}
+
+	//卡牌大图: 没有图片资源时为空白的占位图
+	public void SetPublicCardImage(UITexture texture,int imageId,float scale){
+		if(texture!=null){
+			Texture tex=Resources.Load("Texture/Card/"+imageId,typeof(Texture)) as Texture;
+			if(tex==null){
+				tex=new Texture(0,0);
+				tex.name=imageId.ToString();
+			}
+			texture.mainTexture=tex;
+			texture.transform.localScale=new Vector3(scale,scale,1);
+		}
 	}
 
 	private void ShowScenePrompt(string text,string callbackName,object enterData,object cancelData){

@@ -21,4 +21,10 @@ public abstract class HRXmlData {
 			LoadXmlData(doc.DocumentElement);
 		}
 	}
+
+	protected static int ReadInt(XmlElement element,string name){
+		int value;
+		int.TryParse(element.GetAttribute(name),out value);
+		return value;
+	}
 }

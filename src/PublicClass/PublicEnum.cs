@@ -55,4 +55,26 @@ namespace PublicClass
 		Optional,
 		Force,
 	}
+
+	//**************************		提示类型		***********************
+	public enum TIPSTYPE
+	{
+		Equipment,
+		Generals,
+		Props,
+		Treasure,
+	}
+
+	//**************************		打开命格信息的方式		***********************
+	public enum OPENSOULINFOWAY
+	{
+		FromSoulList,
+	}
+
+	//**************************		角色性别		***********************
+	public enum ROLESEXTYPE
+	{
+		Boy=1,
+		Girl=2,
+	}
 }

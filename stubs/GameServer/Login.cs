@@ -36,14 +36,15 @@ namespace GameServer
 			if (!mRoles.TryGetValue(d["a"], out role))
 			{
 				JsonNode start = Data("Login")["Role"];
-				role = new Role { RoleId = 10001 + mRoles.Count, Account = d["a"], Level = (int)start["Level"], Sex = (int)start["Sex"], Fight = (int)start["Fight"], VipLevel = (int)start["VipLevel"], VipExp = (int)start["VipExp"] };
+				role = new Role { RoleId = 10001 + mRoles.Count, Account = d["a"], Level = (int)start["Level"], Sex = (int)start["Sex"], Fight = (int)start["Fight"], VipLevel = (int)start["VipLevel"], VipExp = (int)start["VipExp"],
+					BagNum = (int)start["BagNum"], BagMax = (int)start["BagMax"], Guides = (string)start["Guides"] };
 				mRoles.Add(d["a"], role);
 			}
 			mSessions[role.RoleId.ToString()] = role;
 			return Reply(new JsonObject
 			{
 				["a"] = role.RoleId.ToString(), ["b"] = role.RoleId.ToString(), ["c"] = role.Account, ["d"] = role.Level.ToString(), ["e"] = role.Sex.ToString(),
-				["f"] = role.VipLevel.ToString(), ["g"] = role.VipExp.ToString(), ["h"] = role.Fight.ToString(), ["i"] = "0",
+				["f"] = role.VipLevel.ToString(), ["g"] = role.VipExp.ToString(), ["h"] = role.Fight.ToString(), ["i"] = "0", ["l"] = role.Guides,
 			});
 		}
 

@@ -12,6 +12,9 @@ namespace GameServer
 		public int Fight;
 		public int VipLevel;
 		public int VipExp;
+		public int BagNum;
+		public int BagMax;
+		public string Guides;
 		public readonly List<string> Pushes = new List<string>();
 	}
 }

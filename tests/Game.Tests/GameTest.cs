@@ -64,6 +64,38 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < count; i++) EngineLoop.Step(0.05f);
 	}
 
+	// the start and the login through the account panel, up to HRSceneLoginMain
+	protected static void Login(string account)
+	{
+		new GameObject("HRSceneManager").AddComponent<HRSceneManager>();
+		RunUntil(() => FindRoot("HRSceneAccountLogin") != null && FindRoot("HRSceneAccountLogin").transform.FindChild("PanelAccountLogin/InputPassword") != null);
+		RunFrames(2);
+		FindRoot("HRSceneAccountLogin").GetComponentByLocalPath<UIInput>("PanelAccountLogin/InputAccount").value = account;
+		FindRoot("HRSceneAccountLogin").GetComponentByLocalPath<UIInput>("PanelAccountLogin/InputPassword").value = "secret";
+		Click("HRSceneAccountLogin", "PanelAccountLogin/BtnLogin");
+		RunUntil(() => FindRoot("HRSceneLoginMain") != null);
+		RunUntilIdle();
+	}
+
+	// opens a panel as the host does and waits until its view is built
+	protected static T Open<T>(string probePath) where T : GTScene
+	{
+		T scene = (T)HRLogicMainUI.GetInstance().MainShowScene(typeof(T), ZalveFen.PANELTYPE.PanelBox, true, null, true);
+		RunUntil(() => scene.transform.FindChild(probePath) != null);
+		RunUntilIdle();
+		return scene;
+	}
+
+	protected static bool Click(string root, string path)
+	{
+		return UICamera.Click(FindRoot(root).transform.FindChild(path).gameObject);
+	}
+
+	protected static string Text(string root, string path)
+	{
+		return FindRoot(root).GetComponentByLocalPath<UILabel>(path).text;
+	}
+
 	protected static GameObject FindRoot(string name)
 	{
 		return EngineLoop.GetRootObjects().Find(go => go.name == name);

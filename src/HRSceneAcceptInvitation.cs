@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//**************************		HRSceneAcceptInvitation		***********************
+
+public class HRSceneAcceptInvitation : GTScene {
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//**************************		HRSceneMailMailSystem		***********************
+
+public class HRSceneMailMailSystem : GTScene {
+
+}

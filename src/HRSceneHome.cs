@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneHome		***********************
+//主城界面
+
+public class HRSceneHome : GTScene {
+
+}

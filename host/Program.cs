@@ -166,10 +166,13 @@ public static class Program
 		const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 		FieldInfo field = type.GetField(name, flags);
 		PropertyInfo property = type.GetProperty(name, flags);
-		Type valueType = field != null ? field.FieldType : property != null ? property.PropertyType : null;
+		// a getter GetX is set through its setter SetX
+		MethodInfo setter = type.GetMethods(flags).FirstOrDefault(m => m.Name == (name.StartsWith("Get") ? "Set" + name.Substring(3) : name) && m.GetParameters().Length == 1);
+		Type valueType = field != null ? field.FieldType : property != null ? property.PropertyType : setter != null ? setter.GetParameters()[0].ParameterType : null;
 		if (valueType == null) { Console.WriteLine("no member " + name); return; }
 		object converted = valueType.IsEnum ? Enum.Parse(valueType, value) : Convert.ChangeType(value, valueType);
 		if (field != null) field.SetValue(target, converted);
-		else property.SetValue(target, converted);
+		else if (property != null) property.SetValue(target, converted);
+		else setter.Invoke(target, new[] { converted });
 	}
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneActivityDuplicatePass		***********************
+//活动副本
+
+public class HRSceneActivityDuplicatePass : GTScene {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneAstrologyForum		***********************
+//观星台
+
+public class HRSceneAstrologyForum : GTScene {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneEquipment		***********************
+//装备
+
+public class HRSceneEquipment : GTScene {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneFamousGeneral		***********************
+//名将
+
+public class HRSceneFamousGeneral : GTScene {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneIndiana		***********************
+//夺宝
+
+public class HRSceneIndiana : GTScene {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneTrialTower		***********************
+//试炼塔
+
+public class HRSceneTrialTower : GTScene {
+
+}

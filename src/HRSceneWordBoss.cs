@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneWordBoss		***********************
+//世界BOSS
+
+public class HRSceneWordBoss : GTScene {
+
+}

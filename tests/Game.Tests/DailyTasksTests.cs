@@ -1,0 +1,119 @@
+using System.IO;
+using System.Linq;
+using PublicClass;
+using UnityEngine;
+using Xunit;
+
+// The daily tasks (HRSceneDailyTasks, HRLogicDailyTasks, the go-to panels) and the server's tasks and points.
+public class DailyTasksTests : GameTest
+{
+	private const string Panel = "HRSceneDailyTasks";
+	private const string Row = "PanelDailyTasks/PanelList/Items/";
+	private const string Top = "PanelDailyTasks/PanelBack/AchorTop/";
+
+	private static void OpenTasks()
+	{
+		Login("alice");
+		Open<HRSceneDailyTasks>(Row + "11/BtnSpritePanel");
+	}
+
+	private static PUIImageButton.BTNTYPE BtnGet(int row)
+	{
+		return FindRoot(Panel).GetComponentByLocalPath<PUIImageButton>(Row + row + "/BtnSpritePanel/BtnGet").currentType;
+	}
+
+	[Fact]
+	public void TasksShowPointsAndRowsAndTheBoxesTipsAndGoButtonsOpenTheirPanels()
+	{
+		OpenTasks();
+		Assert.Equal("Daily tasks", FindRoot("HRLogicMainUI").GetComponentByLocalPath<UILabel>("PanelMainUI/GroupTop/LabelTitle").text);
+		Assert.Equal("[00FF00]25/[-][FFFF00]100[-]", Text(Panel, Top + "LabelCurrentCredit"));
+		Assert.Equal("Elite stages", Text(Panel, Row + "0/BtnSpritePanel/LabelDuplicate"));
+		Assert.Equal("10", Text(Panel, Row + "0/BtnSpritePanel/LabelIntegration"));
+		Assert.Equal("Clear 3 elite stages", Text(Panel, Row + "0/BtnSpritePanel/LabelTarget"));
+		Assert.Equal("Progress: 1/3", Text(Panel, Row + "0/BtnSpritePanel/LabelSchedule"));
+		Assert.Equal("Go", Text(Panel, Row + "0/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
+		Assert.Equal("Finished", Text(Panel, Row + "1/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
+		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(1));
+
+		Click(Panel, Row + "0/BtnSpritePanel/BtnGet");
+		Assert.NotNull(FindRoot("HRSceneEliteDuplicate"));
+		Assert.Equal(HRLogicDuplicate.BACKCOMBATTYPE.ELITS, HRLogicDuplicate.GetInstance().GetCurrentbackType());
+
+		Click(Panel, Top + "60-100/BtnPointsReceived1");
+		Assert.NotNull(FindRoot("HRSceneTaskRward"));
+		Assert.Equal(60, HRLogicDailyTasks.GetInstance().GetIntegration());
+		Click(Panel, Top + "30-100/BtnGroup");
+		RunUntil(() => FindRoot("HRScenePromptText") != null && FindRoot("HRScenePromptText").transform.FindChild("PanelPrompt/LabelText") != null);
+		RunFrames(2);
+		Assert.Equal("30/100", Text("HRScenePromptText", "PanelPrompt/LabelText"));
+
+		Click(Panel, "PanelDailyTasks/BtnClose");
+		RunFrames(2);
+		Assert.Null(FindRoot(Panel));
+	}
+
+	[Fact]
+	public void PointsAreThoseOfTheFinishedTasksAtMostOneHundred()
+	{
+		string file = Path.Combine(mTempDir, "Data", "DailyTasks.json");
+		File.WriteAllText(file, File.ReadAllText(file).Replace("\"Progress\": 0", "\"Progress\": 9").Replace("\"Progress\": 1,", "\"Progress\": 9,"));
+		Login("bob");
+		HRLogicDailyTasks.GetInstance().SendInitDailyTasks("ReturnTest");
+		RunUntilIdle();
+		Assert.Equal(100, HRLogicDailyTasks.GetInstance().GetGottaPoints());
+		Assert.Equal(Enumerable.Range(1, 12), HRLogicDailyTasks.GetInstance().GetDask().Select(t => t.DailyTasksId));
+		Assert.All(HRLogicDailyTasks.GetInstance().GetDask(), t => Assert.Equal(t.TaskNum, t.TaskProgress));
+	}
+
+	[Fact]
+	public void GoButtonIsFinishedExactlyWhenProgressReachesTheCount()
+	{
+		OpenTasks();
+		HRLogicDailyTasks.GetInstance().GetDask()[0].TaskProgress = 3;
+		HRLogicDailyTasks.GetInstance().GetDask()[1].TaskProgress = 4;
+		FindRoot(Panel).GetComponentByLocalPath<PUIWrapContent>("PanelDailyTasks/PanelList/Items").RefreshList();
+		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(0));
+		Assert.Equal("Finished", Text(Panel, Row + "0/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
+		Assert.Equal(PUIImageButton.BTNTYPE.Normal, BtnGet(1));
+		Assert.Equal("Go", Text(Panel, Row + "1/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
+	}
+
+	[Fact]
+	public void TreasureHuntAndSoulCliffNeedLevel35()
+	{
+		OpenTasks();
+		Click(Panel, Row + "5/BtnSpritePanel/BtnGet");
+		Assert.Equal("Treasure hunt opens at level 35", Text("HRSceneManager", "PanelWarming/LabelText"));
+		Click(Panel, Row + "6/BtnSpritePanel/BtnGet");
+		Assert.Equal("The soul cliff opens at level 35", Text("HRSceneManager", "PanelWarming/LabelText"));
+		Assert.Null(FindRoot("HRSceneAstrologyForum"));
+		Assert.Null(FindRoot("HRSceneSoulClifford"));
+
+		HRLogicRole.GetInstance().GetMainRoleData().Level = 35;
+		Click(Panel, Row + "5/BtnSpritePanel/BtnGet");
+		Click(Panel, Row + "6/BtnSpritePanel/BtnGet");
+		Assert.NotNull(FindRoot("HRSceneAstrologyForum"));
+		Assert.NotNull(FindRoot("HRSceneSoulClifford"));
+	}
+
+	[Fact]
+	public void EachTaskKindOpensItsPanelWithWhatThatPanelNeeds()
+	{
+		string[] panels = { "HRSceneEliteDuplicate", "HRSceneNormalDuplicate", "HRSceneIndiana", "HRSceneArena", "HRSceneActivityDuplicatePass",
+			"HRSceneAstrologyForum", "HRSceneSoulClifford", "HRSceneEquipment", "HRSceneTrialTower", "HRSceneWordBoss", "HRSceneFriend", "HRSceneFamousGeneral" };
+		HRLogicDuplicate.BACKCOMBATTYPE?[] backs = { HRLogicDuplicate.BACKCOMBATTYPE.ELITS, HRLogicDuplicate.BACKCOMBATTYPE.DUPLICATE, null, null, HRLogicDuplicate.BACKCOMBATTYPE.ACTIVE };
+		OpenTasks();
+		HRLogicRole.GetInstance().GetMainRoleData().Level = 35;
+		for (int i = 0; i < panels.Length; i++)
+		{
+			HRLogicDuplicate.GetInstance().SetCurrentbackType(HRLogicDuplicate.BACKCOMBATTYPE.DUPLICATE);
+			Click(Panel, Row + i + "/BtnSpritePanel/BtnGet");
+			Assert.True(FindRoot(panels[i]) != null, panels[i]);
+			if (i < backs.Length && backs[i] != null) Assert.Equal(backs[i], HRLogicDuplicate.GetInstance().GetCurrentbackType());
+		}
+		Assert.True(FindRoot("HRSceneArena").GetComponent<HRSceneArena>().IsFromActivity);
+		Assert.Equal(OPENSOULINFOWAY.FromSoulList, HRLogicSoulSystem.GetInstance().GetOpenSoulInfoWay());
+		Assert.Equal(1, HRLogicEquipment.GetHRLogicEquipment().GetEquipmentType1());
+	}
+}

@@ -6,13 +6,13 @@ using PublicClass;
 
 //**************************		HRLogicMainUI		***********************
 //主界面的外框(UI/Main/PanelMainUI.prefab): 标题, 顶部按钮, 底部文字与按钮, 背景, 箭头, 滚动条, 聊天与邮件;
-//由MainShowScene打开的界面调用ShowPublicScene显示, 这些界面都关闭后隐藏
+//MainShowScene打开的主界面中的界面替换前一个(弹出框不替换); 界面调用ShowPublicScene显示外框, 界面关闭后隐藏
 
 public class HRLogicMainUI : GTLogic {
 
 	private static HRLogicMainUI mInstance;
 	private GameObject mPanelMainUI;
-	private List<GTScene> mListScene=new List<GTScene>();
+	private GTScene mCurrentScene;
 
 	public static HRLogicMainUI GetInstance(){
 		if(mInstance==null){
@@ -31,8 +31,7 @@ public class HRLogicMainUI : GTLogic {
 	}
 
 	void LateUpdate(){
-		mListScene.RemoveAll(scene=>scene==null);
-		if(mListScene.Count==0 && mPanelMainUI.activeSelf){
+		if(mCurrentScene==null && mPanelMainUI.activeSelf){
 			mPanelMainUI.SetActive(false);
 		}
 	}
@@ -40,9 +39,12 @@ public class HRLogicMainUI : GTLogic {
 	//****************************			打开界面			*************************************
 
 	public GTScene MainShowScene(Type sceneType,PANELTYPE type,bool inMainUI){
+		if(inMainUI){
+			GTSceneManager.GetInstance().DestoryScene(mCurrentScene);
+		}
 		GTScene scene=GTSceneManager.GetInstance().ShowScene(sceneType,type);
 		if(inMainUI){
-			mListScene.Add(scene);
+			mCurrentScene=scene;
 		}
 		return scene;
 	}

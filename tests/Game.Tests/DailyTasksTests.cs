@@ -36,10 +36,6 @@ public class DailyTasksTests : GameTest
 		Assert.Equal("Finished", Text(Panel, Row + "1/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
 		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(1));
 
-		Click(Panel, Row + "0/BtnSpritePanel/BtnGet");
-		Assert.NotNull(FindRoot("HRSceneEliteDuplicate"));
-		Assert.Equal(HRLogicDuplicate.BACKCOMBATTYPE.ELITS, HRLogicDuplicate.GetInstance().GetCurrentbackType());
-
 		Click(Panel, Top + "60-100/BtnPointsReceived1");
 		Assert.NotNull(FindRoot("HRSceneTaskRward"));
 		Assert.Equal(60, HRLogicDailyTasks.GetInstance().GetIntegration());
@@ -48,6 +44,14 @@ public class DailyTasksTests : GameTest
 		RunFrames(2);
 		Assert.Equal("30/100", Text("HRScenePromptText", "PanelPrompt/LabelText"));
 
+		// a go-to panel takes the daily tasks' place in the main UI
+		Click(Panel, Row + "0/BtnSpritePanel/BtnGet");
+		RunFrames(1);
+		Assert.NotNull(FindRoot("HRSceneEliteDuplicate"));
+		Assert.Null(FindRoot(Panel));
+		Assert.Equal(HRLogicDuplicate.BACKCOMBATTYPE.ELITS, HRLogicDuplicate.GetInstance().GetCurrentbackType());
+
+		Open<HRSceneDailyTasks>(Row + "11/BtnSpritePanel");
 		Click(Panel, "PanelDailyTasks/BtnClose");
 		RunFrames(2);
 		Assert.Null(FindRoot(Panel));

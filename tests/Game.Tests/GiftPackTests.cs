@@ -48,7 +48,7 @@ public class GiftPackTests : GameTest
 	}
 
 	[Fact]
-	public void FrameButtonsCallTheDelegateHandedInAndHideWithoutOne()
+	public void FrameButtonsCallTheirDelegatesAndMainUIPanelsReplaceEachOther()
 	{
 		HRLogicMainUI frame = HRLogicMainUI.GetInstance();
 		List<string> clicks = new List<string>();
@@ -64,6 +64,18 @@ public class GiftPackTests : GameTest
 
 		frame.SetBottomBtnCenterState(false, "", null);
 		Assert.False(Click("HRLogicMainUI", "PanelMainUI/GroupBottom/BottomBtnCenter"));
+
+		// a panel of the main UI takes the place of the previous one, a pop-up does not; the frame goes with the last
+		GTScene first = frame.MainShowScene(typeof(HRSceneLoading), ZalveFen.PANELTYPE.PanelBox, true);
+		GTScene popup = frame.MainShowScene(typeof(HRSceneMailMailSystem), ZalveFen.PANELTYPE.PanelBox, false, null, true);
+		GTScene second = frame.MainShowScene(typeof(HRSceneAcceptInvitation), ZalveFen.PANELTYPE.PanelBox, true);
+		RunFrames(1);
+		Assert.True(first == null);
+		Assert.False(popup == null);
+		Assert.True(FindRoot("HRLogicMainUI").transform.FindChild("PanelMainUI").gameObject.activeSelf);
+		ZalveFen.GTSceneManager.GetInstance().DestoryScene(second);
+		RunFrames(1);
+		Assert.False(FindRoot("HRLogicMainUI").transform.FindChild("PanelMainUI").gameObject.activeSelf);
 	}
 
 	[Fact]

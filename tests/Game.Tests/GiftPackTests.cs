@@ -74,7 +74,7 @@ public class GiftPackTests : GameTest
 		Assert.False(popup == null);
 		Assert.True(FindRoot("HRLogicMainUI").transform.FindChild("PanelMainUI").gameObject.activeSelf);
 		ZalveFen.GTSceneManager.GetInstance().DestoryScene(second);
-		RunFrames(1);
+		RunFrames(2);
 		Assert.False(FindRoot("HRLogicMainUI").transform.FindChild("PanelMainUI").gameObject.activeSelf);
 	}
 

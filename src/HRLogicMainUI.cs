@@ -64,6 +64,9 @@ public class HRLogicMainUI : GTLogic {
 	private void SetButton(string path,bool show,string spriteName,UIEventListener.VoidDelegate onClick){
 		GameObject button=GetNode(path);
 		button.SetActive(show);
+		if(show){
+			button.transform.parent.gameObject.SetActive(true);		//底部按钮不随底栏(SetBottomBtnState)隐藏
+		}
 		if(!string.IsNullOrEmpty(spriteName)){
 			button.GetComponent<UISprite>().spriteName=spriteName;
 		}

@@ -56,6 +56,7 @@ public class HRXmlSoulSystem : HRXmlData {
 				data.Name=element.GetAttribute("Name");
 				data.ImageId=ReadInt(element,"ImageId");
 				data.AttriId=ReadInt(element,"AttriId");
+				data.AttriValue=ReadInt(element,"AttriValue");
 				mDicSoul[data.SoulId]=data;
 				mDicSoulExp[data.SoulId]=ReadInt(element,"Exp");
 				XmlRuleAttributeData attribute=new XmlRuleAttributeData();
@@ -135,6 +136,30 @@ public class HRXmlSoulSystem : HRXmlData {
 			return data;
 		}
 		return null;
+	}
+
+	//角色拥有的法则(实例id)的全部数据: 表里的名字、图片、属性, 加上等级与经验
+	public SoulSystemData GetRuleAttriDataByIdOnly(int idOnly){
+		SoulSystemData owned=HRLogicSoulSystem.GetInstance().GetSoulSystemDataById(idOnly);
+		SoulSystemData template;
+		if(owned==null || !mDicSoul.TryGetValue(owned.SoulId,out template)){
+			return null;
+		}
+		SoulSystemData data=new SoulSystemData();
+		data.Id=owned.Id;
+		data.SoulId=owned.SoulId;
+		data.Type=owned.Type;
+		data.Stars=owned.Stars;
+		data.Level=owned.Level;
+		data.ExpNow=owned.ExpNow;
+		data.AllExp=owned.AllExp;
+		data.Name=template.Name;
+		data.ImageId=template.ImageId;
+		data.AttriId=template.AttriId;
+		data.AttriValue=template.AttriValue*(owned.Level+1);
+		//满级时用最后一级的经验, 不为0
+		data.ExpTotal=GetCurrentLevelExp(owned.Type,System.Math.Min(owned.Level,MAXLEVEL-1),owned.Stars);
+		return data;
 	}
 
 	private static int LevelExpKey(int type,int stars){

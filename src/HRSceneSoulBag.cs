@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneSoulBag		***********************
+//法则背包
+
+public class HRSceneSoulBag : GTScene {
+
+}

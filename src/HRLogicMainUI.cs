@@ -130,18 +130,18 @@ public class HRLogicMainUI : GTLogic {
 	}
 
 	public void SetBottomBtnLeftState(bool show,bool enable,string spriteName,UIEventListener.VoidDelegate onClick){
-		SetButton("GroupBottom/BottomBtnLeft",show,spriteName,onClick);
-		GetNode("GroupBottom/BottomBtnLeft").GetComponent<BoxCollider>().enabled=enable;
+		SetButton("BottomBtnLeft",show,spriteName,onClick);
+		GetNode("BottomBtnLeft").GetComponent<BoxCollider>().enabled=enable;
 	}
 
 	public void SetBottomBtnRightState(bool show,bool enable,string spriteName,UIEventListener.VoidDelegate onClick){
-		SetButton("GroupBottom/BottomBtnRight",show,spriteName,onClick);
-		GetNode("GroupBottom/BottomBtnRight").GetComponent<BoxCollider>().enabled=enable;
+		SetButton("BottomBtnRight",show,spriteName,onClick);
+		GetNode("BottomBtnRight").GetComponent<BoxCollider>().enabled=enable;
 	}
 
 	public void SetBottomBtnCenterState(bool show,string text,UIEventListener.VoidDelegate onClick){
-		SetButton("GroupBottom/BottomBtnCenter",show,null,onClick);
-		PublicFunction.GetComponentByLocalPath<UILabel>(mPanelMainUI,"GroupBottom/BottomBtnCenter/Label").text=text;
+		SetButton("BottomBtnCenter",show,null,onClick);
+		PublicFunction.GetComponentByLocalPath<UILabel>(mPanelMainUI,"BottomBtnCenter/Label").text=text;
 	}
 
 	public void SetBtnInvitation(bool show,UIEventListener.VoidDelegate onClick){

@@ -56,14 +56,14 @@ public class GiftPackTests : GameTest
 		frame.SetTopButtonState(new List<LabButtonData> { new LabButtonData { BtnName = "Tab", BtnType = PUIImageButton.BTNTYPE.Downed, ClickCallback = go => clicks.Add(go.name) } });
 		frame.SetBottomBtnState(true);
 		frame.ShowPublicScene();
-		Assert.True(Click("HRLogicMainUI", "PanelMainUI/GroupBottom/BottomBtnCenter"));
+		Assert.True(Click("HRLogicMainUI", "PanelMainUI/BottomBtnCenter"));
 		Assert.True(Click("HRLogicMainUI", "PanelMainUI/GroupTop/BtnTop1"));
 		Assert.False(Click("HRLogicMainUI", "PanelMainUI/GroupTop/BtnTop2"));
 		Assert.Equal(new[] { "BottomBtnCenter", "BtnTop1" }, clicks);
-		Assert.Equal("OK", Text("HRLogicMainUI", "PanelMainUI/GroupBottom/BottomBtnCenter/Label"));
+		Assert.Equal("OK", Text("HRLogicMainUI", "PanelMainUI/BottomBtnCenter/Label"));
 
 		frame.SetBottomBtnCenterState(false, "", null);
-		Assert.False(Click("HRLogicMainUI", "PanelMainUI/GroupBottom/BottomBtnCenter"));
+		Assert.False(Click("HRLogicMainUI", "PanelMainUI/BottomBtnCenter"));
 
 		// a panel of the main UI takes the place of the previous one, a pop-up does not; the frame goes with the last
 		GTScene first = frame.MainShowScene(typeof(HRSceneLoading), ZalveFen.PANELTYPE.PanelBox, true);

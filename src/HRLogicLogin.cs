@@ -170,6 +170,7 @@ public class HRLogicLogin : GTLogic {
 			mAllowShowAdFlag=PublicFunction.GetIntFromDic(temp,"i")==1;
 			HRLogicNoviceGuide.GetInstance().SetListGuide(PublicFunction.GetListIntBySplitString(PublicFunction.GetStringFromDic(temp,"l"),'-'));
 			HRLogicBag.GetHRLogicBag().SendInitBag(string.Empty);
+			HRLogicGiftPack.GetInstance().SendInitOnlineReward(string.Empty);
 			PlayerPrefs.SetString("Account",mLoginAccount);
 			PlayerPrefs.SetString("Password",mLoginPassword);
 		}

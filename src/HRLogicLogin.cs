@@ -171,6 +171,7 @@ public class HRLogicLogin : GTLogic {
 			HRLogicNoviceGuide.GetInstance().SetListGuide(PublicFunction.GetListIntBySplitString(PublicFunction.GetStringFromDic(temp,"l"),'-'));
 			HRLogicBag.GetHRLogicBag().SendInitBag(string.Empty);
 			HRLogicSoulSystem.GetInstance().SendInitSoulSystem(string.Empty);
+			HRLogicGiftPack.GetInstance().SendInitOnlineReward(string.Empty);
 			PlayerPrefs.SetString("Account",mLoginAccount);
 			PlayerPrefs.SetString("Password",mLoginPassword);
 		}

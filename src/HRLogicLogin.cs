@@ -17,6 +17,7 @@ public class HRLogicLogin : GTLogic {
 	private string mLoginPassword;
 	private bool mLoginByOtherType;
 	private bool mAllowShowAdFlag;
+	private bool mAllowPaymentFlag;
 	private LOGINUPDATETYPE mCurrentUpdateType=LOGINUPDATETYPE.None;
 	private string mCurrentUpdateURL=string.Empty;
 	private Dictionary<int,Dictionary<string,string>> mDicServerList=new Dictionary<int,Dictionary<string,string>>();
@@ -168,6 +169,7 @@ public class HRLogicLogin : GTLogic {
 			HRServerManager.GetInstance().mSession=PublicFunction.GetStringFromDic(temp,"a");
 			HRLogicRole.GetInstance().SetMainRoleData(temp);
 			mAllowShowAdFlag=PublicFunction.GetIntFromDic(temp,"i")==1;
+			mAllowPaymentFlag=PublicFunction.GetIntFromDic(temp,"m")==1;
 			HRLogicNoviceGuide.GetInstance().SetListGuide(PublicFunction.GetListIntBySplitString(PublicFunction.GetStringFromDic(temp,"l"),'-'));
 			HRLogicBag.GetHRLogicBag().SendInitBag(string.Empty);
 			PlayerPrefs.SetString("Account",mLoginAccount);
@@ -187,6 +189,23 @@ public class HRLogicLogin : GTLogic {
 			PublicFunction.DecodeJson(resultData.JsonData,out mDicServerList);
 		}
 		NotificationCenter.DefaultCenter().PostNotification(this,mGetServerListFunction,resultData);
+	}
+
+	//****************************			充值			*************************************
+
+	//账号是否允许充值(登录回复)
+	public bool GetCurrentAccountAllowPaymentFlag(){
+		return mAllowPaymentFlag;
+	}
+
+	//设置文件: 测试(沙盒)支付
+	public bool GetCurrentGameTestMode(){
+		return HRServerManager.GetInstance().mGameTestMode;
+	}
+
+	//设置文件: 交给平台SDK的支付回调地址
+	public string GetPublicPayServerUrl(){
+		return HRServerManager.GetInstance().mPayServerUrl;
 	}
 
 	//****************************			数据表			*************************************

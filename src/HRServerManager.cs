@@ -13,6 +13,8 @@ public class HRServerManager : MonoBehaviour {
 	public string mServerUrl="http://127.0.0.1:8917/";
 	public bool mSetActiveCode=false;
 	public bool SwitchAntiAddiction=false;
+	public bool mGameTestMode=false;
+	public string mPayServerUrl="http://127.0.0.1:8917/pay";
 	public string mSession=string.Empty;
 
 	private Dictionary<string,string> mDicMessage=new Dictionary<string,string>();
@@ -91,6 +93,10 @@ public class HRServerManager : MonoBehaviour {
 				mSetActiveCode=pair[1]=="true";
 			}else if(pair[0]=="SwitchAntiAddiction"){
 				SwitchAntiAddiction=pair[1]=="true";
+			}else if(pair[0]=="GameTestMode"){
+				mGameTestMode=pair[1]=="true";
+			}else if(pair[0]=="PayServerUrl"){
+				mPayServerUrl=pair[1];
 			}
 		}
 	}

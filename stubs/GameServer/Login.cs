@@ -37,14 +37,14 @@ namespace GameServer
 			{
 				JsonNode start = Data("Login")["Role"];
 				role = new Role { RoleId = 10001 + mRoles.Count, Account = d["a"], Level = (int)start["Level"], Sex = (int)start["Sex"], Fight = (int)start["Fight"], VipLevel = (int)start["VipLevel"], VipExp = (int)start["VipExp"],
-					BagNum = (int)start["BagNum"], BagMax = (int)start["BagMax"], Guides = (string)start["Guides"] };
+					BagNum = (int)start["BagNum"], BagMax = (int)start["BagMax"], Guides = (string)start["Guides"], AllowPayment = (int)start["AllowPayment"] == 1 };
 				mRoles.Add(d["a"], role);
 			}
 			mSessions[role.RoleId.ToString()] = role;
 			return Reply(new JsonObject
 			{
 				["a"] = role.RoleId.ToString(), ["b"] = role.RoleId.ToString(), ["c"] = role.Account, ["d"] = role.Level.ToString(), ["e"] = role.Sex.ToString(),
-				["f"] = role.VipLevel.ToString(), ["g"] = role.VipExp.ToString(), ["h"] = role.Fight.ToString(), ["i"] = "0", ["l"] = role.Guides,
+				["f"] = role.VipLevel.ToString(), ["g"] = role.VipExp.ToString(), ["h"] = role.Fight.ToString(), ["i"] = "0", ["l"] = role.Guides, ["m"] = role.AllowPayment ? "1" : "0",
 			});
 		}
 

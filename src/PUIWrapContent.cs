@@ -48,6 +48,7 @@ public class PUIWrapContent : MonoBehaviour {
 
 	private void BuildList(){
 		if(transform.childCount==0){
+			mResetFlag=maxNum>0;//模板行还没放进来(HRSceneFriend在下一帧克隆), 下一帧再建
 			return;
 		}
 		GameObject template=transform.GetChild(0).gameObject;

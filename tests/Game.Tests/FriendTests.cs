@@ -109,7 +109,7 @@ public class FriendTests : GameTest
 		search.GetComponentByLocalPath<UIInput>("InputMessage").value = "Nobody";
 		ClickTab("Search/BtnSearch");
 		Assert.Empty(HRLogicFriend.GetInstance().GetListFriends2());
-		Assert.Equal("No players found", Text("HRSceneManager", "PanelWarming/LabelText"));
+		Assert.Equal("Nothing found", Text("HRSceneManager", "PanelWarming/LabelText"));
 
 		ClickTab("BtnFriend3");
 		Assert.False(search.activeSelf);

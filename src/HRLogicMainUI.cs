@@ -120,7 +120,7 @@ public class HRLogicMainUI : GTLogic {
 	}
 
 	public void SetBottomBtnState(bool show){
-		GetNode("GroupBottom").SetActive(show);
+		GetNode("GroupBottom/SpriteBottomBar").SetActive(show);
 	}
 
 	public void SetBottomTextState(string text){

@@ -414,6 +414,8 @@ public class HRSceneTeamEquip : GTScene
     /// </summary>
     private void RefreshData()
     {
+        mGeneralDataList.Clear(); mBookList.Clear(); mHorseList.Clear(); mUsedTreasureDataList.Clear();
+        mHelmetList.Clear(); mJewelryList.Clear(); mWeaponList.Clear(); mArmorList.Clear(); mUsedEquipmentDataList.Clear();
         Dictionary<int, MilitaryGeneralData> temp = new Dictionary<int, MilitaryGeneralData>();
         List<MilitaryGeneralData> miliList = HRLogicMilitaryGeneral.GetHRLogicMilitaryGeneral().GetGeneralsAreBattle(true);
         foreach (MilitaryGeneralData item in miliList)

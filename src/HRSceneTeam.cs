@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//**************************		HRSceneTeam		***********************
+//阵容界面
+
+public class HRSceneTeam : GTScene {
+
+}

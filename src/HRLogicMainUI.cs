@@ -122,7 +122,7 @@ public class HRLogicMainUI : GTLogic {
 	}
 
 	public void SetBottomBtnState(bool show){
-		GetNode("GroupBottom").SetActive(show);
+		GetNode("GroupBottom/SpriteBottomBar").SetActive(show);
 	}
 
 	public void SetBottomTextState(string text){

@@ -80,8 +80,12 @@ public class LoginTests : GameTest
 	[Fact]
 	public void ReplyBecomesResultDataAndRidingPushesArePostedUnderTheirNames()
 	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
 		HttpListener listener = new HttpListener();
-		listener.Prefixes.Add("http://127.0.0.1:18931/");
+		listener.Prefixes.Add(url);
 		listener.Start();
 		string form = null;
 		new Thread(() =>
@@ -92,7 +96,7 @@ public class LoginTests : GameTest
 			context.Response.OutputStream.Write(reply, 0, reply.Length);
 			context.Response.Close();
 		}).Start();
-		HRServerManager.GetInstance().mServerUrl = "http://127.0.0.1:18931/";
+		HRServerManager.GetInstance().mServerUrl = url;
 		HRServerManager.GetInstance().AddMessageToDic("G_GIFTPACK_UPDATE", "OnReply", true);
 		Receiver receiver = new GameObject("R").AddComponent<Receiver>();
 		NotificationCenter.DefaultCenter().AddObserver(receiver, "OnReply");
@@ -108,7 +112,7 @@ public class LoginTests : GameTest
 		PublicFunction.DecodeJson(receiver.mResults[1].JsonData, out push);
 		Assert.Equal("1", push["a"]);
 
-		HRServerManager.GetInstance().mServerUrl = "http://127.0.0.1:9/";
+		HRServerManager.GetInstance().mServerUrl = url;
 		NotificationCenter.DefaultCenter().PostNotification(receiver, "SendPhpMessage", new MessageData(SERVERMESSAGE.G_GIFTPACK_DJ_INIT, "OnReply", "{}", false));
 		RunUntil(() => receiver.mResults.Count == 3);
 		Assert.Equal(-100, receiver.mResults[2].Result);

@@ -38,10 +38,6 @@ public class HRLogicDailyTasks : GTLogic {
 		mIntegration=integration;
 	}
 
-	public int GetIntegration(){
-		return mIntegration;
-	}
-
 	public void SendInitDailyTasks(string returnFunction){
 		mInitDailyTasksFunction=returnFunction;
 		Dictionary<string,string> dic=new Dictionary<string,string>();

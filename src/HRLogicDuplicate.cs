@@ -24,8 +24,4 @@ public class HRLogicDuplicate : GTLogic {
 	public void SetCurrentbackType(BACKCOMBATTYPE type){
 		mCurrentbackType=type;
 	}
-
-	public BACKCOMBATTYPE GetCurrentbackType(){
-		return mCurrentbackType;
-	}
 }

@@ -24,10 +24,6 @@ public class HRLogicEquipment : GTLogic {
 		mEquipmentType1=type;
 	}
 
-	public int GetEquipmentType1(){
-		return mEquipmentType1;
-	}
-
 	//装备界面上次选中的阵容位置, 0 = 没有
 	public void setRootNum(int location){
 		mRootNum=location;

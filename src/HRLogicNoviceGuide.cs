@@ -8,7 +8,6 @@ public class HRLogicNoviceGuide : GTLogic {
 
 	private static HRLogicNoviceGuide mInstance;
 	private int mCurrentGuideId;
-	private Transform mGuideTarget;
 	private List<int> mListGuide=new List<int>();
 
 	public static HRLogicNoviceGuide GetInstance(){
@@ -29,7 +28,6 @@ public class HRLogicNoviceGuide : GTLogic {
 		}
 		if(target!=null){
 			mCurrentGuideId=guideId;
-			mGuideTarget=target;
 			Debug.Log(string.Format("ShowNoviceGuide={0}/Target={1}",guideId,target.name));
 		}
 		return true;
@@ -41,7 +39,6 @@ public class HRLogicNoviceGuide : GTLogic {
 		}
 		mListGuide.Remove(mCurrentGuideId);
 		mCurrentGuideId=0;
-		mGuideTarget=null;
 		return true;
 	}
 

@@ -39,10 +39,6 @@ public class HRLogicSoulSystem : GTLogic {
 		mOpenSoulInfoWay=way;
 	}
 
-	public OPENSOULINFOWAY GetOpenSoulInfoWay(){
-		return mOpenSoulInfoWay;
-	}
-
 	//角色的所有法则, 每次一个新列表; sortByStars: 星级高的在前
 	public List<SoulSystemData> GetAllListSoulSystemData(bool sortByStars){
 		List<SoulSystemData> list=new List<SoulSystemData>(mListSoulSystemData);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //**************************		HRSceneTaskRward		***********************
-//每日任务的积分宝箱奖励(宝箱由HRLogicDailyTasks.GetIntegration给出)
+//每日任务的积分宝箱奖励
 
 public class HRSceneTaskRward : GTScene {
 

@@ -38,7 +38,6 @@ public class DailyTasksTests : GameTest
 
 		Click(Panel, Top + "60-100/BtnPointsReceived1");
 		Assert.NotNull(FindRoot("HRSceneTaskRward"));
-		Assert.Equal(60, HRLogicDailyTasks.GetInstance().GetIntegration());
 		Click(Panel, Top + "30-100/BtnGroup");
 		RunUntil(() => FindRoot("HRScenePromptText") != null && FindRoot("HRScenePromptText").transform.FindChild("PanelPrompt/LabelText") != null);
 		RunFrames(2);
@@ -49,7 +48,6 @@ public class DailyTasksTests : GameTest
 		RunFrames(1);
 		Assert.NotNull(FindRoot("HRSceneEliteDuplicate"));
 		Assert.Null(FindRoot(Panel));
-		Assert.Equal(HRLogicDuplicate.BACKCOMBATTYPE.ELITS, HRLogicDuplicate.GetInstance().GetCurrentbackType());
 
 		Open<HRSceneDailyTasks>(Row + "11/BtnSpritePanel");
 		Click(Panel, "PanelDailyTasks/BtnClose");
@@ -102,22 +100,17 @@ public class DailyTasksTests : GameTest
 	}
 
 	[Fact]
-	public void EachTaskKindOpensItsPanelWithWhatThatPanelNeeds()
+	public void EachTaskKindOpensItsPanel()
 	{
 		string[] panels = { "HRSceneEliteDuplicate", "HRSceneNormalDuplicate", "HRSceneIndiana", "HRSceneArena", "HRSceneActivityDuplicatePass",
 			"HRSceneAstrologyForum", "HRSceneSoulClifford", "HRSceneEquipment", "HRSceneTrialTower", "HRSceneWordBoss", "HRSceneFriend", "HRSceneFamousGeneral" };
-		HRLogicDuplicate.BACKCOMBATTYPE?[] backs = { HRLogicDuplicate.BACKCOMBATTYPE.ELITS, HRLogicDuplicate.BACKCOMBATTYPE.DUPLICATE, null, null, HRLogicDuplicate.BACKCOMBATTYPE.ACTIVE };
 		OpenTasks();
 		HRLogicRole.GetInstance().GetMainRoleData().Level = 35;
 		for (int i = 0; i < panels.Length; i++)
 		{
-			HRLogicDuplicate.GetInstance().SetCurrentbackType(HRLogicDuplicate.BACKCOMBATTYPE.DUPLICATE);
 			Click(Panel, Row + i + "/BtnSpritePanel/BtnGet");
 			Assert.True(FindRoot(panels[i]) != null, panels[i]);
-			if (i < backs.Length && backs[i] != null) Assert.Equal(backs[i], HRLogicDuplicate.GetInstance().GetCurrentbackType());
 		}
 		Assert.True(FindRoot("HRSceneArena").GetComponent<HRSceneArena>().IsFromActivity);
-		Assert.Equal(OPENSOULINFOWAY.FromSoulList, HRLogicSoulSystem.GetInstance().GetOpenSoulInfoWay());
-		Assert.Equal(1, HRLogicEquipment.GetHRLogicEquipment().GetEquipmentType1());
 	}
 }

@@ -54,7 +54,7 @@ public static class Program
 		}
 	}
 
-	private static void Execute(string line)
+	public static void Execute(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
@@ -63,6 +63,9 @@ public static class Program
 			case "click":
 				GameObject node = FindNode(words.ElementAtOrDefault(1));
 				if (node == null || !UICamera.Click(node)) Console.WriteLine("cannot click " + words.ElementAtOrDefault(1));
+				break;
+			case "drag":
+				if (!UICamera.Drag(FindNode(words.ElementAtOrDefault(1)))) Console.WriteLine("cannot drag " + words.ElementAtOrDefault(1));
 				break;
 			case "type":
 				GameObject input = FindNode(words.ElementAtOrDefault(1));
@@ -83,7 +86,7 @@ public static class Program
 				Open(words);
 				break;
 			default:
-				Console.WriteLine("commands: click PATH, type PATH TEXT, key KEY, wait SECONDS, show, open SCENE [field=value ...], quit");
+				Console.WriteLine("commands: click PATH, drag PATH, type PATH TEXT, key KEY, wait SECONDS, show, open SCENE [field=value ...], quit");
 				break;
 		}
 	}
@@ -134,17 +137,22 @@ public static class Program
 		if (input != null) text.Append(" input=\"").Append(input.value).Append('"');
 		else if (label != null && label.enabled) text.Append(" \"").Append(label.text).Append('"');
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(" sprite=").Append(sprite.spriteName);
+		if (sprite != null && sprite.enabled && sprite.color != Color.white) text.Append(" colour=").Append(sprite.color);
 		UITexture texture = node.GetComponent<UITexture>();
 		if (texture != null && texture.mainTexture != null) text.Append(" texture=").Append(texture.mainTexture.name);
 		if (button != null && button.enabled) text.Append(" [button]");
+		UICenterOnChild center = node.parent == null ? null : node.parent.GetComponent<UICenterOnChild>();
+		if (center != null && center.centeredObject == node.gameObject) text.Append(" centred");
 		if (node.localPosition.x != 0 || node.localPosition.y != 0) text.Append(" at ").Append(node.localPosition);
 		text.AppendLine();
 		foreach (Transform child in node) ShowNode(child, depth + 1, text);
 	}
 
-	// open SCENE [field=value ...]: Class.Member=value is set before the panel opens, field=value on the panel
+	// open SCENE [field=value ...]: Class.Member=value is set before the panel opens, field=value on the panel; only once the
+	// game's own login has logged a role in
 	private static void Open(string[] words)
 	{
+		if (HRLogicRole.GetInstance().GetMainRoleData().RoleId == 0) { Console.WriteLine("no role is logged in"); return; }
 		Type type = typeof(GTScene).Assembly.GetType(words.ElementAtOrDefault(1) ?? "");
 		if (type == null) { Console.WriteLine("no scene " + words.ElementAtOrDefault(1)); return; }
 		foreach (string pair in words.Skip(2).Where(p => p.Split('=')[0].Contains('.')))
@@ -163,7 +171,7 @@ public static class Program
 
 	private static void SetMember(Type type, object target, string name, string value)
 	{
-		const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+		const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 		FieldInfo field = type.GetField(name, flags);
 		PropertyInfo property = type.GetProperty(name, flags);
 		// a getter GetX is set through its setter SetX

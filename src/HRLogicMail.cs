@@ -15,6 +15,7 @@ public class HRLogicMail : GTLogic {
 
 	private List<LogicMailData> mListMailData=new List<LogicMailData>();
 	private string mGetMailInitFunction;
+	private int mGetMailInitLastAmount;
 
 	public static HRLogicMail GetInstance(){
 		if(mInstance==null){
@@ -44,9 +45,7 @@ public class HRLogicMail : GTLogic {
 			HRLogicMainUI.GetInstance().SetBottomBtnState(true);
 			HRLogicMainUI.GetInstance().ShowPublicScene();
 		}
-		if(lastAmount==0){
-			mListMailData.Clear();
-		}
+		mGetMailInitLastAmount=lastAmount;
 		Dictionary<string,string> dic=new Dictionary<string,string>();
 		dic.Add("a",HRLogicRole.GetInstance().GetMainRoleData().RoleId.ToString());
 		dic.Add("b",type.ToString());
@@ -58,6 +57,9 @@ public class HRLogicMail : GTLogic {
 
 	private void ProcessGetMailInitData(Notification ev){
 		ResultData resultData=(ResultData)ev.data;
+		if(mGetMailInitLastAmount==0){
+			mListMailData.Clear();
+		}
 		if(resultData.Result==0){
 			Dictionary<int,Dictionary<string,string>> rows;
 			PublicFunction.DecodeJson(resultData.JsonData,out rows);

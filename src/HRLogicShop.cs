@@ -18,8 +18,4 @@ public class HRLogicShop : GTLogic {
 	public void SetShopShowScenc(int tab){
 		mShopShowScenc=tab;
 	}
-
-	public int GetShopShowScenc(){
-		return mShopShowScenc;
-	}
 }

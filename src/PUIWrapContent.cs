@@ -56,6 +56,11 @@ public class PUIWrapContent : MonoBehaviour {
 			GameObject item=Instantiate(template) as GameObject;
 			item.transform.parent=transform;
 			item.transform.localScale=Vector3.one;
+			//Instantiate不复制委托: 模板上的按下回调(拖动结束)交给新行
+			BoxCollider[] from=template.GetComponentsInChildren<BoxCollider>(true),to=item.GetComponentsInChildren<BoxCollider>(true);
+			for(int i=0;i<from.Length && i<to.Length;i++){
+				UIEventListener.Get(to[i].gameObject).onPress=UIEventListener.Get(from[i].gameObject).onPress;
+			}
 		}
 		for(int i=0;i<transform.childCount;i++){
 			GameObject item=transform.GetChild(i).gameObject;

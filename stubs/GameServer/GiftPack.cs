@@ -50,11 +50,17 @@ namespace GameServer
 			role.MonthCardDays = days == null ? 0 : (int)days;
 		}
 
+		// days left on the role's month card, 0 when it has none (or it expired)
+		private int MonthCardRestDays(Role role)
+		{
+			StartGiftPack(role);
+			return Math.Max(0, role.MonthCardDays - (DateTime.Today - role.GiftStart.Date).Days);
+		}
+
 		// 1 claimed today, 2 claimable, 3 no card (or expired)
 		private int MonthCardState(Role role)
 		{
-			StartGiftPack(role);
-			if ((DateTime.Today - role.GiftStart.Date).Days >= role.MonthCardDays) return 3;
+			if (MonthCardRestDays(role) == 0) return 3;
 			return role.MonthCardTaken.Date == DateTime.Today ? 1 : 2;
 		}
 

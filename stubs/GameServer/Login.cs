@@ -36,8 +36,9 @@ namespace GameServer
 			if (!mRoles.TryGetValue(d["a"], out role))
 			{
 				JsonNode start = Data("Login")["Role"];
-				role = new Role { RoleId = 10001 + mRoles.Count, Account = d["a"], Level = (int)start["Level"], Sex = (int)start["Sex"], Fight = (int)start["Fight"], VipLevel = (int)start["VipLevel"], VipExp = (int)start["VipExp"],
+				role = new Role { RoleId = 10001 + mRoles.Count, Account = d["a"], Level = (int)start["Level"], Sex = (int)start["Sex"], Fight = (int)start["Fight"], VipExp = (int)start["VipExp"],
 					BagNum = (int)start["BagNum"], BagMax = (int)start["BagMax"], Guides = (string)start["Guides"], AllowPayment = (int)start["AllowPayment"] == 1 };
+				role.VipLevel = VipLevelOf(Data("Vip"), role.VipExp);
 				mRoles.Add(d["a"], role);
 			}
 			mSessions[role.RoleId.ToString()] = role;

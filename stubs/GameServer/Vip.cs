@@ -1,5 +1,6 @@
 // Game server stand-in: VIP and recharge. Data/Vip.json: the exp needed for each VIP level (as in HRXmlVip.xml) and the
-// recharge packages. The VIP level is computed from the role's VIP exp. A purchase only creates an order: gold and VIP exp
+// recharge packages; the month-card package ("MonthCard") is offered to a role holding a month card as held (state: minus
+// the days left). The VIP level is computed from the role's VIP exp. A purchase only creates an order: gold and VIP exp
 // come when a payment platform confirms the order, and the stand-in has none, so every order stays unpaid. It is no store
 // either and issues no receipts, so it refuses every receipt handed in.
 using System.Collections.Generic;
@@ -33,7 +34,7 @@ namespace GameServer
 			foreach (JsonNode p in vip["Packages"].AsArray())
 			{
 				rows.Add(new JsonObject { ["a"] = p["Icon"].ToString(), ["b"] = (string)p["Name"], ["c"] = (string)p["Description"], ["d"] = (string)p["Money"],
-					["e"] = p["State"].ToString(), ["f"] = p["Gold"].ToString(), ["g"] = (string)p["Type"] });
+					["e"] = p["MonthCard"] != null && MonthCardRestDays(role) > 0 ? (-MonthCardRestDays(role)).ToString() : p["State"].ToString(), ["f"] = p["Gold"].ToString(), ["g"] = (string)p["Type"] });
 			}
 			return Reply(new JsonObject { ["a"] = role.VipLevel.ToString(), ["b"] = role.VipExp.ToString(), ["c"] = rows });
 		}

@@ -92,4 +92,17 @@ public static class UICamera {
 		if (l != null && l.onClick != null) l.onClick(go);
 		return true;
 	}
+
+	// a swipe that ends on the node: the UICenterOnChild above it centres on its child that holds the node, then a press and a release
+	public static bool Drag(GameObject go) {
+		if (go == null || !go.activeInHierarchy) return false;
+		for (Transform t = go.transform; t.parent != null; t = t.parent) {
+			UICenterOnChild center = t.parent.GetComponent<UICenterOnChild>();
+			if (center != null) { center.CenterOn(t); break; }
+		}
+		UIEventListener l = go.GetComponent<UIEventListener>();
+		if (l != null && l.onPress != null) l.onPress(go, true);
+		if (l != null && l.onPress != null) l.onPress(go, false);
+		return true;
+	}
 }

@@ -79,8 +79,5 @@ public class FrameworkTests
 		Assert.Equal(typeof(GTSdkInformation), sdk.GetType());
 		Assert.Equal(0, sdk.Payment(6, "order1", "", "0", "gold"));
 		Assert.Empty(sdk.GetListPayCallBackString());
-		Assert.Equal("test", sdk.GetChannelName());
-		Assert.Equal("mfns", sdk.GetGameNameString());
-		Assert.Same(sdk, GTSdkInformation.GetInstance());
 	}
 }

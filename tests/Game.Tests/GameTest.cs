@@ -96,6 +96,17 @@ public abstract class GameTest : IDisposable
 		return FindRoot(root).GetComponentByLocalPath<UILabel>(path).text;
 	}
 
+	// a command typed into the host: what it prints
+	protected static string Host(string line)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		Program.Execute(line);
+		Console.SetOut(console);
+		return output.ToString().Trim();
+	}
+
 	protected static GameObject FindRoot(string name)
 	{
 		return EngineLoop.GetRootObjects().Find(go => go.name == name);

@@ -33,7 +33,6 @@ public class GiftPackTests : GameTest
 		Assert.Equal("label_138_2", FindRoot("HRSceneRankGift").GetComponentByLocalPath<UISprite>(Row + "0/BtnSpritePanel/SepritGet").spriteName);
 		Assert.False(Click("HRSceneRankGift", Row + "0/BtnSpritePanel"));
 
-		List<int> results = new List<int>();
 		HRLogicGiftPack.GetInstance().SendLevelGiftGet("ReturnGetRankGift", 10);
 		RunUntilIdle();
 		HRLogicGiftPack.GetInstance().SendLevelGiftGet("ReturnGetRankGift", 20);

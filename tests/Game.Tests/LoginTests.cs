@@ -67,7 +67,11 @@ public class LoginTests : GameTest
 		Assert.Equal(0, EngineLoop.PendingRequests);
 
 		Input("HRSceneLoginActiveCode", "PanelActiveCode/InputCode").value = "ABCD-1234";
-		for (int i = 0; i < 4; i++)
+		UICamera.Click(enter);
+		RunUntilIdle();
+		Assert.Equal("no role is logged in", Host("open HRSceneAccountLogin"));
+		Assert.Null(FindRoot("HRSceneAccountLogin"));
+		for (int i = 1; i < 4; i++)
 		{
 			Assert.False(EngineLoop.IsQuitting);
 			UICamera.Click(enter);

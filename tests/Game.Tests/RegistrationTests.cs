@@ -46,6 +46,7 @@ public class RegistrationTests : GameTest
 	[Fact]
 	public void TodaysSignInIsClaimedOnceAndTheMealAndMonthCardRowsOnce()
 	{
+		SetData("GiftPack.json", "\"MonthCards\": {}", "\"MonthCards\": { \"alice\": 30 }");
 		Login("alice");
 		OpenRegistration();
 		Assert.Equal("Sign-in day 1", Text("HRSceneRegistration", Row + "3/BtnSpritePanel/LabelName"));
@@ -73,7 +74,7 @@ public class RegistrationTests : GameTest
 	[Fact]
 	public void VipWelfareIsClaimedOnceAndARoleWithoutMonthCardGetsTheTips()
 	{
-		SetData("Login.json", "\"VipLevel\": 0", "\"VipLevel\": 2");
+		SetData("Login.json", "\"VipExp\": 0", "\"VipExp\": 100");
 		Login("bob");
 		OpenRegistration();
 		Assert.Equal("label_138_1", Sprite("HRSceneRegistration", Row + "0/BtnSpritePanel/SepritGet"));

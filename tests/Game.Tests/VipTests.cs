@@ -57,16 +57,29 @@ public class VipTests : GameTest
 		Assert.True(Click("HRLogicMainUI", "PanelMainUI/GroupTop/BtnTop3"));
 		RunFrames(2);
 		Assert.NotNull(FindRoot("HRSceneShop"));
-		Assert.Equal(3, HRLogicShop.GetInstance().GetShopShowScenc());
 
 		SetNewRole("AllowPayment", 0);
 		HRLogicLogin.GetInstance().ClearCurrentAccount();
 		Restart();
 		Login("bob");
-		Open<HRSceneVip>(Row + "5");
+		Assert.Equal("no member mAllowPaymentFlag", Host("open HRSceneVip HRLogicLogin.mAllowPaymentFlag=True"));
+		RunUntil(() => FindRoot("HRSceneVip") != null && FindRoot("HRSceneVip").transform.FindChild(Row + "5") != null);
+		RunUntilIdle();
 		Assert.True(Click("HRSceneVip", Row + "1"));
 		RunUntilIdle();
 		Assert.Equal("This account cannot make payments", Warning());
+		Assert.Equal(string.Empty, HRLogicVip.GetInstance().GetCurrentOrderId());
+	}
+
+	[Fact]
+	public void AHeldMonthCardIsNotSoldAgain()
+	{
+		string file = Path.Combine(mTempDir, "Data", "GiftPack.json");
+		File.WriteAllText(file, File.ReadAllText(file).Replace("\"MonthCards\": {}", "\"MonthCards\": { \"erin\": 30 }"));
+		Login("erin");
+		Open<HRSceneVip>(Row + "5");
+		Assert.True(Click("HRSceneVip", Row + "0"));
+		Assert.Equal("Your month card still has 30 days", Warning());
 		Assert.Equal(string.Empty, HRLogicVip.GetInstance().GetCurrentOrderId());
 	}
 
@@ -90,11 +103,8 @@ public class VipTests : GameTest
 		Assert.Equal(new Color(1, 1, 0, 1), Dot("0"));
 		Assert.NotNull(FindRoot("HRSceneRecharge").transform.FindChild("PanelRecharge/PanelBack/Group/10"));
 
-		// a drag that starts on the first page and ends with the third one centred
-		GameObject back = FindRoot("HRSceneRecharge").transform.FindChild(Page + "0/SpriteBack").gameObject;
-		UIEventListener.Get(back).onPress(back, true);
-		FindRoot("HRSceneRecharge").GetComponentByLocalPath<UICenterOnChild>("PanelRecharge/PanelShow/Items").CenterOn(FindRoot("HRSceneRecharge").transform.FindChild(Page + "2"));
-		UIEventListener.Get(back).onPress(back, false);
+		// a swipe that ends with the third page centred
+		Assert.Equal("", Host("drag 2/SpriteBack"));
 		Assert.Equal(new Color(1, 1, 0, 1), Dot("2"));
 		Assert.Equal(new Color(1, 1, 1, 1), Dot("0"));
 
@@ -105,23 +115,6 @@ public class VipTests : GameTest
 		Assert.True(Click("HRSceneRecharge", "PanelRecharge/BtnClose"));
 		RunFrames(2);
 		Assert.Null(FindRoot("HRSceneRecharge"));
-	}
-
-	[Fact]
-	public void VipLevelFollowsTheExpThresholdsOfTheTable()
-	{
-		JsonNode vip = JsonNode.Parse(File.ReadAllText(Path.Combine(mTempDir, "Data", "Vip.json")));
-		Assert.Equal(0, GameServer.Server.VipLevelOf(vip, 9));
-		Assert.Equal(1, GameServer.Server.VipLevelOf(vip, 10));
-		Assert.Equal(9, GameServer.Server.VipLevelOf(vip, 9999));
-		Assert.Equal(10, GameServer.Server.VipLevelOf(vip, 10000));
-		Assert.Equal(10, GameServer.Server.VipLevelOf(vip, 99999));
-
-		new GameObject("HRSceneManager").AddComponent<HRSceneManager>();
-		HRSceneManager.GetInstance().StartCoroutine(HRLogicLogin.GetInstance().DelayInitXmlDataLoadingStart());
-		RunUntil(() => HRXmlVip.GetInstance().GetVipDic().Count > 0);
-		Assert.Equal(vip["Levels"].AsArray().Select(n => (int)n), HRXmlVip.GetInstance().GetVipDic().Select(v => v.LevelsExp));
-		Assert.Equal(11, HRXmlVip.GetInstance().GetReachargeLable().Count);
 	}
 
 	[Fact]

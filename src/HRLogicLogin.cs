@@ -180,6 +180,10 @@ public class HRLogicLogin : GTLogic {
 		NotificationCenter.DefaultCenter().PostNotification(this,mAccountLoginFunction,resultData);
 	}
 
+	public Dictionary<int,Dictionary<string,string>> GetServerListAllData(){
+		return mDicServerList;
+	}
+
 	public void SendGetServerListAllData(string returnFunction){
 		mGetServerListFunction=returnFunction;
 		SendLoginMessage(SERVERMESSAGE.G_LOGIN_SERVERLIST,"ProcessGetServerListAllData",new Dictionary<string,string>());

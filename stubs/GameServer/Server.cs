@@ -107,7 +107,7 @@ namespace GameServer
 
 		private string ResourcePath(string name)
 		{
-			return Path.Combine(mDataDir, "Resource", Path.GetFileName(Uri.UnescapeDataString(name)));
+			return Path.Combine(mDataDir, "Resource", Path.GetFileName(HttpUtility.UrlDecode(name)));
 		}
 
 		private JsonArray ListResources()

@@ -45,6 +45,7 @@ public class LoginTests : GameTest
 		Assert.Equal("alice", HRLogicLogin.GetInstance().GetCurrentAccount());
 		Assert.Equal(15, HRLogicRole.GetInstance().GetMainRoleData().Level);
 		Assert.True(HRLogicRole.GetInstance().GetMainRoleData().RoleId > 0);
+		AssertServerRows();
 
 		Restart();
 		Start();
@@ -52,6 +53,16 @@ public class LoginTests : GameTest
 		RunUntilIdle();
 		Assert.Null(FindRoot("HRSceneAccountLogin"));
 		Assert.Equal("alice", HRLogicRole.GetInstance().GetMainRoleData().Name);
+		AssertServerRows();
+	}
+
+	// HRSceneLoginMain: one row per server of Login.json, its name and state
+	private static void AssertServerRows()
+	{
+		RunUntil(() => FindRoot("HRSceneLoginMain").transform.FindChild("PanelLoginMain/Items/1") != null);
+		Assert.Equal(2, FindRoot("HRSceneLoginMain").transform.FindChild("PanelLoginMain/Items").childCount);
+		Assert.Equal("S2 Dusk", Text("HRSceneLoginMain", "PanelLoginMain/Items/1/LabelName"));
+		Assert.Equal("1", Text("HRSceneLoginMain", "PanelLoginMain/Items/1/LabelState"));
 	}
 
 	[Fact]

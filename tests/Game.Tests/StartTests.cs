@@ -16,13 +16,13 @@ public class StartTests : GameTest
 	public void PromptShowsSizeAndEnterDownloadsMissingFiles()
 	{
 		File.WriteAllBytes(Path.Combine(mTempDir, "Data", "Resource", "a.bin"), new byte[1024 * 1024]);
-		File.WriteAllBytes(Path.Combine(mTempDir, "Data", "Resource", "b.bin"), new byte[512 * 1024]);
+		File.WriteAllBytes(Path.Combine(mTempDir, "Data", "Resource", "b c.bin"), new byte[512 * 1024]);
 		GameObject prompt = StartGameUntilPrompt();
 		Assert.Equal("1.5", PublicFunction.GetComponentByLocalPath<UILabel>(prompt, "PanelLoadPrompt/LabelSize").text);
 
 		Assert.True(UICamera.Click(prompt.transform.FindChild("PanelLoadPrompt/BtnEnter").gameObject));
 		string external = ABResource.GetExternalAssetPath();
-		RunUntil(() => File.Exists(external + "/b.bin") && new FileInfo(external + "/b.bin").Length == 512 * 1024 && EngineLoop.PendingRequests == 0);
+		RunUntil(() => File.Exists(external + "/b c.bin") && new FileInfo(external + "/b c.bin").Length == 512 * 1024 && EngineLoop.PendingRequests == 0);
 		Assert.Equal(1024 * 1024, new FileInfo(external + "/a.bin").Length);
 		Assert.Null(FindRoot("HRSceneLoadPrompt"));
 

@@ -17,7 +17,7 @@ public class HRLogicMilitaryGeneral : GTLogic {
 		return mInstance;
 	}
 
-	//isBattle: 只要上阵的; 名字/品质/图标/羁绊取自武将表, 主角(不在表中)取主角名
+	//isBattle: 只要上阵的; 名字/品质/图标/羁绊取自武将表, 主角(99996起, 表中无羁绊)取主角名
 	public List<MilitaryGeneralData> GetGeneralsAreBattle(bool isBattle){
 		List<MilitaryGeneralData> list=new List<MilitaryGeneralData>();
 		foreach(MilitaryGeneralData data in mListGeneralData){
@@ -25,7 +25,7 @@ public class HRLogicMilitaryGeneral : GTLogic {
 				continue;
 			}
 			MilitaryGeneralData table=HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(data.GeneralId);
-			if(table!=null){
+			if(table!=null && data.GeneralId<99996){
 				data.Name=table.Name;
 				data.Quality=table.Quality;
 				data.IconImageID=table.IconImageID;

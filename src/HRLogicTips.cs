@@ -41,12 +41,15 @@ public class HRLogicTips : GTLogic {
 		return props==null?0:props.ImageID;
 	}
 
+	//id: 玩家自己的武将/装备/宝物的实例id; 名字取自表(主角取主角名)
 	public void OpenTips(MAINUITYPE from,int id,TIPSTYPE type){
 		string name=id.ToString();
-		if(type==TIPSTYPE.Generals && HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(id)!=null){
-			name=HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(id).Name;
-		}else if(type!=TIPSTYPE.Generals && HRXmlEquipment.GetInstance().GetEquipmentDataforID(id)!=null){
-			name=HRXmlEquipment.GetInstance().GetEquipmentDataforID(id).EquipName;
+		if(type==TIPSTYPE.Generals){
+			name=HRLogicMilitaryGeneral.GetHRLogicMilitaryGeneral().GetGeneralsAreBattle(false).Find(delegate(MilitaryGeneralData data){ return data.Id==id; }).Name;
+		}else if(type==TIPSTYPE.Equipment){
+			name=HRLogicEquipment.GetHRLogicEquipment().GetListEquipmentData(1,1).Find(delegate(EquipmentData data){ return data.EquipID==id; }).EquipName;
+		}else if(type==TIPSTYPE.Treasure){
+			name=HRXmlEquipment.GetInstance().GetEquipmentDataforID(HRLogicBag.GetHRLogicBag().GetListBag2Data().Find(delegate(BagData data){ return data.Id==id; }).GoodsId).EquipName;
 		}
 		HRSceneManager.GetInstance().ShowScenePromptText(string.Format("{0}: {1}",type,name),string.Empty);
 	}

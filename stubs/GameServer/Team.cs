@@ -88,7 +88,7 @@ namespace GameServer
 			item.Wearer = general.Id;
 		}
 
-		// a: slot, b: treasure id; the treasure may come from another slot
+		// a: slot, b: treasure id; a treasure worn in the line-up is refused, as one-key equip refuses worn equipment
 		private string G_ARRAY_TREASURECHANGE(Role role, Dictionary<string, string> d)
 		{
 			if (role == null) return Reply(null, 1, "Not logged in");
@@ -98,7 +98,7 @@ namespace GameServer
 			int.TryParse(d.GetValueOrDefault("a"), out slot);
 			int.TryParse(d.GetValueOrDefault("b"), out id);
 			TeamItem treasure = role.TeamItems.Find(i => i.Id == id && i.Place >= 5);
-			if (slot < 1 || slot > lineUp.Count || treasure == null) return Reply(null, -1, "This treasure cannot be put on");
+			if (slot < 1 || slot > lineUp.Count || treasure == null || SlotOf(lineUp, treasure.Wearer) != 0) return Reply(null, -1, "This treasure cannot be put on");
 			PutOn(role, lineUp[slot - 1], treasure);
 			return Reply(new JsonObject { ["a"] = slot.ToString(), ["b"] = id.ToString() }, 0, "Treasure put on");
 		}

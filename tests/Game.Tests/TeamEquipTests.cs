@@ -113,6 +113,32 @@ public class TeamEquipTests : GameTest
 	}
 
 	[Fact]
+	public void ThePickerPutsAFreeItemOnAndTheServerRefusesOneAnotherGeneralWears()
+	{
+		Login("alice");
+		OpenTeamEquip();
+		Click(Panel, Avatars + "2");
+		RunFrames(2);
+		Click(Panel, "PanelTeamEquip/GroupButtons/Jewelry/BtnEquipment");
+		RunUntil(() => FindRoot("HRSceneSelectEquip")?.transform.FindChild("PanelSelectEquip/Items/2") != null);
+		Assert.Equal(new[] { "Jade Pendant|Lv.2|Guan Yu", "Phoenix Amulet|Lv.1|Zhang Fei", "Silver Ring|Lv.1|" }, new[] { "0", "1", "2" }.Select(i =>
+			string.Join("|", new[] { "LabelName", "LabelLevel", "LabelWearer" }.Select(l => Text("HRSceneSelectEquip", "PanelSelectEquip/Items/" + i + "/BtnSelect/" + l)))));
+		Click("HRSceneSelectEquip", "PanelSelectEquip/Items/0/BtnSelect");
+		RunUntilIdle();
+		Assert.Equal("This equipment cannot be put on", Text("HRSceneManager", "PanelWarming/LabelText"));
+
+		Click("HRSceneSelectEquip", "PanelSelectEquip/Items/2/BtnSelect");
+		RunUntil(() => FindRoot(Panel)?.transform.FindChild("PanelTeamEquip/GroupButtons") != null);
+		RunUntilIdle();
+		Assert.Equal("Silver Ring", Slot("Jewelry"));
+		Assert.Null(FindRoot("HRSceneSelectEquip"));
+		Click(Panel, "PanelTeamEquip/GroupButtons/Jewelry/BtnEquipment");
+		RunUntil(() => FindRoot("HRScenePromptText")?.transform.FindChild("PanelPrompt/LabelText") != null);
+		RunFrames(2);
+		Assert.Equal("Equipment: Silver Ring", Text("HRScenePromptText", "PanelPrompt/LabelText"));
+	}
+
+	[Fact]
 	public void TheBestItemIsOfHigherQualityThenLevelAndASlotHoldsOneItem()
 	{
 		EditData("Team", team => team["Equipment"] = JsonNode.Parse("[{\"Id\":1,\"GoodsId\":20002,\"Place\":1,\"Lv\":1,\"Wearer\":0},"
@@ -161,5 +187,8 @@ public class TeamEquipTests : GameTest
 		Assert.Equal(green, sworn.color);
 		Assert.Equal("Lord and Minister", Text(Panel, Labels + "LabelFetters2"));
 		Assert.Equal(grey, FindRoot(Panel).GetComponentByLocalPath<UILabel>(Labels + "LabelFetters2").color);
+		Click(Panel, Avatars + "1");
+		RunFrames(2);
+		Assert.Equal("", Text(Panel, Labels + "LabelFetters1"));
 	}
 }

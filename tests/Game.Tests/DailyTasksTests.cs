@@ -10,11 +10,26 @@ public class DailyTasksTests : GameTest
 	private const string Panel = "HRSceneDailyTasks";
 	private const string Row = "PanelDailyTasks/PanelList/Items/";
 	private const string Top = "PanelDailyTasks/PanelBack/AchorTop/";
+	private const string Box = "HRSceneTaskRward";
+	private const string Goods = "PanelTaskRward/PanelMove/Items/";
 
 	private static void OpenTasks()
 	{
 		Login("alice");
 		Open<HRSceneDailyTasks>(Row + "11/BtnSpritePanel");
+	}
+
+	private static void OpenBox(string box)
+	{
+		Click(Panel, Top + box);
+		RunUntil(() => FindRoot(Box) != null && FindRoot(Box).transform.FindChild(Goods + "1") != null);
+		RunFrames(2);
+	}
+
+	private static void Receive()
+	{
+		Click(Box, "PanelTaskRward/BtnEnter");
+		RunUntilIdle();
 	}
 
 	private static PUIImageButton.BTNTYPE BtnGet(int row)
@@ -27,7 +42,7 @@ public class DailyTasksTests : GameTest
 	{
 		OpenTasks();
 		Assert.Equal("Daily tasks", FindRoot("HRLogicMainUI").GetComponentByLocalPath<UILabel>("PanelMainUI/GroupTop/LabelTitle").text);
-		Assert.Equal("[00FF00]25/[-][FFFF00]100[-]", Text(Panel, Top + "LabelCurrentCredit"));
+		Assert.Equal("[00FF00]30/[-][FFFF00]100[-]", Text(Panel, Top + "LabelCurrentCredit"));
 		Assert.Equal("Elite stages", Text(Panel, Row + "0/BtnSpritePanel/LabelDuplicate"));
 		Assert.Equal("10", Text(Panel, Row + "0/BtnSpritePanel/LabelIntegration"));
 		Assert.Equal("Clear 3 elite stages", Text(Panel, Row + "0/BtnSpritePanel/LabelTarget"));
@@ -36,8 +51,6 @@ public class DailyTasksTests : GameTest
 		Assert.Equal("Finished", Text(Panel, Row + "1/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
 		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(1));
 
-		Click(Panel, Top + "60-100/BtnPointsReceived1");
-		Assert.NotNull(FindRoot("HRSceneTaskRward"));
 		Click(Panel, Top + "30-100/BtnGroup");
 		RunUntil(() => FindRoot("HRScenePromptText") != null && FindRoot("HRScenePromptText").transform.FindChild("PanelPrompt/LabelText") != null);
 		RunFrames(2);
@@ -112,5 +125,37 @@ public class DailyTasksTests : GameTest
 			Assert.True(FindRoot(panels[i]) != null, panels[i]);
 		}
 		Assert.True(FindRoot("HRSceneArena").GetComponent<HRSceneArena>().IsFromActivity);
+	}
+
+	[Fact]
+	public void PointsBoxShowsItsTierPointsAndGoodsAndGivesThem()
+	{
+		OpenTasks();
+		OpenBox("30-100/BtnPointsReceived");
+		Assert.Equal("Box of 30 points", Text(Box, "PanelTaskRward/LabelTitle"));
+		Assert.Equal("Progress: 30/30", Text(Box, "PanelTaskRward/LabelText"));
+		Assert.Equal("Silver", Text(Box, Goods + "0/LabelName"));
+		Assert.Equal("2", Text(Box, Goods + "1/LabelNum"));
+		Receive();
+		RunUntil(() => FindRoot("HRSceneGetRewardList").transform.FindChild("PanelGetOpenGift/PanelMove/Items/1") != null);
+		Assert.Equal("Exp Potion", Text("HRSceneGetRewardList", "PanelGetOpenGift/PanelMove/Items/1/LabelName"));
+		Assert.Equal("label_138_2", FindRoot(Box).GetComponentByLocalPath<UISprite>("PanelTaskRward/SepritGet").spriteName);
+	}
+
+	[Fact]
+	public void BoxIsRefusedOnceReceivedAndAboveThePoints()
+	{
+		OpenTasks();
+		OpenBox("30-100/BtnPointsReceived");
+		Receive();
+		Receive();
+		Assert.Equal("This box has already been received", Text("HRSceneManager", "PanelWarming/LabelText"));
+		Click(Box, "PanelTaskRward/BtnClose");
+		RunFrames(2);
+		OpenBox("60-100/BtnPointsReceived1");
+		Assert.Equal("Gold", Text(Box, Goods + "0/LabelName"));
+		Receive();
+		Assert.Equal("Not enough points for this box", Text("HRSceneManager", "PanelWarming/LabelText"));
+		Assert.Equal(3, HRLogicDailyTasks.GetInstance().GetTaskRward().GetGift);
 	}
 }

@@ -73,10 +73,14 @@ public static class Program
 				else input.GetComponent<UIInput>().value = string.Join(" ", words.Skip(2));
 				break;
 			case "key":
-				Input.SimulateKeyUp((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				KeyCode key;
+				if (Enum.TryParse(words.ElementAtOrDefault(1), out key)) Input.SimulateKeyUp(key);
+				else Console.WriteLine("no key " + words.ElementAtOrDefault(1));
 				break;
 			case "wait":
-				double end = mClock.Elapsed.TotalSeconds + double.Parse(words[1]);
+				double seconds;
+				if (!double.TryParse(words.ElementAtOrDefault(1), out seconds)) { Console.WriteLine("no seconds " + words.ElementAtOrDefault(1)); break; }
+				double end = mClock.Elapsed.TotalSeconds + seconds;
 				while (!EngineLoop.IsQuitting && mClock.Elapsed.TotalSeconds < end) Frame();
 				break;
 			case "show":
@@ -159,6 +163,7 @@ public static class Program
 		{
 			string[] names = pair.Split('=')[0].Split('.');
 			Type owner = typeof(GTScene).Assembly.GetType(names[0]);
+			if (owner == null) { Console.WriteLine("no class " + names[0]); return; }
 			MethodInfo getInstance = owner.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static);
 			SetMember(owner, getInstance == null ? null : getInstance.Invoke(null, null), names[1], pair.Substring(pair.IndexOf('=') + 1));
 		}
@@ -178,7 +183,9 @@ public static class Program
 		MethodInfo setter = type.GetMethods(flags).FirstOrDefault(m => m.Name == (name.StartsWith("Get") ? "Set" + name.Substring(3) : name) && m.GetParameters().Length == 1);
 		Type valueType = field != null ? field.FieldType : property != null ? property.PropertyType : setter != null ? setter.GetParameters()[0].ParameterType : null;
 		if (valueType == null) { Console.WriteLine("no member " + name); return; }
-		object converted = valueType.IsEnum ? Enum.Parse(valueType, value) : Convert.ChangeType(value, valueType);
+		object converted;
+		try { converted = valueType.IsEnum ? Enum.Parse(valueType, value) : Convert.ChangeType(value, valueType); }
+		catch (Exception) { Console.WriteLine("no " + valueType.Name + " " + value); return; }
 		if (field != null) field.SetValue(target, converted);
 		else if (property != null) property.SetValue(target, converted);
 		else setter.Invoke(target, new[] { converted });

@@ -146,6 +146,11 @@ public class HRSceneSoulUpLevel : GTScene
 
         if (cancelClick == 1)
         {
+            if (mDataMySelf.AllExp > mExpTotalThisRule)
+            {
+                HRSceneManager.GetInstance().ShowScenePromptText(PLocalization.Localize("UISoulUpLevelLabelDevourRulePrompt0"), "ReturnSceneDevourRuleExpHighThanTotalExpResultData");
+                return;
+            }
             HRSceneManager.GetInstance().ShowWaitingScene(true);
             HRLogicSoulSystem.GetInstance().SendSoulSystemUpLevel(HRLogicSoulSystem.GetInstance().GetIdOnly, HRLogicSoulSystem.GetInstance().GetSelectedRulesList, "ReturnSceneSoulUpLevelResultData");
         }

@@ -914,6 +914,7 @@ public class HRSceneTeamEquip : GTScene
         List<BagData> bagListData = HRLogicBag.GetHRLogicBag().GetListBag2Data();
         List<int> mIDlist = new List<int>(); //目标装备
         bool unhaveEquipFlag = false;//所有位置是否都有装备
+        mSelfEquipmentList.Clear();
         //遍历所有空位
         foreach (SelfEquipment self in mUI.GetComponentsInChildren<SelfEquipment>(true))
         {

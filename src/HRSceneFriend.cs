@@ -659,7 +659,7 @@ public class HRSceneFriend : GTScene
     /// </summary>
     private void CloneItem()
     {
-        if (mItem != null)
+        if (mItem != null && mItems.transform.childCount == 0)
         {
             GameObject mItemClone = Instantiate(mItem) as GameObject;
             mItemClone.transform.parent = mItems.transform;

@@ -357,6 +357,11 @@ public class HRSceneDailyTasks : GTScene
                 mBtnGet.GetComponent<PUIImageButton>().currentType = PUIImageButton.BTNTYPE.Disabled;
                 mLabelBtnTextGet.text = PLocalization.Localize("UIDailyTasksLable8");
             }
+            else
+            {
+                mBtnGet.GetComponent<PUIImageButton>().currentType = PUIImageButton.BTNTYPE.Normal;
+                mLabelBtnTextGet.text = PLocalization.Localize("UIDailyTasksBtn");
+            }
         }
         else if (mList[index].DailyTasksId == 11)
         {

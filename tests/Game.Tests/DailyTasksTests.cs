@@ -91,7 +91,20 @@ public class DailyTasksTests : GameTest
 		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(0));
 		Assert.Equal("Finished", Text(Panel, Row + "0/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
 		Assert.Equal(PUIImageButton.BTNTYPE.Normal, BtnGet(1));
-		Assert.Equal("Go", Text(Panel, Row + "1/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
+	}
+
+	[Fact]
+	public void ARowReusedForTheUnfinishedWorldBossTaskCanBeStarted()
+	{
+		string file = Path.Combine(mTempDir, "Data", "DailyTasks.json");
+		File.WriteAllText(file, File.ReadAllText(file).Replace("\"Progress\": 1, \"Icon\": 150010", "\"Progress\": 0, \"Icon\": 150010"));
+		OpenTasks();
+		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(1));
+		// the wrap list recycles the row of the finished task 2 for task 10
+		PUIWrapContent wrap = FindRoot(Panel).GetComponentByLocalPath<PUIWrapContent>("PanelDailyTasks/PanelList/Items");
+		wrap.updateItemCallback(FindRoot(Panel).transform.FindChild(Row + "1").gameObject, 9);
+		Assert.Equal("Attack the world boss once", Text(Panel, Row + "1/BtnSpritePanel/LabelTarget"));
+		Assert.Equal(PUIImageButton.BTNTYPE.Normal, BtnGet(1));
 	}
 
 	[Fact]

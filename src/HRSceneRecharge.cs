@@ -353,6 +353,10 @@ public class HRSceneRecharge : GTScene
             listLableDe[i].text = ListSt[i];
             UnityEngine.Debug.LogError("data" + ListSt[i]);
         }
+        for (int i = ListSt.Count; i < listLableDe.Count; i++)
+        {
+            listLableDe[i].text = string.Empty;
+        }
         #endregion
     }
 

@@ -118,6 +118,22 @@ public class VipTests : GameTest
 	}
 
 	[Fact]
+	public void APrivilegePageReusedForAShorterLevelKeepsNoLinesOfTheOther()
+	{
+		Login("alice");
+		Open<HRSceneVip>(Row + "5");
+		Assert.True(Click("HRSceneVip", "PanelVip/BtnPrivilege"));
+		RunUntil(() => FindRoot("HRSceneRecharge") != null && FindRoot("HRSceneRecharge").transform.FindChild(Page + "10") != null);
+		RunFrames(2);
+		Assert.Equal("Shop refresh +1", Text("HRSceneRecharge", Page + "3/LabelDes3"));
+		// the wrap list recycles the page of VIP 3 (three lines) for VIP 0 (two lines)
+		GameObject page = FindRoot("HRSceneRecharge").transform.FindChild(Page + "3").gameObject;
+		FindRoot("HRSceneRecharge").GetComponentByLocalPath<PUIWrapContent>("PanelRecharge/PanelShow/Items").updateItemCallback(page, 0);
+		Assert.Equal("Sign-in rewards", page.GetComponentByLocalPath<UILabel>("LabelDes2").text);
+		Assert.Equal(string.Empty, page.GetComponentByLocalPath<UILabel>("LabelDes3").text);
+	}
+
+	[Fact]
 	public void AReceiptTheServerDidNotIssueIsDroppedAndCloseEndsTheWait()
 	{
 		Login("dave");

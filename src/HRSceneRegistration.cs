@@ -177,23 +177,23 @@ public class HRSceneRegistration : GTScene {
 	{
 		
 		ResultData result=(ResultData)ev.data;
+		bo6=true;
+		BulidPrefab();
 		if(result.Result!=0)
 		{
 			return;
 		}
-		bo6=true;
-		BulidPrefab();
 	}
 	private void ReturnInitMonthGift(Notification ev)
 	{
 		
 		ResultData result=(ResultData)ev.data;
+		bo7=true;
+		BulidPrefab();
 		if(result.Result!=0)
 		{
 			return;
 		}
-		bo7=true;
-		BulidPrefab();
 	}
 	private void BulidPrefab()
 	{

@@ -93,6 +93,17 @@ public class RegistrationTests : GameTest
 	}
 
 	[Fact]
+	public void RowsAreBuiltAndTheWaitEndsWhenTheWelfareInitFails()
+	{
+		// the stand-in cannot read the welfare level: the VIP-welfare init fails, the others answer
+		SetData("GiftPack.json", "\"VipWelfareLevel\": 1", "\"VipWelfareLevel\": \"one\"");
+		Login("alice");
+		OpenRegistration();
+		Assert.Equal("Sign-in day 1", Text("HRSceneRegistration", Row + "3/BtnSpritePanel/LabelName"));
+		Assert.False(FindRoot("HRSceneManager").transform.FindChild("PanelWaiting").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void OnlineRewardCountsDownAndIsClaimableAtZero()
 	{
 		SetData("GiftPack.json", "\"OnlineWaits\": [ 60,", "\"OnlineWaits\": [ 1,");

@@ -230,6 +230,7 @@ public class HRSceneRegistration : GTScene {
 		if(mItemDatas==null)
 		{
 			Debug.LogError("mListGoodss=NULL");
+			return;
 		}
 		for(int j=0;j<mItemDatas.GiftList.Count;j++)
 		{
@@ -300,6 +301,7 @@ public class HRSceneRegistration : GTScene {
 		if(mData==null)
 		{
 			Debug.LogError("mListGoodss=NULL");
+			return;
 		}
 		for(int j=0;j<mData.GiftList.Count;j++)
 		{
@@ -365,14 +367,20 @@ public class HRSceneRegistration : GTScene {
 	/// <summary>
 	/// 领取VIP福利
 	/// </summary>
-	private void ReturnVipWelfareGet()
+	private void ReturnVipWelfareGet(Notification ev)
 	{
+		ResultData result=(ResultData)ev.data;
+		if(result.Result!=0)
+		{
+			return;
+		}
 		PublicClass.GiftRankData mData=HRXmlVip.GetInstance().GetVipWelfareForLevel(HRLogicVip.GetInstance().GetVIPLevel());
 		List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
 		eqdatalist.Clear();
 		if(mData==null)
 		{
 			Debug.LogError("mListGoodss=NULL");
+			return;
 		}
 		for(int j=0;j<mData.GiftList.Count;j++)
 		{
@@ -648,7 +656,7 @@ public class HRSceneRegistration : GTScene {
 				LabelText.text=PLocalization.Localize("UIGiftPackBtn3").Replace("{0}",1+"/"+1);
 				goodsBgs.GetComponent<BoxCollider>().enabled=false;
 			}else if(mData[index - 3].GetGift == 2){
-				if(HRLogicRole.GetInstance().GetMainRoleData().Level<12)
+				if(HRLogicRole.GetInstance().GetMainRoleData().Level<13)
 				{
 					LabelRmb.SetActive(true);
 					SepritGet.enabled=false;
@@ -769,6 +777,7 @@ public class HRSceneRegistration : GTScene {
 				if(mItemData==null)
 				{
 					Debug.LogError("mListGoodss=NULL");
+					return;
 				}
 				for(int j=0;j<mItemData.GiftList.Count;j++)
 				{
@@ -825,6 +834,7 @@ public class HRSceneRegistration : GTScene {
 				if(mData==null)
 				{
 					Debug.LogError("mListGoodss=NULL");
+					return;
 				}
 				for(int j=0;j<mData.GiftList.Count;j++)
 				{
@@ -881,6 +891,7 @@ public class HRSceneRegistration : GTScene {
 				if(mItemData==null)
 				{
 					Debug.LogError("mListGoodss=NULL");
+					return;
 				}
 				for(int j=0;j<mItemData.GiftList.Count;j++)
 				{

@@ -135,6 +135,7 @@ public class HRSceneOpenGift : GTScene {
         if (mData == null)
         {
             Debug.LogError("mListGoodss=NULL");
+            return;
         }
         for (int i = 0; i < mData.GiftList.Count; i++)
         {
@@ -301,12 +302,13 @@ public class HRSceneOpenGift : GTScene {
             }
             GiftRankData tdata = HRXmlGiftPack.GetInstance().GetGiftPackDataforDays(id+1);
 
-            List<GiftPackData> mListGoodss = tdata.GiftList;
+            List<GiftPackData> mListGoodss = tdata == null ? null : tdata.GiftList;
             List<PublicRewardData> list = new List<PublicRewardData>();
             list.Clear();
             if (mListGoodss == null)
             {
                 Debug.LogError("mListGoodss=NULL");
+                return;
             }
             for (int i = 0; i < tdata.GiftList.Count; i++)
             {

@@ -133,7 +133,10 @@ public class HRSceneRankGift : GTScene
             List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
             publicRewardDataList.Clear();
             if (giftPackDataforLevels == null)
+            {
                 Debug.LogError("mListGoodss=NULL");
+                return;
+            }
             for (int index2 = 0; index2 < giftPackDataforLevels.GiftList.Count; ++index2)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();
@@ -306,7 +309,10 @@ public class HRSceneRankGift : GTScene
             List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
             publicRewardDataList.Clear();
             if (giftPackDataforLevels == null)
+            {
                 Debug.LogError("mListGoodss=NULL");
+                return;
+            }
             for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();

@@ -302,6 +302,7 @@ public class HRSceneVip : GTScene
 
         if (mPUIWrapContent != null)
         {
+            mPUIWrapContent.maxNum = mListRecharge.Count;
             mPUIWrapContent.RefreshList();
         }
     }

@@ -1622,6 +1622,7 @@ public class HRLogicGiftPack : GTLogic
 			if (addrank.RoleCreatID != HRLogicRole.GetInstance().GetMainRoleData().RoleId)
 			{
 				LogManager.Log(this, "mInvitedDataList 增加 ----");
+				mInvitedDataList.RemoveAll(invited => invited.TeamId == addrank.TeamId);
 				mInvitedDataList.Add(addrank);
 			}
 		}

@@ -29,9 +29,17 @@ public class PUIWrapContent : MonoBehaviour {
 		mResetFlag=true;
 	}
 
+	//maxNum变了: 缺的行重建, 多的行隐藏
 	public void RefreshList(){
-		for(int i=0;i<maxNum && i<transform.childCount;i++){
-			UpdateItem(transform.GetChild(i).gameObject,i);
+		if(transform.childCount<maxNum){
+			BuildList();
+			return;
+		}
+		for(int i=0;i<transform.childCount;i++){
+			transform.GetChild(i).gameObject.SetActive(i<maxNum);
+			if(i<maxNum){
+				UpdateItem(transform.GetChild(i).gameObject,i);
+			}
 		}
 	}
 

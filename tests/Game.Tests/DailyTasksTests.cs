@@ -91,6 +91,7 @@ public class DailyTasksTests : GameTest
 		Assert.Equal(PUIImageButton.BTNTYPE.Disabled, BtnGet(0));
 		Assert.Equal("Finished", Text(Panel, Row + "0/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
 		Assert.Equal(PUIImageButton.BTNTYPE.Normal, BtnGet(1));
+		Assert.Equal("Go", Text(Panel, Row + "1/BtnSpritePanel/BtnGet/LabelBtnTextGet"));
 	}
 
 	[Fact]

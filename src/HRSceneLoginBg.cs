@@ -246,7 +246,8 @@ public class HRSceneLoginBg : GTScene {
 			HRSceneManager.GetInstance().ShowSceneLimitLoginPromptText(PLocalization.Localize("UIPublicPromptLabelNetworkError"),"ReturnSceneLoginBgNetworkPromptBack");
 			NotificationCenter.DefaultCenter().PostNotification(this,"CloseAndClearServerData");
 		}else{
-			HRSceneManager.GetInstance().AddDisplayWarmingText(tempResult.Detail);
+			HRSceneManager.GetInstance().ShowWaitingScene(false);
+			HRSceneManager.GetInstance().ShowSceneLimitLoginPromptText(tempResult.Detail,"ReturnSceneLoginBgNetworkPromptBack");
 		}
 	}
 	

@@ -1,5 +1,6 @@
 // Game server stand-in: the login messages (activation code, version, resources, account, server list).
-// Data/Login.json: the server's version and update URL, the server list and the values of a new role.
+// Data/Login.json: the server's version and update URL, the server list and the values of a new role; while it holds
+// "Maintenance", the version check is refused with that text.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -19,6 +20,7 @@ namespace GameServer
 		private string G_LOGIN_VERSION(Role role, Dictionary<string, string> d)
 		{
 			JsonNode data = Data("Login");
+			if (data["Maintenance"] != null) return Reply(null, 1, (string)data["Maintenance"]);
 			Version mine = Version.Parse((string)data["Version"]), client = Version.Parse(d["a"]);
 			int type = mine <= client ? 0 : mine.Major > client.Major ? 2 : 1;
 			return Reply(new JsonObject { ["a"] = type.ToString(), ["b"] = (string)data["UpdateUrl"] });

@@ -56,6 +56,23 @@ public class LoginTests : GameTest
 		AssertServerRows();
 	}
 
+	[Fact]
+	public void RefusedVersionCheckHidesTheWaitingAndItsPromptTriesAgain()
+	{
+		string login = Path.Combine(mTempDir, "Data", "Login.json");
+		string data = File.ReadAllText(login);
+		File.WriteAllText(login, data.Replace("\"Version\"", "\"Maintenance\": \"Back at noon\", \"Version\""));
+		Start();
+		RunUntil(() => FindRoot("HRScenePromptText") != null && FindRoot("HRScenePromptText").transform.FindChild("PanelPrompt/LabelText") != null);
+		RunFrames(2);
+		Assert.Equal("Back at noon", Text("HRScenePromptText", "PanelPrompt/LabelText"));
+		Assert.False(FindRoot("HRSceneManager").transform.FindChild("PanelWaiting").gameObject.activeSelf);
+
+		File.WriteAllText(login, data);
+		Click("HRScenePromptText", "PanelPrompt/BtnEnter");
+		RunUntil(() => FindRoot("HRSceneAccountLogin") != null);
+	}
+
 	// HRSceneLoginMain: one row per server of Login.json, its name and state
 	private static void AssertServerRows()
 	{

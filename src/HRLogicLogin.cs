@@ -6,7 +6,7 @@ using PublicClass;
 using PublicGameData;
 
 //**************************		HRLogicLogin		***********************
-//登录: 激活码, 版本与资源检查, 账号登录(账号密码存于PlayerPrefs), 服务器列表, 数据表加载
+//登录: 激活码, 版本与资源检查, 账号登录(账号与会话存于PlayerPrefs, 下次启动以会话代替密码自动登录), 服务器列表, 数据表加载
 
 public class HRLogicLogin : GTLogic {
 
@@ -175,7 +175,7 @@ public class HRLogicLogin : GTLogic {
 			HRLogicSoulSystem.GetInstance().SendInitSoulSystem(string.Empty);
 			HRLogicGiftPack.GetInstance().SendInitOnlineReward(string.Empty);
 			PlayerPrefs.SetString("Account",mLoginAccount);
-			PlayerPrefs.SetString("Password",mLoginPassword);
+			PlayerPrefs.SetString("Password",HRServerManager.GetInstance().mSession);
 		}
 		NotificationCenter.DefaultCenter().PostNotification(this,mAccountLoginFunction,resultData);
 	}

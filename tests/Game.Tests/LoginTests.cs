@@ -57,6 +57,14 @@ public class LoginTests : GameTest
 	}
 
 	[Fact]
+	public void StoredLoginHoldsNoPasswordInPlainText()
+	{
+		Login("alice");
+		Assert.Equal("alice", HRLogicLogin.GetInstance().GetCurrentAccount());
+		Assert.DoesNotContain("secret", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt")));
+	}
+
+	[Fact]
 	public void RefusedVersionCheckHidesTheWaitingAndItsPromptTriesAgain()
 	{
 		string login = Path.Combine(mTempDir, "Data", "Login.json");

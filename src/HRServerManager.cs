@@ -54,6 +54,7 @@ public class HRServerManager : MonoBehaviour {
 
 		string[] lines=www.error==null?www.text.Split('\n'):new string[0];
 		NotificationCenter.DefaultCenter().PostNotification(this,data.mCallBackName,CreateResultData(www.error,lines.Length>0?lines[0]:string.Empty));
+		www.Dispose();
 		for(int i=1;i<lines.Length;i++){
 			string[] push=lines[i].Split(new char[]{' '},2);
 			string name;

@@ -15,7 +15,7 @@ namespace UnityEngine {
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
-	public sealed class WWW {
+	public sealed class WWW : IDisposable {
 		static readonly HttpClient http = new HttpClient(new HttpClientHandler { UseProxy = false });
 		internal static int pending;
 		readonly string address;
@@ -57,5 +57,6 @@ namespace UnityEngine {
 		public string text => finished ? Files.Decode(data) : "";
 		public AssetBundle assetBundle => null;
 		public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
+		public void Dispose() { }
 	}
 }

@@ -158,7 +158,7 @@ public class HRSceneManager : MonoBehaviour {
 		if(texture!=null){
 			Texture tex=Resources.Load("Texture/Card/"+imageId,typeof(Texture)) as Texture;
 			if(tex==null){
-				tex=new Texture(0,0);
+				tex=new Texture2D(0,0);
 				tex.name=imageId.ToString();
 			}
 			texture.mainTexture=tex;

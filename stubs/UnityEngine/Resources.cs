@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in, written for this project (not Unity's code).
-/// <summary>Assets and their loading: Resources, the plain view (.prefab) reader, Texture, TextAsset, Font, Material, Shader, AssetBundle.</summary>
+/// <summary>Assets and their loading: Resources, the plain view (.prefab) reader, Texture, Texture2D, TextAsset, Font, Material, Shader, AssetBundle.</summary>
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,9 +9,13 @@ using System.Text;
 
 namespace UnityEngine {
 	public class Texture : Object {
-		public Texture(int width, int height) { this.width = width; this.height = height; }
+		protected internal Texture(int width, int height) { this.width = width; this.height = height; }
 		public int width { get; set; }
 		public int height { get; set; }
+	}
+
+	public class Texture2D : Texture {
+		public Texture2D(int width, int height) : base(width, height) { }
 	}
 
 	public class TextAsset : Object {

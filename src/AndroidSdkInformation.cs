@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 /// <summary>
 /// Android平台的SDK通讯管理类
@@ -147,8 +148,8 @@ public class AndroidSdkInformation: GTSdkInformation
 #if UNITY_ANDROID
 		string macId =
 				m_AndroidUnityActivity.Call<string>("GetMacAddress");
-		if(macId.Contains("：")){
-			macId = macId.Replace("：",string.Empty);
+		if(macId.Contains(":")){
+			macId = macId.Replace(":",string.Empty);
 		}
 		return macId;
 #else
@@ -266,6 +267,18 @@ public class AndroidSdkInformation: GTSdkInformation
 	{
 		base.SharImage(CallBackObj, method);
 		string fileName = Application.persistentDataPath + "/TmpScreenshot.png";
+		System.IO.File.Delete(fileName);
+		StartCoroutine(DelaySharImage(fileName, CallBackObj, method));
+	}
+
+	/// <summary>
+	/// 截图在帧末才写出: 等到文件写出后再分享
+	/// </summary>
+	private IEnumerator DelaySharImage(string fileName, string CallBackObj, string method)
+	{
+		while(!System.IO.File.Exists(fileName)){
+			yield return null;
+		}
 		m_AndroidUnityActivity.Call("SharImage", fileName
 		                            , CallBackObj, method);
 	}

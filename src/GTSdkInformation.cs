@@ -90,7 +90,7 @@ public class GTSdkInformation : MonoBehaviour
 		
 		GameObject gameObject = new GameObject("TpSdkMsg");
 		#if UNITY_ANDROID
-		AndroidSdkInformation gta = gameObject.AddComponent<AndroidSdkInformation>();
+		GTSdkInformation gta = Application.platform == RuntimePlatform.Android ? gameObject.AddComponent<AndroidSdkInformation>() : gameObject.AddComponent<GTSdkInformation>();
 		mInstance = gta;
 		#elif UNITY_IPHONE
 		IosSdkInformation gta = gameObject.AddComponent<IosSdkInformation>();

@@ -3,7 +3,7 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build Game.slnx -nologo -v q >&2
-PORT=$(sed -n 's/^ServerUrl=.*:\([0-9]*\).*/\1/p' Assets/Settings.txt)
+PORT=$(sed -n 's/^ServerUrl=.*:\([0-9]*\).*/\1/p' Assets/Resources/Settings.txt)
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$PORT" stubs/GameServer/Data >&2 &
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT

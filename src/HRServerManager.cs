@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 //**************************		HRServerManager		***********************
-//与游戏服务器的通讯; 设置文件 Application.dataPath/Settings.txt (编辑器中即 Assets/Settings.txt, 每行 key=value)
+//与游戏服务器的通讯; 设置文件 Assets/Resources/Settings.txt (每行 key=value)
 //请求: POST {ServerUrl}msg, 表单 m=消息名 d=内容 s=会话; 回复: 第一行为回复, 其后每行 "消息名 推送内容"
 
 public class HRServerManager : MonoBehaviour {
@@ -78,12 +78,12 @@ public class HRServerManager : MonoBehaviour {
 	}
 
 	private void LoadSettings(){
-		string path=Application.dataPath+"/Settings.txt";
-		if(!System.IO.File.Exists(path)){
+		TextAsset text=Resources.Load("Settings",typeof(TextAsset)) as TextAsset;
+		if(text==null){
 			Debug.LogWarning("Settings.txt Not Exist");
 			return;
 		}
-		foreach(string line in System.IO.File.ReadAllText(path).Split('\n')){
+		foreach(string line in text.text.Split('\n')){
 			string[] pair=line.Trim().Split(new char[]{'='},2);
 			if(pair.Length<2 || pair[0].StartsWith("#")){
 				continue;

@@ -1,4 +1,4 @@
-// Game server stand-in: start with [port] [data folder]; the port defaults to the one in Assets/Settings.txt.
+// Game server stand-in: start with [port] [data folder]; the port defaults to the one in Assets/Resources/Settings.txt.
 using System;
 using System.IO;
 using System.Linq;
@@ -12,7 +12,7 @@ namespace GameServer
 		public static void Main(string[] args)
 		{
 			string root = Directory.GetCurrentDirectory();
-			while (root != null && !File.Exists(Path.Combine(root, "Assets", "Settings.txt")))
+			while (root != null && !File.Exists(Path.Combine(root, "Assets", "Resources", "Settings.txt")))
 			{
 				root = Path.GetDirectoryName(root);
 			}
@@ -25,7 +25,7 @@ namespace GameServer
 
 		private static int SettingsPort(string root)
 		{
-			string line = File.ReadAllLines(Path.Combine(root, "Assets", "Settings.txt")).First(l => l.StartsWith("ServerUrl="));
+			string line = File.ReadAllLines(Path.Combine(root, "Assets", "Resources", "Settings.txt")).First(l => l.StartsWith("ServerUrl="));
 			return int.Parse(Regex.Match(line, @":(\d+)").Groups[1].Value);
 		}
 	}

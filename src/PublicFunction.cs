@@ -28,7 +28,7 @@ public static class PublicFunction /// 公共函数类
     public static bool IsNumAndEnChAndChineseCh(string input)
     {
         //正则表达式中的内容表示方法可以自己阅读一些资料
-        string temp = @"^[A-Za-z0-9\一-\龥]+$";
+        string temp = @"^[A-Za-z0-9一-龥]+$";
         Regex regex = new Regex(temp);
         return regex.IsMatch(input);
     }
@@ -169,7 +169,10 @@ public static class PublicFunction /// 公共函数类
                 for (int i = 0, length = childs.Length; i < length; i++)
                 {
                     T ele = childs[i];
-                    list.Add(ele);
+                    if (ele != c)
+                    {
+                        list.Add(ele);
+                    }
                 }
             }
         }
@@ -198,7 +201,10 @@ public static class PublicFunction /// 公共函数类
                 for (int i = 0, length = childs.Length; i < length; i++)
                 {
                     T ele = childs[i];
-                    list.Add(ele);
+                    if (ele != c)
+                    {
+                        list.Add(ele);
+                    }
                 }
             }
         }
@@ -340,8 +346,8 @@ public static class PublicFunction /// 公共函数类
         {
             return null;
         }
-        code = code.Replace("{", "{");
-        code = code.Replace("}", "}");
+        code = code.Replace("{", "｛");
+        code = code.Replace("}", "｝");
         code = code.Replace("[", "【");
         code = code.Replace("]", "】");
         code = code.Replace("\"", "“");
@@ -1158,8 +1164,8 @@ public static class PublicFunction /// 公共函数类
         Vector2 panelSize = new Vector2(panel.baseClipRegion.z, panel.baseClipRegion.w);
 
         /// 物体右上左下 点的坐标
-        Vector2 rightUp = new Vector2(obj.transform.localPosition.x + size.x / 2, obj.transform.localPosition.y - size.y / 2);
-        Vector2 leftDown = new Vector2(obj.transform.localPosition.x - size.x / 2, obj.transform.localPosition.y + size.y / 2);
+        Vector2 rightUp = new Vector2(obj.transform.localPosition.x + size.x / 2, obj.transform.localPosition.y + size.y / 2);
+        Vector2 leftDown = new Vector2(obj.transform.localPosition.x - size.x / 2, obj.transform.localPosition.y - size.y / 2);
 
         /// 裁剪区右上左下 点的坐标
         float panelRight = panelPos.x + panelSize.x / 2;

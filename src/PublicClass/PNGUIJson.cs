@@ -27,6 +27,10 @@ namespace PublicClass
 				data.y=int.Parse(item[2]);
 				data.width=int.Parse(item[3]);
 				data.height=int.Parse(item[4]);
+				Vector4 border;
+				if(borders!=null&&borders.TryGetValue(data.name,out border)){
+					data.SetBorder((int)border.x,(int)border.y,(int)border.z,(int)border.w);
+				}
 				atlas.spriteList.Add(data);
 			}
 		}

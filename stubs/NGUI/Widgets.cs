@@ -67,6 +67,8 @@ public class UIAtlas : MonoBehaviour {
 public class UISpriteData {
 	public string name = "Sprite";
 	public int x, y, width, height;
+	public int borderLeft, borderRight, borderTop, borderBottom;
+	public void SetBorder(int left, int bottom, int right, int top) { borderLeft = left; borderBottom = bottom; borderRight = right; borderTop = top; }
 }
 
 public class BMFont { }

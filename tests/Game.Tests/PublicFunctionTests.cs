@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// PublicFunction's reply decoders and dictionary readers, the request encoder and the path lookup.
+// PublicFunction's reply decoders and dictionary readers, the request encoder, the path and component lookups; PNGUIJson.
 public class PublicFunctionTests
 {
 	[Fact]
@@ -71,5 +71,36 @@ public class PublicFunctionTests
 		Assert.NotNull(root.GetComponentByLocalPath<UILabel>("A"));
 		Assert.Null(root.GetComponentByLocalPath<UILabel>("B"));
 		Assert.Equal(4, 9.StarConditions());
+	}
+
+	[Fact]
+	public void ComponentsAllListsTheObjectsOwnComponentOnce()
+	{
+		GameObject root = new GameObject("Root");
+		UILabel own = root.AddComponent<UILabel>();
+		GameObject child = new GameObject("A");
+		child.transform.parent = root.transform;
+		UILabel childLabel = child.AddComponent<UILabel>();
+		Assert.Equal(new[] { own, childLabel }, PublicFunction.GetComponentsAll<UILabel>(root));
+		Assert.Equal(new[] { own, childLabel }, PublicFunction.GetComponentsAll<UILabel>(root, true));
+	}
+
+	[Fact]
+	public void SpriteDataTakesTheBordersOfItsSprite()
+	{
+		Dictionary<string, string> textures;
+		Dictionary<string, Vector4> borders = PublicClass.PNGUIJson.LoadBorderData(new TextAsset("btn tex 1 2 3 4\n", null), out textures);
+		UIAtlas atlas = new GameObject("tex").AddComponent<UIAtlas>();
+		PublicClass.PNGUIJson.LoadSpriteData(atlas, new TextAsset("btn 0 0 20 10\nicon 20 0 8 8\n", null), borders);
+		UISpriteData btn = atlas.spriteList[0];
+		Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { btn.borderLeft, btn.borderBottom, btn.borderRight, btn.borderTop });
+		Assert.Equal(0, atlas.spriteList[1].borderLeft);
+	}
+
+	[Fact]
+	public void NameCheckTakesLettersDigitsAndChinese()
+	{
+		Assert.True(PublicFunction.IsNumAndEnChAndChineseCh("ab12中文"));
+		Assert.False(PublicFunction.IsNumAndEnChAndChineseCh("a b"));
 	}
 }

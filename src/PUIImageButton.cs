@@ -25,7 +25,7 @@ public class PUIImageButton : MonoBehaviour {
 			if(sprite==null){
 				return;
 			}
-			if(normalSprite==null){
+			if(string.IsNullOrEmpty(normalSprite)){
 				normalSprite=sprite.spriteName;
 			}
 			string name=value==BTNTYPE.Downed?downedSprite:(value==BTNTYPE.Disabled?disabledSprite:normalSprite);

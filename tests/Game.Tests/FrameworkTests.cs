@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// NotificationCenter dispatch, GTScene init order and click wiring, the desktop GTSdkInformation.
+// NotificationCenter dispatch, GTScene init order and click wiring, the image button, the desktop GTSdkInformation.
 public class FrameworkTests
 {
 	private class Observer : MonoBehaviour
@@ -70,6 +70,19 @@ public class FrameworkTests
 		ZalveFen.GTSceneManager.GetInstance().DestoryScene(scene);
 		EngineLoop.Step(0.05f);
 		Assert.True(scene == null);
+	}
+
+	[Fact]
+	public void ImageButtonWithAnEmptyNormalSpriteGoesBackToItsOwnSprite()
+	{
+		GameObject btn = new GameObject("Btn");
+		btn.AddComponent<UISprite>().spriteName = "btn_tab";
+		PUIImageButton button = btn.AddComponent<PUIImageButton>();
+		button.normalSprite = "";
+		button.downedSprite = "btn_tab_d";
+		button.currentType = PUIImageButton.BTNTYPE.Downed;
+		button.currentType = PUIImageButton.BTNTYPE.Normal;
+		Assert.Equal("btn_tab", btn.GetComponent<UISprite>().spriteName);
 	}
 
 	[Fact]

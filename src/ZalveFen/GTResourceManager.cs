@@ -490,6 +490,7 @@ namespace ZalveFen
 
                 if (sprite.width % 2 == 1) sprite.width++;
                 if (sprite.height % 2 == 1) sprite.height++;
+                return true;
             }
             return false;
         }
@@ -593,7 +594,7 @@ namespace ZalveFen
                             UnityEngine.Object assetObject = assetBundle.mainAsset;
                             if (assetObject != null)
                             {
-                                mCachedObject.Add(name, assetObject);
+                                mCachedObject[name] = assetObject;
                                 holder.obj = assetObject;
                             }
                             else

@@ -76,7 +76,7 @@ public class HRSceneLoadPrompt : GTScene {
 			UILabel tempLabelSize=PublicFunction.GetComponentByLocalPath<UILabel>(ui,"LabelSize");
 		
 			if(tempLabelSize!=null){
-				tempLabelSize.text=string.Format("{0:N2}",mDownloadSize.ToString());
+				tempLabelSize.text=string.Format("{0:N2}",mDownloadSize);
 			}
 		}
 	}

@@ -18,7 +18,7 @@ public class StartTests : GameTest
 		File.WriteAllBytes(Path.Combine(mTempDir, "Data", "Resource", "a.bin"), new byte[1024 * 1024]);
 		File.WriteAllBytes(Path.Combine(mTempDir, "Data", "Resource", "b c.bin"), new byte[512 * 1024]);
 		GameObject prompt = StartGameUntilPrompt();
-		Assert.Equal("1.5", PublicFunction.GetComponentByLocalPath<UILabel>(prompt, "PanelLoadPrompt/LabelSize").text);
+		Assert.Equal("1.50", PublicFunction.GetComponentByLocalPath<UILabel>(prompt, "PanelLoadPrompt/LabelSize").text);
 
 		Assert.True(UICamera.Click(prompt.transform.FindChild("PanelLoadPrompt/BtnEnter").gameObject));
 		string external = ABResource.GetExternalAssetPath();

@@ -14,7 +14,6 @@ public class HRLogicLogin : GTLogic {
 
 	private string mCheckActiveCode;
 	private string mLoginAccount;
-	private string mLoginPassword;
 	private bool mLoginByOtherType;
 	private bool mAllowShowAdFlag;
 	private bool mAllowPaymentFlag;
@@ -157,7 +156,6 @@ public class HRLogicLogin : GTLogic {
 		dic.Add("a",account);
 		dic.Add("b",password);
 		mLoginAccount=account;
-		mLoginPassword=password;
 		SendLoginMessage(SERVERMESSAGE.G_LOGIN_ACCOUNT,"ProcessAccountLogin",dic);
 	}
 

@@ -175,25 +175,13 @@ public class HRSceneRegistration : GTScene {
 	}
 	private void ReturnWelfare(Notification ev)
 	{
-		
-		ResultData result=(ResultData)ev.data;
 		bo6=true;
 		BulidPrefab();
-		if(result.Result!=0)
-		{
-			return;
-		}
 	}
 	private void ReturnInitMonthGift(Notification ev)
 	{
-		
-		ResultData result=(ResultData)ev.data;
 		bo7=true;
 		BulidPrefab();
-		if(result.Result!=0)
-		{
-			return;
-		}
 	}
 	private void BulidPrefab()
 	{

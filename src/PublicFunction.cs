@@ -778,8 +778,7 @@ public static class PublicFunction /// 公共函数类
             {
                 if (dic.ContainsKey("cd"))
                 {
-                    int i = int.Parse(dic["cd"]); ;
-                    return i;
+                    return int.Parse(dic["cd"]);
                 }
             }
         }
@@ -802,8 +801,7 @@ public static class PublicFunction /// 公共函数类
             {
                 if (dic.ContainsKey("dt"))
                 {
-                    string s = dic["dt"];
-                    return s;
+                    return dic["dt"];
                 }
             }
         }
@@ -1216,9 +1214,8 @@ public static class PublicFunction /// 公共函数类
 
 
         TimeSpan ComparedValue = NowDate - PastDate;
-        int iDays = ComparedValue.Days;
 
-        return iDays;
+        return ComparedValue.Days;
     }
     /// <summary>
     /// 输入物体所有子物体的 UIsprite  UILabel  UITexture  UIPanel   功能
@@ -1357,8 +1354,7 @@ public static class PublicFunction /// 公共函数类
     {
         string trimcontent = content.Trim().Replace("+", " ");
         Regex reg = new Regex("\\d{4}[-](\\d{2})[-]\\d{2}\\s*\\d{2}[:]\\d{2}[:]\\d{2}", RegexOptions.IgnoreCase);
-        string result = reg.Replace(trimcontent, OutPutMatch);
-        return result;
+        return reg.Replace(trimcontent, OutPutMatch);
     }
     public static string OutPutMatch(Match match)
     {

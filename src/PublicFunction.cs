@@ -388,15 +388,14 @@ public static class PublicFunction /// 公共函数类
         Dictionary<string, string> dicTemp = JsonDeserializeObject(jsonString);
         if (dicTemp.ContainsKey("st"))
         {
-            string bstring = dicTemp["st"];
-            Dictionary<string, string> dicTemp2 = JsonDeserializeObject(TransCodeToJson(bstring));
-            foreach (string key in dicTemp2.Keys)
+            Dictionary<string, string> dicSummary = JsonDeserializeObject(TransCodeToJson(dicTemp["st"]));
+            foreach (string key in dicSummary.Keys)
             {
                 if (key == "cd" || key == "dt")
                 {
                     if (!dic.ContainsKey(key))
                     {
-                        dic.Add(key, dicTemp2[key]);
+                        dic.Add(key, dicSummary[key]);
                     }
                 }
             }
@@ -409,7 +408,7 @@ public static class PublicFunction /// 公共函数类
     /// </summary>
     public static Dictionary<string, string> DecodeJson(string jsonString)
     {
-        Dictionary<string, string> dicY = new Dictionary<string, string>();
+        Dictionary<string, string> dicReturn = new Dictionary<string, string>();
         jsonString = TransJsonToCode(jsonString);
         Dictionary<string, string> dic = JsonDeserializeObject(jsonString);        
         try
@@ -425,13 +424,13 @@ public static class PublicFunction /// 公共函数类
                     Dictionary<string, string> dicTemp = JsonDeserializeObject(TransCodeToJson(bstring));
                     foreach (string key in dicTemp.Keys)
                     {
-                        if (!dicY.ContainsKey(key))
+                        if (!dicReturn.ContainsKey(key))
                         {
-                            dicY.Add(key, dicTemp[key]);
+                            dicReturn.Add(key, dicTemp[key]);
                         }
                     }
                 }
-                return dicY;
+                return dicReturn;
             }
             else if (dic.ContainsKey("st"))
             {
@@ -440,13 +439,13 @@ public static class PublicFunction /// 公共函数类
                     Dictionary<string, string> dicTemp = JsonDeserializeObject(TransCodeToJson(sstring));
                     foreach (string key in dicTemp.Keys)
                     {
-                        if (!dicY.ContainsKey(key))
+                        if (!dicReturn.ContainsKey(key))
                         {
-                            dicY.Add(key, dicTemp[key]);
+                            dicReturn.Add(key, dicTemp[key]);
                         }
                     }
                 }
-                return dicY;
+                return dicReturn;
             }
         }
         catch (Exception e)
@@ -1016,10 +1015,9 @@ public static class PublicFunction /// 公共函数类
         string[] strList = text.Split(split);
         if (index >= 0 && index < strList.Length)
         {
-            string s1 = strList[index];
-            int i1 = 0;
-            int.TryParse(s1, out i1);
-            return i1;
+            int temp = 0;
+            int.TryParse(strList[index], out temp);
+            return temp;
         }
         return 0;
     }

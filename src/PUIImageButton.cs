@@ -28,9 +28,9 @@ public class PUIImageButton : MonoBehaviour {
 			if(string.IsNullOrEmpty(normalSprite)){
 				normalSprite=sprite.spriteName;
 			}
-			string name=value==BTNTYPE.Downed?downedSprite:(value==BTNTYPE.Disabled?disabledSprite:normalSprite);
-			if(!string.IsNullOrEmpty(name)){
-				sprite.spriteName=name;
+			string spriteName=value==BTNTYPE.Downed?downedSprite:(value==BTNTYPE.Disabled?disabledSprite:normalSprite);
+			if(!string.IsNullOrEmpty(spriteName)){
+				sprite.spriteName=spriteName;
 			}
 		}
 	}

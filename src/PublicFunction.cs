@@ -388,15 +388,14 @@ public static class PublicFunction /// 公共函数类
         Dictionary<string, string> dicTemp = JsonDeserializeObject(jsonString);
         if (dicTemp.ContainsKey("st"))
         {
-            string bstring = dicTemp["st"];
-            Dictionary<string, string> dicTemp2 = JsonDeserializeObject(TransCodeToJson(bstring));
-            foreach (string key in dicTemp2.Keys)
+            Dictionary<string, string> dicSummary = JsonDeserializeObject(TransCodeToJson(dicTemp["st"]));
+            foreach (string key in dicSummary.Keys)
             {
                 if (key == "cd" || key == "dt")
                 {
                     if (!dic.ContainsKey(key))
                     {
-                        dic.Add(key, dicTemp2[key]);
+                        dic.Add(key, dicSummary[key]);
                     }
                 }
             }
@@ -409,7 +408,7 @@ public static class PublicFunction /// 公共函数类
     /// </summary>
     public static Dictionary<string, string> DecodeJson(string jsonString)
     {
-        Dictionary<string, string> dicY = new Dictionary<string, string>();
+        Dictionary<string, string> dicReturn = new Dictionary<string, string>();
         jsonString = TransJsonToCode(jsonString);
         Dictionary<string, string> dic = JsonDeserializeObject(jsonString);        
         try
@@ -425,13 +424,13 @@ public static class PublicFunction /// 公共函数类
                     Dictionary<string, string> dicTemp = JsonDeserializeObject(TransCodeToJson(bstring));
                     foreach (string key in dicTemp.Keys)
                     {
-                        if (!dicY.ContainsKey(key))
+                        if (!dicReturn.ContainsKey(key))
                         {
-                            dicY.Add(key, dicTemp[key]);
+                            dicReturn.Add(key, dicTemp[key]);
                         }
                     }
                 }
-                return dicY;
+                return dicReturn;
             }
             else if (dic.ContainsKey("st"))
             {
@@ -440,13 +439,13 @@ public static class PublicFunction /// 公共函数类
                     Dictionary<string, string> dicTemp = JsonDeserializeObject(TransCodeToJson(sstring));
                     foreach (string key in dicTemp.Keys)
                     {
-                        if (!dicY.ContainsKey(key))
+                        if (!dicReturn.ContainsKey(key))
                         {
-                            dicY.Add(key, dicTemp[key]);
+                            dicReturn.Add(key, dicTemp[key]);
                         }
                     }
                 }
-                return dicY;
+                return dicReturn;
             }
         }
         catch (Exception e)
@@ -778,8 +777,7 @@ public static class PublicFunction /// 公共函数类
             {
                 if (dic.ContainsKey("cd"))
                 {
-                    int i = int.Parse(dic["cd"]); ;
-                    return i;
+                    return int.Parse(dic["cd"]);
                 }
             }
         }
@@ -802,8 +800,7 @@ public static class PublicFunction /// 公共函数类
             {
                 if (dic.ContainsKey("dt"))
                 {
-                    string s = dic["dt"];
-                    return s;
+                    return dic["dt"];
                 }
             }
         }
@@ -1018,10 +1015,9 @@ public static class PublicFunction /// 公共函数类
         string[] strList = text.Split(split);
         if (index >= 0 && index < strList.Length)
         {
-            string s1 = strList[index];
-            int i1 = 0;
-            int.TryParse(s1, out i1);
-            return i1;
+            int temp = 0;
+            int.TryParse(strList[index], out temp);
+            return temp;
         }
         return 0;
     }
@@ -1216,9 +1212,8 @@ public static class PublicFunction /// 公共函数类
 
 
         TimeSpan ComparedValue = NowDate - PastDate;
-        int iDays = ComparedValue.Days;
 
-        return iDays;
+        return ComparedValue.Days;
     }
     /// <summary>
     /// 输入物体所有子物体的 UIsprite  UILabel  UITexture  UIPanel   功能
@@ -1357,8 +1352,7 @@ public static class PublicFunction /// 公共函数类
     {
         string trimcontent = content.Trim().Replace("+", " ");
         Regex reg = new Regex("\\d{4}[-](\\d{2})[-]\\d{2}\\s*\\d{2}[:]\\d{2}[:]\\d{2}", RegexOptions.IgnoreCase);
-        string result = reg.Replace(trimcontent, OutPutMatch);
-        return result;
+        return reg.Replace(trimcontent, OutPutMatch);
     }
     public static string OutPutMatch(Match match)
     {

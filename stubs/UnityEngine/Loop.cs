@@ -209,7 +209,7 @@ namespace UnityEngine {
 			c.waitOn = null;
 			c.wakeFrame = EngineLoop.frame + 1;
 			c.wakeTime = float.MinValue;
-			if (y is WaitForSeconds w4) c.wakeTime = Time.time + w4.seconds;
+			if (y is WaitForSeconds wait) c.wakeTime = Time.time + wait.seconds;
 			else if (y is Coroutine other && !other.done) c.waitOn = other;
 			else if (y is WWW www) c.waitOn = www;
 		}

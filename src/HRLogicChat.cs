@@ -42,8 +42,7 @@ public class HRLogicChat : GTLogic {
 		mFriendInfoFunction=returnFunction;
 		Dictionary<string,string> dic=new Dictionary<string,string>();
 		dic.Add("a",mFriendInfoId.ToString());
-		string sendJsonData=PublicFunction.TransToJson(dic);
-		MessageData msgData=new MessageData(SERVERMESSAGE.G_FRIEND_INFO,"ProcessFriendInfo",sendJsonData);
+		MessageData msgData=new MessageData(SERVERMESSAGE.G_FRIEND_INFO,"ProcessFriendInfo",PublicFunction.TransToJson(dic));
 		NotificationCenter.DefaultCenter().PostNotification(this,"SendPhpMessage",msgData);
 	}
 

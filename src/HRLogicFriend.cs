@@ -64,8 +64,7 @@ public class HRLogicFriend : GTLogic {
 	}
 
 	private void Send(SERVERMESSAGE message,string processFunction,Dictionary<string,string> dic){
-		string sendJsonData=PublicFunction.TransToJson(dic);
-		MessageData msgData=new MessageData(message,processFunction,sendJsonData);
+		MessageData msgData=new MessageData(message,processFunction,PublicFunction.TransToJson(dic));
 		NotificationCenter.DefaultCenter().PostNotification(this,"SendPhpMessage",msgData);
 	}
 

@@ -50,8 +50,7 @@ public class HRLogicMail : GTLogic {
 		dic.Add("a",HRLogicRole.GetInstance().GetMainRoleData().RoleId.ToString());
 		dic.Add("b",type.ToString());
 		dic.Add("c",lastAmount.ToString());
-		string sendJsonData=PublicFunction.TransToJson(dic);
-		MessageData msgData=new MessageData(SERVERMESSAGE.G_MAIL_INIT,"ProcessGetMailInitData",sendJsonData);
+		MessageData msgData=new MessageData(SERVERMESSAGE.G_MAIL_INIT,"ProcessGetMailInitData",PublicFunction.TransToJson(dic));
 		NotificationCenter.DefaultCenter().PostNotification(this,"SendPhpMessage",msgData);
 	}
 

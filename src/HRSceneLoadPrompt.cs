@@ -66,7 +66,7 @@ public class HRSceneLoadPrompt : GTScene {
 		
 	public void SetDownloadSize(long size,GTUpdateManager.CallBackDelegate clickEnterCallBack){
 		mClickEnterCallBack=clickEnterCallBack;
-		double tempSize=(double)size / (double)(1024 * 1024);
+		double tempSize=(double)size / (1024 * 1024);
 		mDownloadSize=Math.Round(tempSize,2);
 		LogManager.Log(this,string.Format("Need DownloadSize={0}/{1}MB",mDownloadSize.ToString(),tempSize.ToString()));
 	}

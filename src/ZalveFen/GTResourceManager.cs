@@ -93,7 +93,7 @@ namespace ZalveFen
                 //parent
                 if (parent != null)
                 {
-                    holder.obj.transform.parent = parent as UnityEngine.Transform;
+                    holder.obj.transform.parent = parent;
                 }
                 holder.obj.name = objHolder.obj.name;
                 holder.obj.transform.localPosition = UnityEngine.Vector3.zero;
@@ -757,7 +757,7 @@ namespace ZalveFen
                         GameObject go = new GameObject(string.Format("{0}Font", name));
                         if (mParentTemp != null)
                         {
-                            go.transform.parent = mParentTemp as Transform;
+                            go.transform.parent = mParentTemp;
                         }
                         UIFont font = go.AddComponent<UIFont>();
                         font.material = mat;

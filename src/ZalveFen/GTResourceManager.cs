@@ -677,15 +677,15 @@ namespace ZalveFen
             }
 
 
-            ObjectHolder o = new ObjectHolder();
+            ObjectHolder objHolder = new ObjectHolder();
 
             yield return HRSceneManager.GetInstance().StartCoroutine(
-                ResourcesLoadAsync(o, assetBundleName, typeof(GameObject), cacheResource, dependencies));
+                ResourcesLoadAsync(objHolder, assetBundleName, typeof(GameObject), cacheResource, dependencies));
 
 
-            if (o.obj != null)
+            if (objHolder.obj != null)
             {
-                holder.obj = GameObject.Instantiate(o.obj) as GameObject;
+                holder.obj = GameObject.Instantiate(objHolder.obj) as GameObject;
             }
             else
             {

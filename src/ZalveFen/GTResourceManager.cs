@@ -999,7 +999,7 @@ namespace ZalveFen
             #region 战斗中的图集
             if (mDicCombatEffectAsset != null && mDicCombatEffectAsset.Count > 0)
             {
-                List<string> listExpect = new List<string>();
+                List<string> listRemove = new List<string>();
                 foreach (UIAtlas atlas in mDicCombatEffectAsset.Values)
                 {
                     if (atlas != null && atlas.gameObject != null)
@@ -1013,12 +1013,12 @@ namespace ZalveFen
                         }
 
                         GameObject.Destroy(atlas.gameObject);
-                        listExpect.Add(atlas.gameObject.name);
+                        listRemove.Add(atlas.gameObject.name);
                     }
                 }
-                for (int i = 0, max = listExpect.Count; i < max; i++)
+                for (int i = 0, max = listRemove.Count; i < max; i++)
                 {
-                    mDicCombatEffectAsset.Remove(listExpect[i]);
+                    mDicCombatEffectAsset.Remove(listRemove[i]);
                 }
             }
             if (mDicCombatRoleImageEffect != null && mDicCombatRoleImageEffect.Count > 0)

@@ -379,29 +379,29 @@ namespace ZalveFen
                             mPublicIconFlashEffectAtlas = atlas;
 
                             //暗的图集
-                            GameObject obj2 = new GameObject(string.Format("{0}False", texName));
+                            GameObject objFalse = new GameObject(string.Format("{0}False", texName));
                             if (mParentTemp != null)
                             {
-                                obj2.transform.parent = mParentTemp;
+                                objFalse.transform.parent = mParentTemp;
                             }
   
-                            UIAtlas atlas2 = obj2.AddComponent<UIAtlas>();
+                            UIAtlas atlasFalse = objFalse.AddComponent<UIAtlas>();
 
-                            Material mat2 = new Material(Shader.Find("Unlit/Transparent Colored Gray"));
-                            mat2.mainTexture = holderTex.obj as Texture;
-                            atlas2.spriteMaterial = mat2;
+                            Material matFalse = new Material(Shader.Find("Unlit/Transparent Colored Gray"));
+                            matFalse.mainTexture = holderTex.obj as Texture;
+                            atlasFalse.spriteMaterial = matFalse;
 
-                            PNGUIJson.LoadSpriteData(atlas2, holderTxt.obj as TextAsset, dicBorderData);
+                            PNGUIJson.LoadSpriteData(atlasFalse, holderTxt.obj as TextAsset, dicBorderData);
 
                             //添加至公共图集引用Dic
                             {
-                                for (int i = 0; i < atlas2.spriteList.Count; i++)
+                                for (int i = 0; i < atlasFalse.spriteList.Count; i++)
                                 {
-                                    UISpriteData spriteData = atlas2.spriteList[i];
+                                    UISpriteData spriteData = atlasFalse.spriteList[i];
 
                                     if (!mDicPublicIconFalse.ContainsKey(spriteData.name))
                                     {
-                                        mDicPublicIconFalse.Add(spriteData.name, atlas2);
+                                        mDicPublicIconFalse.Add(spriteData.name, atlasFalse);
                                     }
                                     else
                                     {

@@ -93,7 +93,7 @@ namespace ZalveFen
                 //parent
                 if (parent != null)
                 {
-                    holder.obj.transform.parent = parent as UnityEngine.Transform;
+                    holder.obj.transform.parent = parent;
                 }
                 holder.obj.name = objHolder.obj.name;
                 holder.obj.transform.localPosition = UnityEngine.Vector3.zero;
@@ -379,29 +379,29 @@ namespace ZalveFen
                             mPublicIconFlashEffectAtlas = atlas;
 
                             //暗的图集
-                            GameObject obj2 = new GameObject(string.Format("{0}False", texName));
+                            GameObject objFalse = new GameObject(string.Format("{0}False", texName));
                             if (mParentTemp != null)
                             {
-                                obj2.transform.parent = mParentTemp;
+                                objFalse.transform.parent = mParentTemp;
                             }
   
-                            UIAtlas atlas2 = obj2.AddComponent<UIAtlas>();
+                            UIAtlas atlasFalse = objFalse.AddComponent<UIAtlas>();
 
-                            Material mat2 = new Material(Shader.Find("Unlit/Transparent Colored Gray"));
-                            mat2.mainTexture = holderTex.obj as Texture;
-                            atlas2.spriteMaterial = mat2;
+                            Material matFalse = new Material(Shader.Find("Unlit/Transparent Colored Gray"));
+                            matFalse.mainTexture = holderTex.obj as Texture;
+                            atlasFalse.spriteMaterial = matFalse;
 
-                            PNGUIJson.LoadSpriteData(atlas2, holderTxt.obj as TextAsset, dicBorderData);
+                            PNGUIJson.LoadSpriteData(atlasFalse, holderTxt.obj as TextAsset, dicBorderData);
 
                             //添加至公共图集引用Dic
                             {
-                                for (int i = 0; i < atlas2.spriteList.Count; i++)
+                                for (int i = 0; i < atlasFalse.spriteList.Count; i++)
                                 {
-                                    UISpriteData spriteData = atlas2.spriteList[i];
+                                    UISpriteData spriteData = atlasFalse.spriteList[i];
 
                                     if (!mDicPublicIconFalse.ContainsKey(spriteData.name))
                                     {
-                                        mDicPublicIconFalse.Add(spriteData.name, atlas2);
+                                        mDicPublicIconFalse.Add(spriteData.name, atlasFalse);
                                     }
                                     else
                                     {
@@ -677,15 +677,15 @@ namespace ZalveFen
             }
 
 
-            ObjectHolder o = new ObjectHolder();
+            ObjectHolder objHolder = new ObjectHolder();
 
             yield return HRSceneManager.GetInstance().StartCoroutine(
-                ResourcesLoadAsync(o, assetBundleName, typeof(GameObject), cacheResource, dependencies));
+                ResourcesLoadAsync(objHolder, assetBundleName, typeof(GameObject), cacheResource, dependencies));
 
 
-            if (o.obj != null)
+            if (objHolder.obj != null)
             {
-                holder.obj = GameObject.Instantiate(o.obj) as GameObject;
+                holder.obj = GameObject.Instantiate(objHolder.obj) as GameObject;
             }
             else
             {
@@ -757,7 +757,7 @@ namespace ZalveFen
                         GameObject go = new GameObject(string.Format("{0}Font", name));
                         if (mParentTemp != null)
                         {
-                            go.transform.parent = mParentTemp as Transform;
+                            go.transform.parent = mParentTemp;
                         }
                         UIFont font = go.AddComponent<UIFont>();
                         font.material = mat;
@@ -999,7 +999,7 @@ namespace ZalveFen
             #region 战斗中的图集
             if (mDicCombatEffectAsset != null && mDicCombatEffectAsset.Count > 0)
             {
-                List<string> listExpect = new List<string>();
+                List<string> listRemove = new List<string>();
                 foreach (UIAtlas atlas in mDicCombatEffectAsset.Values)
                 {
                     if (atlas != null && atlas.gameObject != null)
@@ -1013,12 +1013,12 @@ namespace ZalveFen
                         }
 
                         GameObject.Destroy(atlas.gameObject);
-                        listExpect.Add(atlas.gameObject.name);
+                        listRemove.Add(atlas.gameObject.name);
                     }
                 }
-                for (int i = 0, max = listExpect.Count; i < max; i++)
+                for (int i = 0, max = listRemove.Count; i < max; i++)
                 {
-                    mDicCombatEffectAsset.Remove(listExpect[i]);
+                    mDicCombatEffectAsset.Remove(listRemove[i]);
                 }
             }
             if (mDicCombatRoleImageEffect != null && mDicCombatRoleImageEffect.Count > 0)

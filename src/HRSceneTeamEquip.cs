@@ -355,17 +355,17 @@ public class HRSceneTeamEquip : GTScene
             Debug.Log("Click=" + click.name);
         }
         //卡面板上的按钮
-        int isInt = 0;
-        if (int.TryParse(click.name, out isInt))
+        int location = 0;
+        if (int.TryParse(click.name, out location))
         {
-            if(isInt > 6)
+            if(location > 6)
             {
                 return;
             }
             RefreshData();          //刷新数据
-            RefreshData(isInt);     //刷新武将数据
-            HRLogicEquipment.GetHRLogicEquipment().setRootNum(isInt);
-            mWrap.SpringList(SelectCardIndex[isInt],10f);
+            RefreshData(location);     //刷新武将数据
+            HRLogicEquipment.GetHRLogicEquipment().setRootNum(location);
+            mWrap.SpringList(SelectCardIndex[location],10f);
         }
         //一键装备
         else if (click.name.Equals("BtnEquip"))

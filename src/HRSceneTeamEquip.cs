@@ -436,46 +436,46 @@ public class HRSceneTeamEquip : GTScene
         // BookList：页面左区大背景装备的书籍数据集 ==》 SpecaiBook Prefab 展示武将装备
         // ( 1.把 1.E1表身上装备的书包含進來，2。背包表獲得的書也包含進去)
         // 把n多法宝通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (BagData temp2 in mBagList)
+        foreach (BagData bag in mBagList)
         {
-            if (temp2.GoodsType == 3)
+            if (bag.GoodsType == 3)
             {
-                mBookList.Add(temp2);
+                mBookList.Add(bag);
             }
-            else if (temp2.GoodsType == 4)
+            else if (bag.GoodsType == 4)
             {
-                mHorseList.Add(temp2);
+                mHorseList.Add(bag);
             }
             //整体已有法宝
-            if (temp2.WhereId != 0)
+            if (bag.WhereId != 0)
             {
-                mUsedTreasureDataList.Add(temp2);
+                mUsedTreasureDataList.Add(bag);
             }
         }
         //把大多数装备通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (EquipmentData temp3 in mEquipmentDataList)
+        foreach (EquipmentData equipment in mEquipmentDataList)
         {
             //装备类型（1头盔，2首饰，3武器，4铠甲）
-            if (temp3.Place == 1)
+            if (equipment.Place == 1)
             {
-                mHelmetList.Add(temp3);
+                mHelmetList.Add(equipment);
             }
-            else if (temp3.Place == 2)
+            else if (equipment.Place == 2)
             {
-                mJewelryList.Add(temp3);
+                mJewelryList.Add(equipment);
             }
-            else if (temp3.Place == 3)
+            else if (equipment.Place == 3)
             {
-                mWeaponList.Add(temp3);
+                mWeaponList.Add(equipment);
             }
-            else if (temp3.Place == 4)
+            else if (equipment.Place == 4)
             {
-                mArmorList.Add(temp3);
+                mArmorList.Add(equipment);
             }
             //整体已有装备
-            if (temp3.EquipmentID != 0)
+            if (equipment.EquipmentID != 0)
             {
-                mUsedEquipmentDataList.Add(temp3);
+                mUsedEquipmentDataList.Add(equipment);
             }
         }
     }
@@ -813,48 +813,48 @@ public class HRSceneTeamEquip : GTScene
             mBagList = HRLogicBag.GetHRLogicBag().GetListBagData(2, 1);
             mEquipmentDataList = HRLogicEquipment.GetHRLogicEquipment().GetListEquipmentData(1, 1);
             //把大多数装备通过类型存储起来，其中有一半是装备在伙伴身上的
-            foreach (EquipmentData temp3 in mEquipmentDataList)
+            foreach (EquipmentData equipment in mEquipmentDataList)
             {
                 //装备类型（1头盔，2首饰，3武器，4铠甲）
-                if (temp3.Place == 1)
+                if (equipment.Place == 1)
                 {
-                    mHelmetList.Add(temp3);
+                    mHelmetList.Add(equipment);
                 }
-                else if (temp3.Place == 2)
+                else if (equipment.Place == 2)
                 {
-                    mJewelryList.Add(temp3);
+                    mJewelryList.Add(equipment);
                 }
-                else if (temp3.Place == 3)
+                else if (equipment.Place == 3)
                 {
-                    mWeaponList.Add(temp3);
+                    mWeaponList.Add(equipment);
                 }
-                else if (temp3.Place == 4)
+                else if (equipment.Place == 4)
                 {
-                    mArmorList.Add(temp3);
+                    mArmorList.Add(equipment);
                 }
                 //整体已有装备
-                if (temp3.EquipmentID != 0)
+                if (equipment.EquipmentID != 0)
                 {
-                    mUsedEquipmentDataList.Add(temp3);
+                    mUsedEquipmentDataList.Add(equipment);
                 }
             }
             // BookList：页面左区大背景装备的书籍数据集 ==》 SpecaiBook Prefab 展示武将装备
             // ( 1.把 1.E1表身上装备的书包含進來，2。背包表獲得的書也包含進去)
             // 把n多法宝通过类型存储起来，其中有一半是装备在伙伴身上的
-            foreach (BagData temp2 in mBagList)
+            foreach (BagData bag in mBagList)
             {
-                if (temp2.GoodsType == 3)
+                if (bag.GoodsType == 3)
                 {
-                    mBookList.Add(temp2);
+                    mBookList.Add(bag);
                 }
-                else if (temp2.GoodsType == 4)
+                else if (bag.GoodsType == 4)
                 {
-                    mHorseList.Add(temp2);
+                    mHorseList.Add(bag);
                 }
                 //整体已有法宝
-                if (temp2.WhereId != 0)
+                if (bag.WhereId != 0)
                 {
-                    mUsedTreasureDataList.Add(temp2);
+                    mUsedTreasureDataList.Add(bag);
                 }
             }
 
@@ -1100,48 +1100,48 @@ public class HRSceneTeamEquip : GTScene
         mBagList = HRLogicBag.GetHRLogicBag().GetListBagData(2, 1);
         mEquipmentDataList = HRLogicEquipment.GetHRLogicEquipment().GetListEquipmentData(1, 1);
         //把大多数装备通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (EquipmentData temp3 in mEquipmentDataList)
+        foreach (EquipmentData equipment in mEquipmentDataList)
         {
             //装备类型（1头盔，2首饰，3武器，4铠甲）
-            if (temp3.Place == 1)
+            if (equipment.Place == 1)
             {
-                mHelmetList.Add(temp3);
+                mHelmetList.Add(equipment);
             }
-            else if (temp3.Place == 2)
+            else if (equipment.Place == 2)
             {
-                mJewelryList.Add(temp3);
+                mJewelryList.Add(equipment);
             }
-            else if (temp3.Place == 3)
+            else if (equipment.Place == 3)
             {
-                mWeaponList.Add(temp3);
+                mWeaponList.Add(equipment);
             }
-            else if (temp3.Place == 4)
+            else if (equipment.Place == 4)
             {
-                mArmorList.Add(temp3);
+                mArmorList.Add(equipment);
             }
             //整体已有装备
-            if (temp3.EquipmentID != 0)
+            if (equipment.EquipmentID != 0)
             {
-                mUsedEquipmentDataList.Add(temp3);
+                mUsedEquipmentDataList.Add(equipment);
             }
         }
         // BookList：页面左区大背景装备的书籍数据集 ==》 SpecaiBook Prefab 展示武将装备
         // ( 1.把 1.E1表身上装备的书包含進來，2。背包表獲得的書也包含進去)
         // 把n多法宝通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (BagData temp2 in mBagList)
+        foreach (BagData bag in mBagList)
         {
-            if (temp2.GoodsType == 3)
+            if (bag.GoodsType == 3)
             {
-                mBookList.Add(temp2);
+                mBookList.Add(bag);
             }
-            else if (temp2.GoodsType == 4)
+            else if (bag.GoodsType == 4)
             {
-                mHorseList.Add(temp2);
+                mHorseList.Add(bag);
             }
             //整体已有法宝
-            if (temp2.WhereId != 0)
+            if (bag.WhereId != 0)
             {
-                mUsedTreasureDataList.Add(temp2);
+                mUsedTreasureDataList.Add(bag);
             }
         }
 

@@ -934,9 +934,9 @@ public class HRSceneTeamEquip : GTScene
                         if (self.EquipmentID != 0)
                         {
                             //找出正在装备的信息
-                            BagData tempBag = bagListData.Find(delegate(BagData temp6)
+                            BagData tempBag = bagListData.Find(delegate(BagData item)
                             {
-                                return temp6.Id == self.PrivateID;
+                                return item.Id == self.PrivateID;
                             });
                             if (tempBag.GoodsQuality < bag.GoodsQuality)
                             {
@@ -984,11 +984,11 @@ public class HRSceneTeamEquip : GTScene
             else
             {
                 //遍历背包物品
-                foreach (EquipmentData temp in equipmentDataList)
+                foreach (EquipmentData equipment in equipmentDataList)
                 {
                     bool isMoreLevel = false;   //标志：优先级
                     //当前没有被使用
-                    if (temp.EquipmentID == 0)
+                    if (equipment.EquipmentID == 0)
                     {
                         if (self.EquipmentID == 0)
                             unhaveEquipFlag = true;
@@ -996,17 +996,17 @@ public class HRSceneTeamEquip : GTScene
                         if (self.EquipmentID != 0)
                         {
                             //找出正在装备的信息
-                            EquipmentData tempEquip = equipmentDataList.Find(delegate(EquipmentData temp6)
+                            EquipmentData tempEquip = equipmentDataList.Find(delegate(EquipmentData item)
                             {
-                                return temp6.EquipID == self.PrivateID;
+                                return item.EquipID == self.PrivateID;
                             });
-                            if (tempEquip.EquipQuaLevel < temp.EquipQuaLevel)
+                            if (tempEquip.EquipQuaLevel < equipment.EquipQuaLevel)
                             {
                                 isMoreLevel = true;
                             }
-                            else if (tempEquip.EquipQuaLevel == temp.EquipQuaLevel)
+                            else if (tempEquip.EquipQuaLevel == equipment.EquipQuaLevel)
                             {
-                                if (tempEquip.GoodsLv < temp.GoodsLv)
+                                if (tempEquip.GoodsLv < equipment.GoodsLv)
                                 {
                                     isMoreLevel = true;
                                 }
@@ -1016,35 +1016,35 @@ public class HRSceneTeamEquip : GTScene
                         if (self.EquipmentID == 0 || isMoreLevel == true)
                         {
 
-                            if (temp.Place == 1 && self.EquipType == EQUIPTYPE.Helmet)
+                            if (equipment.Place == 1 && self.EquipType == EQUIPTYPE.Helmet)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                             //首饰
-                            else if (temp.Place == 2 && self.EquipType == EQUIPTYPE.Jewelry)
+                            else if (equipment.Place == 2 && self.EquipType == EQUIPTYPE.Jewelry)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                             //武器
-                            else if (temp.Place == 3 && self.EquipType == EQUIPTYPE.Weapon)
+                            else if (equipment.Place == 3 && self.EquipType == EQUIPTYPE.Weapon)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                             //胸甲
-                            else if (temp.Place == 4 && self.EquipType == EQUIPTYPE.Armor)
+                            else if (equipment.Place == 4 && self.EquipType == EQUIPTYPE.Armor)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                         }

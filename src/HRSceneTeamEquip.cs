@@ -599,53 +599,53 @@ public class HRSceneTeamEquip : GTScene
         mGeneralName = miliataryGeneral.Name;
         {
             //羁绊
-            UILabel label1 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters1");
-            UILabel label2 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters2");
-            UILabel label3 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters3");
-            UILabel label4 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters4");
-            UILabel label5 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters5");
-            UILabel label6 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters6");
+            UILabel labelFetters1 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters1");
+            UILabel labelFetters2 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters2");
+            UILabel labelFetters3 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters3");
+            UILabel labelFetters4 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters4");
+            UILabel labelFetters5 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters5");
+            UILabel labelFetters6 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters6");
             MilitaryGeneralData data = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(miliataryGeneral.GeneralId);
             if(data != null)
             {
-                label1.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR1ID);
-                label2.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR2ID);
-                label3.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR3ID);
-                label4.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR4ID);
-                label5.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR5ID);
-                label6.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR6ID);
-                label1.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label2.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label3.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label4.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label5.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label6.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters1.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR1ID);
+                labelFetters2.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR2ID);
+                labelFetters3.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR3ID);
+                labelFetters4.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR4ID);
+                labelFetters5.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR5ID);
+                labelFetters6.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR6ID);
+                labelFetters1.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters2.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters3.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters4.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters5.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters6.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
             }
             for (int i = 0; i < miliataryGeneral.FettersList.Count; i++)
             {
                 if(miliataryGeneral.FettersList[i] == data.COR1ID)
                 {
-                    label1.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters1.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if(miliataryGeneral.FettersList[i] == data.COR2ID)
                 {
-                    label2.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters2.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR3ID)
                 {
-                    label3.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters3.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR4ID)
                 {
-                    label4.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters4.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR5ID)
                 {
-                    label5.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters5.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR6ID)
                 {
-                    label6.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters6.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
             }
 

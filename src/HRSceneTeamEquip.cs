@@ -416,18 +416,18 @@ public class HRSceneTeamEquip : GTScene
     {
         mGeneralDataList.Clear(); mBookList.Clear(); mHorseList.Clear(); mUsedTreasureDataList.Clear();
         mHelmetList.Clear(); mJewelryList.Clear(); mWeaponList.Clear(); mArmorList.Clear(); mUsedEquipmentDataList.Clear();
-        Dictionary<int, MilitaryGeneralData> temp = new Dictionary<int, MilitaryGeneralData>();
+        Dictionary<int, MilitaryGeneralData> battleGenerals = new Dictionary<int, MilitaryGeneralData>();
         List<MilitaryGeneralData> miliList = HRLogicMilitaryGeneral.GetHRLogicMilitaryGeneral().GetGeneralsAreBattle(true);
         foreach (MilitaryGeneralData item in miliList)
         {
             if (item.GeneralBattle > 0)
             {
-                temp.Add(item.GeneralBattle,item);
+                battleGenerals.Add(item.GeneralBattle,item);
             }
         }
-        for (int i = 1; i < temp.Count + 1; i++)
+        for (int i = 1; i < battleGenerals.Count + 1; i++)
         {
-            mGeneralDataList.Add(temp[i]);
+            mGeneralDataList.Add(battleGenerals[i]);
         }
         //获得背包E1和E2表数据
         mBagList = HRLogicBag.GetHRLogicBag().GetListBagData(2, 1);
@@ -688,17 +688,17 @@ public class HRSceneTeamEquip : GTScene
         //创建六个头像按钮
         for (int i = 0; i < 6; i++)
         {
-            GameObject game = Instantiate(mbtnSpriteAvatar.gameObject) as GameObject;
-            game.transform.parent = mbtnSpriteAvatar.parent;
-            game.transform.localScale = Vector3.one;
-            game.transform.localPosition = new Vector2(i * 110, 0);
-            game.GetComponent<UIEventListener>().onClick = DealClickUIButton;
-            UISprite mbtnSprite = game.GetComponent<UISprite>();
-            UISprite mSpriteQuality = PublicFunction.GetComponentByLocalPath<UISprite>(game, "SpriteQuality");
-            UISprite mSpriteCamp = PublicFunction.GetComponentByLocalPath<UISprite>(game, "SpriteCamp");
-            UISprite mSprite = PublicFunction.GetComponentByLocalPath<UISprite>(game, "Sprite");
-            UILabel mLabelLevel = PublicFunction.GetComponentByLocalPath<UILabel>(game, "LabelLv");
-            UISprite mSelect = PublicFunction.GetComponentByLocalPath<UISprite>(game, "SpriteSelect");
+            GameObject avatar = Instantiate(mbtnSpriteAvatar.gameObject) as GameObject;
+            avatar.transform.parent = mbtnSpriteAvatar.parent;
+            avatar.transform.localScale = Vector3.one;
+            avatar.transform.localPosition = new Vector2(i * 110, 0);
+            avatar.GetComponent<UIEventListener>().onClick = DealClickUIButton;
+            UISprite mbtnSprite = avatar.GetComponent<UISprite>();
+            UISprite mSpriteQuality = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "SpriteQuality");
+            UISprite mSpriteCamp = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "SpriteCamp");
+            UISprite mSprite = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "Sprite");
+            UILabel mLabelLevel = PublicFunction.GetComponentByLocalPath<UILabel>(avatar, "LabelLv");
+            UISprite mSelect = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "SpriteSelect");
             //武将存在
             if (i <= mGeneralDataList.Count - 1)
             {
@@ -726,7 +726,7 @@ public class HRSceneTeamEquip : GTScene
                     mLabelLevel.transform.localPosition = new Vector2(-15, -35);
                 }
                 
-                game.name = mGeneralDataList[i].GeneralBattle.ToString();
+                avatar.name = mGeneralDataList[i].GeneralBattle.ToString();
                 Select.Add(mGeneralDataList[i].GeneralBattle, mSelect);
                 SelectCardIndex.Add(mGeneralDataList[i].GeneralBattle, i);
             }

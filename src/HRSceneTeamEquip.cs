@@ -236,14 +236,12 @@ public class HRSceneTeamEquip : GTScene
         
 
         mBtnEquip = PublicFunction.GetComponentByLocalPath<BoxCollider>(mUI, "AnchorCenterBottom/GroupBottom/BtnEquip");
-        bool noviceFlag = false;
-        noviceFlag = HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1053, mBtnEquip.transform, mBtnEquip.size, false, true);
-        if (!noviceFlag)
+        if (!HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1053, mBtnEquip.transform, mBtnEquip.size, false, true))
         {
-            Transform tras = PublicFunction.GetComponentByLocalPath<Transform>(mUI, "GroupButtons");
-            if (tras != null)
+            Transform groupButtons = PublicFunction.GetComponentByLocalPath<Transform>(mUI, "GroupButtons");
+            if (groupButtons != null)
             {
-                SelfEquipment[] list = tras.GetComponentsInChildren<SelfEquipment>(true);
+                SelfEquipment[] list = groupButtons.GetComponentsInChildren<SelfEquipment>(true);
                 if (list != null && list.Length > 0)
                 {
                     for (int i = 0; i < list.Length; i++)

@@ -458,8 +458,7 @@ public class HRSceneRegistration : GTScene {
 			
 			
 			
-			bool mtemp=HRLogicNoviceGuide.GetInstance().ShowNoviceGuide((int)NoviceGuideType.USETYPE_REGISTRATION_GUIDE, null,Vector2.zero,false,false);
-			if(mtemp)
+			if(HRLogicNoviceGuide.GetInstance().ShowNoviceGuide((int)NoviceGuideType.USETYPE_REGISTRATION_GUIDE, null,Vector2.zero,false,false))
 			{
 				HRSceneManager.GetInstance().ShowWaitingScene(true, false);
 				mLnitemstrap.first=3f;
@@ -724,10 +723,8 @@ public class HRSceneRegistration : GTScene {
 			UISprite mSprite = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject,"BtnSpritePanel");
 			GameObject btn = mSprite.gameObject;
 			Vector2 mSize = btn.GetComponent<BoxCollider>().size;
-			bool mtemp = false ;
 			
-            mtemp = HRLogicNoviceGuide.GetInstance().ShowNoviceGuide((int)NoviceGuideType.USETYPE_REGISTRATION_GUIDE, btn.transform, mSize, false, true);
-			if(mtemp)
+			if(HRLogicNoviceGuide.GetInstance().ShowNoviceGuide((int)NoviceGuideType.USETYPE_REGISTRATION_GUIDE, btn.transform, mSize, false, true))
 			{
 				HRSceneManager.GetInstance().ShowWaitingScene(false);
 				UIDragScrollView mUIDragScrollView = btn.GetComponent<BoxCollider>().GetComponent<UIDragScrollView>();

@@ -71,10 +71,7 @@ public class HRSceneDailyTasks : GTScene
 
             foreach (BoxCollider box in allBoxCollider)
             {
-                UIEventListener theListener;
-
-                theListener = UIEventListener.Get(box.gameObject);
-                theListener.onClick = ClickUIButton;
+                UIEventListener.Get(box.gameObject).onClick = ClickUIButton;
                 if (box.gameObject.name == "Item")
                 {
                     mItem = box.gameObject;

@@ -10,7 +10,7 @@ public class HRSceneDailyTasks : GTScene
     protected int mNum;
     protected UIScrollView mUIScrollView;
     protected UILabel mLabelBtnTextGet;
-    protected bool mtypeBol = true;
+    protected bool mMoveEffect = true;
     protected List<DailyTasks> mList = new List<DailyTasks>();
     protected override void OnStart()
     {
@@ -122,7 +122,7 @@ public class HRSceneDailyTasks : GTScene
     private void ReturnOnClickDalilyTaskGift(Notification ev)
     {
         HRSceneManager.GetInstance().ShowWaitingScene(false);
-        mtypeBol = false;
+        mMoveEffect = false;
         InitData();
     }
     private void RetrunDestoryThis()
@@ -201,7 +201,7 @@ public class HRSceneDailyTasks : GTScene
         wrap.maxNum = mTanks.Count; //根据自己的滚动数据控制总量
         wrap.updateItemCallback = InitItemDatas;
         wrap.clickCallback = DealClickUIButton;
-        if (mtypeBol)
+        if (mMoveEffect)
         {
            wrap.Reset(true);
         }

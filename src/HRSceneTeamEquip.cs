@@ -236,14 +236,12 @@ public class HRSceneTeamEquip : GTScene
         
 
         mBtnEquip = PublicFunction.GetComponentByLocalPath<BoxCollider>(mUI, "AnchorCenterBottom/GroupBottom/BtnEquip");
-        bool noviceFlag = false;
-        noviceFlag = HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1053, mBtnEquip.transform, mBtnEquip.size, false, true);
-        if (!noviceFlag)
+        if (!HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1053, mBtnEquip.transform, mBtnEquip.size, false, true))
         {
-            Transform tras = PublicFunction.GetComponentByLocalPath<Transform>(mUI, "GroupButtons");
-            if (tras != null)
+            Transform groupButtons = PublicFunction.GetComponentByLocalPath<Transform>(mUI, "GroupButtons");
+            if (groupButtons != null)
             {
-                SelfEquipment[] list = tras.GetComponentsInChildren<SelfEquipment>(true);
+                SelfEquipment[] list = groupButtons.GetComponentsInChildren<SelfEquipment>(true);
                 if (list != null && list.Length > 0)
                 {
                     for (int i = 0; i < list.Length; i++)
@@ -355,17 +353,17 @@ public class HRSceneTeamEquip : GTScene
             Debug.Log("Click=" + click.name);
         }
         //卡面板上的按钮
-        int isInt = 0;
-        if (int.TryParse(click.name, out isInt))
+        int location = 0;
+        if (int.TryParse(click.name, out location))
         {
-            if(isInt > 6)
+            if(location > 6)
             {
                 return;
             }
             RefreshData();          //刷新数据
-            RefreshData(isInt);     //刷新武将数据
-            HRLogicEquipment.GetHRLogicEquipment().setRootNum(isInt);
-            mWrap.SpringList(SelectCardIndex[isInt],10f);
+            RefreshData(location);     //刷新武将数据
+            HRLogicEquipment.GetHRLogicEquipment().setRootNum(location);
+            mWrap.SpringList(SelectCardIndex[location],10f);
         }
         //一键装备
         else if (click.name.Equals("BtnEquip"))
@@ -416,18 +414,18 @@ public class HRSceneTeamEquip : GTScene
     {
         mGeneralDataList.Clear(); mBookList.Clear(); mHorseList.Clear(); mUsedTreasureDataList.Clear();
         mHelmetList.Clear(); mJewelryList.Clear(); mWeaponList.Clear(); mArmorList.Clear(); mUsedEquipmentDataList.Clear();
-        Dictionary<int, MilitaryGeneralData> temp = new Dictionary<int, MilitaryGeneralData>();
+        Dictionary<int, MilitaryGeneralData> battleGenerals = new Dictionary<int, MilitaryGeneralData>();
         List<MilitaryGeneralData> miliList = HRLogicMilitaryGeneral.GetHRLogicMilitaryGeneral().GetGeneralsAreBattle(true);
         foreach (MilitaryGeneralData item in miliList)
         {
             if (item.GeneralBattle > 0)
             {
-                temp.Add(item.GeneralBattle,item);
+                battleGenerals.Add(item.GeneralBattle,item);
             }
         }
-        for (int i = 1; i < temp.Count + 1; i++)
+        for (int i = 1; i < battleGenerals.Count + 1; i++)
         {
-            mGeneralDataList.Add(temp[i]);
+            mGeneralDataList.Add(battleGenerals[i]);
         }
         //获得背包E1和E2表数据
         mBagList = HRLogicBag.GetHRLogicBag().GetListBagData(2, 1);
@@ -436,46 +434,46 @@ public class HRSceneTeamEquip : GTScene
         // BookList：页面左区大背景装备的书籍数据集 ==》 SpecaiBook Prefab 展示武将装备
         // ( 1.把 1.E1表身上装备的书包含進來，2。背包表獲得的書也包含進去)
         // 把n多法宝通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (BagData temp2 in mBagList)
+        foreach (BagData bag in mBagList)
         {
-            if (temp2.GoodsType == 3)
+            if (bag.GoodsType == 3)
             {
-                mBookList.Add(temp2);
+                mBookList.Add(bag);
             }
-            else if (temp2.GoodsType == 4)
+            else if (bag.GoodsType == 4)
             {
-                mHorseList.Add(temp2);
+                mHorseList.Add(bag);
             }
             //整体已有法宝
-            if (temp2.WhereId != 0)
+            if (bag.WhereId != 0)
             {
-                mUsedTreasureDataList.Add(temp2);
+                mUsedTreasureDataList.Add(bag);
             }
         }
         //把大多数装备通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (EquipmentData temp3 in mEquipmentDataList)
+        foreach (EquipmentData equipment in mEquipmentDataList)
         {
             //装备类型（1头盔，2首饰，3武器，4铠甲）
-            if (temp3.Place == 1)
+            if (equipment.Place == 1)
             {
-                mHelmetList.Add(temp3);
+                mHelmetList.Add(equipment);
             }
-            else if (temp3.Place == 2)
+            else if (equipment.Place == 2)
             {
-                mJewelryList.Add(temp3);
+                mJewelryList.Add(equipment);
             }
-            else if (temp3.Place == 3)
+            else if (equipment.Place == 3)
             {
-                mWeaponList.Add(temp3);
+                mWeaponList.Add(equipment);
             }
-            else if (temp3.Place == 4)
+            else if (equipment.Place == 4)
             {
-                mArmorList.Add(temp3);
+                mArmorList.Add(equipment);
             }
             //整体已有装备
-            if (temp3.EquipmentID != 0)
+            if (equipment.EquipmentID != 0)
             {
-                mUsedEquipmentDataList.Add(temp3);
+                mUsedEquipmentDataList.Add(equipment);
             }
         }
     }
@@ -599,53 +597,53 @@ public class HRSceneTeamEquip : GTScene
         mGeneralName = miliataryGeneral.Name;
         {
             //羁绊
-            UILabel label1 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters1");
-            UILabel label2 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters2");
-            UILabel label3 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters3");
-            UILabel label4 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters4");
-            UILabel label5 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters5");
-            UILabel label6 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters6");
+            UILabel labelFetters1 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters1");
+            UILabel labelFetters2 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters2");
+            UILabel labelFetters3 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters3");
+            UILabel labelFetters4 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters4");
+            UILabel labelFetters5 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters5");
+            UILabel labelFetters6 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "AnchorCenterBottom/GroupBottom/GroupLabels/LabelFetters6");
             MilitaryGeneralData data = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(miliataryGeneral.GeneralId);
             if(data != null)
             {
-                label1.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR1ID);
-                label2.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR2ID);
-                label3.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR3ID);
-                label4.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR4ID);
-                label5.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR5ID);
-                label6.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR6ID);
-                label1.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label2.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label3.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label4.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label5.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
-                label6.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters1.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR1ID);
+                labelFetters2.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR2ID);
+                labelFetters3.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR3ID);
+                labelFetters4.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR4ID);
+                labelFetters5.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR5ID);
+                labelFetters6.text = HRXmlMilitaryGeneral.GetInstance().GetCorrelationNameForID(data.COR6ID);
+                labelFetters1.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters2.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters3.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters4.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters5.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
+                labelFetters6.color = new Color(160 / 255f, 160 / 255f, 160 / 255f);
             }
             for (int i = 0; i < miliataryGeneral.FettersList.Count; i++)
             {
                 if(miliataryGeneral.FettersList[i] == data.COR1ID)
                 {
-                    label1.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters1.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if(miliataryGeneral.FettersList[i] == data.COR2ID)
                 {
-                    label2.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters2.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR3ID)
                 {
-                    label3.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters3.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR4ID)
                 {
-                    label4.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters4.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR5ID)
                 {
-                    label5.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters5.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
                 else if (miliataryGeneral.FettersList[i] == data.COR6ID)
                 {
-                    label6.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
+                    labelFetters6.color = new Color(84 / 255f, 196 / 255f, 101 / 255f);
                 }
             }
 
@@ -688,17 +686,17 @@ public class HRSceneTeamEquip : GTScene
         //创建六个头像按钮
         for (int i = 0; i < 6; i++)
         {
-            GameObject game = Instantiate(mbtnSpriteAvatar.gameObject) as GameObject;
-            game.transform.parent = mbtnSpriteAvatar.parent;
-            game.transform.localScale = Vector3.one;
-            game.transform.localPosition = new Vector2(i * 110, 0);
-            game.GetComponent<UIEventListener>().onClick = DealClickUIButton;
-            UISprite mbtnSprite = game.GetComponent<UISprite>();
-            UISprite mSpriteQuality = PublicFunction.GetComponentByLocalPath<UISprite>(game, "SpriteQuality");
-            UISprite mSpriteCamp = PublicFunction.GetComponentByLocalPath<UISprite>(game, "SpriteCamp");
-            UISprite mSprite = PublicFunction.GetComponentByLocalPath<UISprite>(game, "Sprite");
-            UILabel mLabelLevel = PublicFunction.GetComponentByLocalPath<UILabel>(game, "LabelLv");
-            UISprite mSelect = PublicFunction.GetComponentByLocalPath<UISprite>(game, "SpriteSelect");
+            GameObject avatar = Instantiate(mbtnSpriteAvatar.gameObject) as GameObject;
+            avatar.transform.parent = mbtnSpriteAvatar.parent;
+            avatar.transform.localScale = Vector3.one;
+            avatar.transform.localPosition = new Vector2(i * 110, 0);
+            avatar.GetComponent<UIEventListener>().onClick = DealClickUIButton;
+            UISprite mbtnSprite = avatar.GetComponent<UISprite>();
+            UISprite mSpriteQuality = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "SpriteQuality");
+            UISprite mSpriteCamp = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "SpriteCamp");
+            UISprite mSprite = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "Sprite");
+            UILabel mLabelLevel = PublicFunction.GetComponentByLocalPath<UILabel>(avatar, "LabelLv");
+            UISprite mSelect = PublicFunction.GetComponentByLocalPath<UISprite>(avatar, "SpriteSelect");
             //武将存在
             if (i <= mGeneralDataList.Count - 1)
             {
@@ -726,7 +724,7 @@ public class HRSceneTeamEquip : GTScene
                     mLabelLevel.transform.localPosition = new Vector2(-15, -35);
                 }
                 
-                game.name = mGeneralDataList[i].GeneralBattle.ToString();
+                avatar.name = mGeneralDataList[i].GeneralBattle.ToString();
                 Select.Add(mGeneralDataList[i].GeneralBattle, mSelect);
                 SelectCardIndex.Add(mGeneralDataList[i].GeneralBattle, i);
             }
@@ -813,48 +811,48 @@ public class HRSceneTeamEquip : GTScene
             mBagList = HRLogicBag.GetHRLogicBag().GetListBagData(2, 1);
             mEquipmentDataList = HRLogicEquipment.GetHRLogicEquipment().GetListEquipmentData(1, 1);
             //把大多数装备通过类型存储起来，其中有一半是装备在伙伴身上的
-            foreach (EquipmentData temp3 in mEquipmentDataList)
+            foreach (EquipmentData equipment in mEquipmentDataList)
             {
                 //装备类型（1头盔，2首饰，3武器，4铠甲）
-                if (temp3.Place == 1)
+                if (equipment.Place == 1)
                 {
-                    mHelmetList.Add(temp3);
+                    mHelmetList.Add(equipment);
                 }
-                else if (temp3.Place == 2)
+                else if (equipment.Place == 2)
                 {
-                    mJewelryList.Add(temp3);
+                    mJewelryList.Add(equipment);
                 }
-                else if (temp3.Place == 3)
+                else if (equipment.Place == 3)
                 {
-                    mWeaponList.Add(temp3);
+                    mWeaponList.Add(equipment);
                 }
-                else if (temp3.Place == 4)
+                else if (equipment.Place == 4)
                 {
-                    mArmorList.Add(temp3);
+                    mArmorList.Add(equipment);
                 }
                 //整体已有装备
-                if (temp3.EquipmentID != 0)
+                if (equipment.EquipmentID != 0)
                 {
-                    mUsedEquipmentDataList.Add(temp3);
+                    mUsedEquipmentDataList.Add(equipment);
                 }
             }
             // BookList：页面左区大背景装备的书籍数据集 ==》 SpecaiBook Prefab 展示武将装备
             // ( 1.把 1.E1表身上装备的书包含進來，2。背包表獲得的書也包含進去)
             // 把n多法宝通过类型存储起来，其中有一半是装备在伙伴身上的
-            foreach (BagData temp2 in mBagList)
+            foreach (BagData bag in mBagList)
             {
-                if (temp2.GoodsType == 3)
+                if (bag.GoodsType == 3)
                 {
-                    mBookList.Add(temp2);
+                    mBookList.Add(bag);
                 }
-                else if (temp2.GoodsType == 4)
+                else if (bag.GoodsType == 4)
                 {
-                    mHorseList.Add(temp2);
+                    mHorseList.Add(bag);
                 }
                 //整体已有法宝
-                if (temp2.WhereId != 0)
+                if (bag.WhereId != 0)
                 {
-                    mUsedTreasureDataList.Add(temp2);
+                    mUsedTreasureDataList.Add(bag);
                 }
             }
 
@@ -934,9 +932,9 @@ public class HRSceneTeamEquip : GTScene
                         if (self.EquipmentID != 0)
                         {
                             //找出正在装备的信息
-                            BagData tempBag = bagListData.Find(delegate(BagData temp6)
+                            BagData tempBag = bagListData.Find(delegate(BagData item)
                             {
-                                return temp6.Id == self.PrivateID;
+                                return item.Id == self.PrivateID;
                             });
                             if (tempBag.GoodsQuality < bag.GoodsQuality)
                             {
@@ -984,11 +982,11 @@ public class HRSceneTeamEquip : GTScene
             else
             {
                 //遍历背包物品
-                foreach (EquipmentData temp in equipmentDataList)
+                foreach (EquipmentData equipment in equipmentDataList)
                 {
                     bool isMoreLevel = false;   //标志：优先级
                     //当前没有被使用
-                    if (temp.EquipmentID == 0)
+                    if (equipment.EquipmentID == 0)
                     {
                         if (self.EquipmentID == 0)
                             unhaveEquipFlag = true;
@@ -996,17 +994,17 @@ public class HRSceneTeamEquip : GTScene
                         if (self.EquipmentID != 0)
                         {
                             //找出正在装备的信息
-                            EquipmentData tempEquip = equipmentDataList.Find(delegate(EquipmentData temp6)
+                            EquipmentData tempEquip = equipmentDataList.Find(delegate(EquipmentData item)
                             {
-                                return temp6.EquipID == self.PrivateID;
+                                return item.EquipID == self.PrivateID;
                             });
-                            if (tempEquip.EquipQuaLevel < temp.EquipQuaLevel)
+                            if (tempEquip.EquipQuaLevel < equipment.EquipQuaLevel)
                             {
                                 isMoreLevel = true;
                             }
-                            else if (tempEquip.EquipQuaLevel == temp.EquipQuaLevel)
+                            else if (tempEquip.EquipQuaLevel == equipment.EquipQuaLevel)
                             {
-                                if (tempEquip.GoodsLv < temp.GoodsLv)
+                                if (tempEquip.GoodsLv < equipment.GoodsLv)
                                 {
                                     isMoreLevel = true;
                                 }
@@ -1016,35 +1014,35 @@ public class HRSceneTeamEquip : GTScene
                         if (self.EquipmentID == 0 || isMoreLevel == true)
                         {
 
-                            if (temp.Place == 1 && self.EquipType == EQUIPTYPE.Helmet)
+                            if (equipment.Place == 1 && self.EquipType == EQUIPTYPE.Helmet)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                             //首饰
-                            else if (temp.Place == 2 && self.EquipType == EQUIPTYPE.Jewelry)
+                            else if (equipment.Place == 2 && self.EquipType == EQUIPTYPE.Jewelry)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                             //武器
-                            else if (temp.Place == 3 && self.EquipType == EQUIPTYPE.Weapon)
+                            else if (equipment.Place == 3 && self.EquipType == EQUIPTYPE.Weapon)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                             //胸甲
-                            else if (temp.Place == 4 && self.EquipType == EQUIPTYPE.Armor)
+                            else if (equipment.Place == 4 && self.EquipType == EQUIPTYPE.Armor)
                             {
-                                mIDlist.Add(temp.EquipID);//发送装备数据
-                                self.EquipmentID = temp.EquipMainId;
-                                self.PrivateID = temp.EquipID;
+                                mIDlist.Add(equipment.EquipID);//发送装备数据
+                                self.EquipmentID = equipment.EquipMainId;
+                                self.PrivateID = equipment.EquipID;
                                 mSelfEquipmentList.Add(self);
                             }
                         }
@@ -1100,48 +1098,48 @@ public class HRSceneTeamEquip : GTScene
         mBagList = HRLogicBag.GetHRLogicBag().GetListBagData(2, 1);
         mEquipmentDataList = HRLogicEquipment.GetHRLogicEquipment().GetListEquipmentData(1, 1);
         //把大多数装备通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (EquipmentData temp3 in mEquipmentDataList)
+        foreach (EquipmentData equipment in mEquipmentDataList)
         {
             //装备类型（1头盔，2首饰，3武器，4铠甲）
-            if (temp3.Place == 1)
+            if (equipment.Place == 1)
             {
-                mHelmetList.Add(temp3);
+                mHelmetList.Add(equipment);
             }
-            else if (temp3.Place == 2)
+            else if (equipment.Place == 2)
             {
-                mJewelryList.Add(temp3);
+                mJewelryList.Add(equipment);
             }
-            else if (temp3.Place == 3)
+            else if (equipment.Place == 3)
             {
-                mWeaponList.Add(temp3);
+                mWeaponList.Add(equipment);
             }
-            else if (temp3.Place == 4)
+            else if (equipment.Place == 4)
             {
-                mArmorList.Add(temp3);
+                mArmorList.Add(equipment);
             }
             //整体已有装备
-            if (temp3.EquipmentID != 0)
+            if (equipment.EquipmentID != 0)
             {
-                mUsedEquipmentDataList.Add(temp3);
+                mUsedEquipmentDataList.Add(equipment);
             }
         }
         // BookList：页面左区大背景装备的书籍数据集 ==》 SpecaiBook Prefab 展示武将装备
         // ( 1.把 1.E1表身上装备的书包含進來，2。背包表獲得的書也包含進去)
         // 把n多法宝通过类型存储起来，其中有一半是装备在伙伴身上的
-        foreach (BagData temp2 in mBagList)
+        foreach (BagData bag in mBagList)
         {
-            if (temp2.GoodsType == 3)
+            if (bag.GoodsType == 3)
             {
-                mBookList.Add(temp2);
+                mBookList.Add(bag);
             }
-            else if (temp2.GoodsType == 4)
+            else if (bag.GoodsType == 4)
             {
-                mHorseList.Add(temp2);
+                mHorseList.Add(bag);
             }
             //整体已有法宝
-            if (temp2.WhereId != 0)
+            if (bag.WhereId != 0)
             {
-                mUsedTreasureDataList.Add(temp2);
+                mUsedTreasureDataList.Add(bag);
             }
         }
 

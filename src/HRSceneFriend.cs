@@ -248,10 +248,10 @@ public class HRSceneFriend : GTScene
         {
             PUIImageButton BtnAgree = null;
             PUIImageButton BtnRefuse = null;
-            PUIImageButton BtnBuTai = null;
+            PUIImageButton BtnSmall3 = null;
 
-            UILabel mTextUliti = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "RoldInfo/Info");
-            UILabel mTextBtnBuTai = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "BtnSmall3/Label");
+            UILabel mRoldInfoInfo = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "RoldInfo/Info");
+            UILabel mBtnSmall3Label = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "BtnSmall3/Label");
 
             Transform[] allChild = mNowBtnObj.GetComponentsInChildren<Transform>(true);
             for (int i = 0, max = allChild.Length; i < max; ++i)
@@ -267,20 +267,20 @@ public class HRSceneFriend : GTScene
                 }
                 else if (item.gameObject.name.StartsWith("BtnSmall3"))
                 {
-                    BtnBuTai = item.gameObject.GetComponent<PUIImageButton>();
+                    BtnSmall3 = item.gameObject.GetComponent<PUIImageButton>();
                 }
             }
-            if (BtnBuTai == null)
+            if (BtnSmall3 == null)
             {
                 Debug.LogError("你所寻找的按钮为空" + 10086);
             }
             BtnAgree.gameObject.SetActive(false);
             BtnRefuse.gameObject.SetActive(false);
-            BtnBuTai.gameObject.SetActive(true);
+            BtnSmall3.gameObject.SetActive(true);
             DeleteItem();
-            mTextUliti.text = PLocalization.Localize("UIBottonContent1");
-            mTextBtnBuTai.text = PLocalization.Localize("UIBottonContent5");
-            BtnBuTai.currentType = PUIImageButton.BTNTYPE.Disabled;//改变按钮状态
+            mRoldInfoInfo.text = PLocalization.Localize("UIBottonContent1");
+            mBtnSmall3Label.text = PLocalization.Localize("UIBottonContent5");
+            BtnSmall3.currentType = PUIImageButton.BTNTYPE.Disabled;//改变按钮状态
         }
     }
 
@@ -296,11 +296,11 @@ public class HRSceneFriend : GTScene
         {
             PUIImageButton BtnAgree = null;
             PUIImageButton BtnRefuse = null;
-            PUIImageButton BtnBuTai = PublicFunction.GetComponentByLocalPath<PUIImageButton>(mNowBtnObj, "BtnSmall3");
+            PUIImageButton BtnSmall3 = PublicFunction.GetComponentByLocalPath<PUIImageButton>(mNowBtnObj, "BtnSmall3");
 
 
-            UILabel mTextUliti = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "RoldInfo/Info");
-            UILabel mTextBtnBuTai = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "BtnSmall3/Label");
+            UILabel mRoldInfoInfo = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "RoldInfo/Info");
+            UILabel mBtnSmall3Label = PublicFunction.GetComponentByLocalPath<UILabel>(mNowBtnObj, "BtnSmall3/Label");
 
             Transform[] allChild = mNowBtnObj.GetComponentsInChildren<Transform>(true);
             for (int i = 0, max = allChild.Length; i < max; ++i)
@@ -316,16 +316,16 @@ public class HRSceneFriend : GTScene
                 }
                 else if (item.gameObject.name.StartsWith("BtnSmall3"))
                 {
-                    BtnBuTai = item.gameObject.GetComponent<PUIImageButton>();
+                    BtnSmall3 = item.gameObject.GetComponent<PUIImageButton>();
                 }
             }
 
             BtnAgree.gameObject.SetActive(false);
             BtnRefuse.gameObject.SetActive(false);
-            BtnBuTai.gameObject.SetActive(true);
-            mTextUliti.text = PLocalization.Localize("UIBottonContent1");
-            mTextBtnBuTai.text = PLocalization.Localize("UIBottonContent6");
-            BtnBuTai.currentType = PUIImageButton.BTNTYPE.Disabled;//改变按钮状态
+            BtnSmall3.gameObject.SetActive(true);
+            mRoldInfoInfo.text = PLocalization.Localize("UIBottonContent1");
+            mBtnSmall3Label.text = PLocalization.Localize("UIBottonContent6");
+            BtnSmall3.currentType = PUIImageButton.BTNTYPE.Disabled;//改变按钮状态
         }
     }
 
@@ -739,10 +739,10 @@ public class HRSceneFriend : GTScene
         }
         else if (click.name.Equals("BtnSearch"))//搜索
         {
-            var mTextUliti = mInputMessage.label;
-            if (mTextUliti != null)
+            var mInputLabel = mInputMessage.label;
+            if (mInputLabel != null)
             {
-                if (mTextUliti.text == PLocalization.Localize("UIFriendLabelNicknames1"))
+                if (mInputLabel.text == PLocalization.Localize("UIFriendLabelNicknames1"))
                 {
                     HRSceneManager.GetInstance().AddDisplayWarmingText(PLocalization.Localize("UIFriendLabelNicknames2"));
                 }
@@ -750,7 +750,7 @@ public class HRSceneFriend : GTScene
                 {
                     HRLogicFriend.GetInstance().SetSearchTag(1);
                     DeleteItem();
-                    HRLogicFriend.GetInstance().SendFriendsSendFriendSearch("RecommendedSceneInit", mTextUliti.text);
+                    HRLogicFriend.GetInstance().SendFriendsSendFriendSearch("RecommendedSceneInit", mInputLabel.text);
                 }
             }
         }

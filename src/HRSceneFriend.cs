@@ -590,8 +590,7 @@ public class HRSceneFriend : GTScene
             {
                 HRLogicFriend.GetInstance().SetHeadSprite(mSpriteIcon, PublicClass.ROLESEXTYPE.Girl);
             }
-            PUIImageButton mPuiImageBtn2 = btnSmall3.GetComponent<PUIImageButton>();
-            mPuiImageBtn2.currentType = PUIImageButton.BTNTYPE.Normal;//改变按钮状态
+            btnSmall3.GetComponent<PUIImageButton>().currentType = PUIImageButton.BTNTYPE.Normal;//改变按钮状态
         }
         else if (mType == 3)
         {

@@ -131,9 +131,9 @@ public class HRSceneSoulUpLevel : GTScene
 
     private void ReturnSceneDevourRuleExpHighThanTotalExpResultData(Notification ev)
     {
-        int cancelClick = (int)ev.data;
+        int result = (int)ev.data;
 
-        if (cancelClick == 1)
+        if (result == 1)
         {
             HRSceneManager.GetInstance().ShowWaitingScene(true);
             HRLogicSoulSystem.GetInstance().SendSoulSystemUpLevel(HRLogicSoulSystem.GetInstance().GetIdOnly, HRLogicSoulSystem.GetInstance().GetSelectedRulesList, "ReturnSceneSoulUpLevelResultData");
@@ -142,9 +142,9 @@ public class HRSceneSoulUpLevel : GTScene
 
     private void ReturnSceneIsOrDevourRuleResultData(Notification ev)
     {
-        int cancelClick = (int)ev.data;
+        int result = (int)ev.data;
 
-        if (cancelClick == 1)
+        if (result == 1)
         {
             if (mDataMySelf.AllExp > mExpTotalThisRule)
             {

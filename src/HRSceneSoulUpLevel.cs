@@ -467,11 +467,11 @@ public class HRSceneSoulUpLevel : GTScene
                 }
 
                 HRLogicSoulSystem.GetInstance().GetSelectedRulesList.Clear();
-                SelfSoulUpLevel[] bottonAround = mUI.GetComponentsInChildren<SelfSoulUpLevel>(true) as SelfSoulUpLevel[];
+                SelfSoulUpLevel[] selfSoulUpLevels = mUI.GetComponentsInChildren<SelfSoulUpLevel>(true);
 
-                for (int i = 0; i < bottonAround.Length; i++)
+                for (int i = 0; i < selfSoulUpLevels.Length; i++)
                 {
-                    SelfSoulUpLevel selfSoulUpLevel = bottonAround[i];
+                    SelfSoulUpLevel selfSoulUpLevel = selfSoulUpLevels[i];
                     selfSoulUpLevel.IsSelected = false;
                     selfSoulUpLevel.UpdateState();
                 }

@@ -370,7 +370,7 @@ public class HRSceneSoulUpLevel : GTScene
 
         int expTotal = 0;
 
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < HRXmlSoulSystem.MAXLEVEL; i++)
         {
             expTotal = expTotal + HRXmlSoulSystem.GetInstance().GetCurrentLevelExp(type, i, stars);
         }

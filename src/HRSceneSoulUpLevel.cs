@@ -535,9 +535,9 @@ public class HRSceneSoulUpLevel : GTScene
             SelfSoulUpLevel selfSoulUpLevel = ob.GetComponent<SelfSoulUpLevel>();
             selfSoulUpLevel.mSoulSystemData = user;
 
-            foreach (PublicClass.SoulSystemData user2 in mSelectedRulesList)
+            foreach (PublicClass.SoulSystemData selectedRule in mSelectedRulesList)
             {
-                if (user2.Id.Equals(user.Id))
+                if (selectedRule.Id.Equals(user.Id))
                 {
                     selfSoulUpLevel.IsSelected = true;
                 }

@@ -235,11 +235,11 @@ public class HRSceneRecharge : GTScene
     }
 
     //拖动
-    private void OnDragFinished(GameObject clickBtn, bool at)
+    private void OnDragFinished(GameObject clickBtn, bool isPressed)
     {
         if (clickBtn.name.Equals("SpriteBack"))
         {
-            if (at == false)
+            if (isPressed == false)
             {
                 mCenter.enabled = false;
                 mCenter.enabled = true;

@@ -267,8 +267,8 @@ public class HRSceneRecharge : GTScene
     //充值条小方块变化
     private void WhenFish(string point)
     {
-        Transform shwaiList = mGroup.GetComponentInChildren<Transform>();
-        foreach (Transform it in shwaiList)
+        Transform pointGroup = mGroup.GetComponentInChildren<Transform>();
+        foreach (Transform it in pointGroup)
         {
             if (it.name == point)
             {

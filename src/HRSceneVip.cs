@@ -289,7 +289,7 @@ public class HRSceneVip : GTScene
             playerLevelExp = curExp;
         }
 
-        mSpriteCharge1.fillAmount = (float)curExp / (float)playerLevelExp;
+        mSpriteCharge1.fillAmount = (float)curExp / playerLevelExp;
 
         mLableDes2.text = string.Format("{0}/{1}", curExp.ToString(), playerLevelExp.ToString());
         mLabelVIP.text = string.Format(PLocalization.Localize("UIRechargeLable3"), curLevel.ToString());

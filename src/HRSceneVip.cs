@@ -251,10 +251,10 @@ public class HRSceneVip : GTScene
     private void RefreshVIPData()
     {
         //初始化一些UI组件
-        UILabel mLableDes1 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "PanelBack/Item0/LabelText");
-        UILabel mLableDes2 = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "PanelBack/Item0/LabelVIPExp");
+        UILabel mLabelText = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "PanelBack/Item0/LabelText");
+        UILabel mLabelVIPExp = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "PanelBack/Item0/LabelVIPExp");
         UILabel mLabelVIP = PublicFunction.GetComponentByLocalPath<UILabel>(mUI, "PanelBack/Item0/LabelVIPLevel");
-        UISprite mSpriteCharge1 = PublicFunction.GetComponentByLocalPath<UISprite>(mUI, "PanelBack/Item0/SpriteAmount");
+        UISprite mSpriteAmount = PublicFunction.GetComponentByLocalPath<UISprite>(mUI, "PanelBack/Item0/SpriteAmount");
 
         //获取玩家当前VIP等级
         int curLevel = HRLogicVip.GetInstance().GetVIPLevel();
@@ -276,11 +276,11 @@ public class HRSceneVip : GTScene
 
         if (playerLevelExp == 0)
         {
-            mLableDes1.text = PLocalization.Localize("UIRechargeLable27");
+            mLabelText.text = PLocalization.Localize("UIRechargeLable27");
         }
         else
         {
-            mLableDes1.text = string.Format(PLocalization.Localize("UIRechargeLable22"), (playerLevelExp - curExp).ToString(), (curLevel + 1).ToString());
+            mLabelText.text = string.Format(PLocalization.Localize("UIRechargeLable22"), (playerLevelExp - curExp).ToString(), (curLevel + 1).ToString());
         }
 
         //如果的等级大于了史上最大值
@@ -289,9 +289,9 @@ public class HRSceneVip : GTScene
             playerLevelExp = curExp;
         }
 
-        mSpriteCharge1.fillAmount = (float)curExp / playerLevelExp;
+        mSpriteAmount.fillAmount = (float)curExp / playerLevelExp;
 
-        mLableDes2.text = string.Format("{0}/{1}", curExp.ToString(), playerLevelExp.ToString());
+        mLabelVIPExp.text = string.Format("{0}/{1}", curExp.ToString(), playerLevelExp.ToString());
         mLabelVIP.text = string.Format(PLocalization.Localize("UIRechargeLable3"), curLevel.ToString());
     }
 

@@ -235,11 +235,11 @@ public class HRSceneRecharge : GTScene
     }
 
     //拖动
-    private void OnDragFinished(GameObject clickBtn, bool at)
+    private void OnDragFinished(GameObject clickBtn, bool isPressed)
     {
         if (clickBtn.name.Equals("SpriteBack"))
         {
-            if (at == false)
+            if (isPressed == false)
             {
                 mCenter.enabled = false;
                 mCenter.enabled = true;
@@ -267,8 +267,8 @@ public class HRSceneRecharge : GTScene
     //充值条小方块变化
     private void WhenFish(string point)
     {
-        Transform shwaiList = mGroup.GetComponentInChildren<Transform>();
-        foreach (Transform it in shwaiList)
+        Transform pointGroup = mGroup.GetComponentInChildren<Transform>();
+        foreach (Transform it in pointGroup)
         {
             if (it.name == point)
             {

@@ -131,9 +131,9 @@ public class HRSceneSoulUpLevel : GTScene
 
     private void ReturnSceneDevourRuleExpHighThanTotalExpResultData(Notification ev)
     {
-        int cancelClick = (int)ev.data;
+        int result = (int)ev.data;
 
-        if (cancelClick == 1)
+        if (result == 1)
         {
             HRSceneManager.GetInstance().ShowWaitingScene(true);
             HRLogicSoulSystem.GetInstance().SendSoulSystemUpLevel(HRLogicSoulSystem.GetInstance().GetIdOnly, HRLogicSoulSystem.GetInstance().GetSelectedRulesList, "ReturnSceneSoulUpLevelResultData");
@@ -142,9 +142,9 @@ public class HRSceneSoulUpLevel : GTScene
 
     private void ReturnSceneIsOrDevourRuleResultData(Notification ev)
     {
-        int cancelClick = (int)ev.data;
+        int result = (int)ev.data;
 
-        if (cancelClick == 1)
+        if (result == 1)
         {
             if (mDataMySelf.AllExp > mExpTotalThisRule)
             {
@@ -370,7 +370,7 @@ public class HRSceneSoulUpLevel : GTScene
 
         int expTotal = 0;
 
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < HRXmlSoulSystem.MAXLEVEL; i++)
         {
             expTotal = expTotal + HRXmlSoulSystem.GetInstance().GetCurrentLevelExp(type, i, stars);
         }
@@ -467,11 +467,11 @@ public class HRSceneSoulUpLevel : GTScene
                 }
 
                 HRLogicSoulSystem.GetInstance().GetSelectedRulesList.Clear();
-                SelfSoulUpLevel[] bottonAround = mUI.GetComponentsInChildren<SelfSoulUpLevel>(true) as SelfSoulUpLevel[];
+                SelfSoulUpLevel[] selfSoulUpLevels = mUI.GetComponentsInChildren<SelfSoulUpLevel>(true);
 
-                for (int i = 0; i < bottonAround.Length; i++)
+                for (int i = 0; i < selfSoulUpLevels.Length; i++)
                 {
-                    SelfSoulUpLevel selfSoulUpLevel = bottonAround[i];
+                    SelfSoulUpLevel selfSoulUpLevel = selfSoulUpLevels[i];
                     selfSoulUpLevel.IsSelected = false;
                     selfSoulUpLevel.UpdateState();
                 }
@@ -535,9 +535,9 @@ public class HRSceneSoulUpLevel : GTScene
             SelfSoulUpLevel selfSoulUpLevel = ob.GetComponent<SelfSoulUpLevel>();
             selfSoulUpLevel.mSoulSystemData = user;
 
-            foreach (PublicClass.SoulSystemData user2 in mSelectedRulesList)
+            foreach (PublicClass.SoulSystemData selectedRule in mSelectedRulesList)
             {
-                if (user2.Id.Equals(user.Id))
+                if (selectedRule.Id.Equals(user.Id))
                 {
                     selfSoulUpLevel.IsSelected = true;
                 }

@@ -222,50 +222,50 @@ public class HRSceneRankGift : GTScene
         if (item == null)
             return;
         List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-        UILabel componentByLocalPath1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelName");
-        UILabel componentByLocalPath2 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText");
-        GameObject gameObject1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelRmb").gameObject;
-        UILabel componentByLocalPath3 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText1");
-        UISprite componentByLocalPath4 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SepritGet");
-        UISprite componentByLocalPath5 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon");
-        GameObject gameObject2 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel").gameObject;
-        UISprite componentByLocalPath6 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon/SpriteIconQulity");
-        UISprite componentByLocalPath7 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel");
-        componentByLocalPath1.enabled = true;
-        componentByLocalPath2.enabled = true;
-        gameObject1.SetActive(true);
-        componentByLocalPath3.enabled = true;
-        componentByLocalPath4.enabled = true;
-        componentByLocalPath6.enabled = true;
-        componentByLocalPath5.enabled = true;
-        HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath7, "panel_list_1");
-        HRSceneManager.GetInstance().SetPublicIconImage(0, componentByLocalPath5, 203021, componentByLocalPath6, 4, true);
-        componentByLocalPath4.enabled = false;
-        componentByLocalPath1.text = PLocalization.Localize("UIGiftPackBtn6").Replace("{0}", giftRankDataList[index].Levels.ToString());
-        componentByLocalPath2.text = PLocalization.Localize("UIGiftPackBtn3").Replace("{0}", giftRankDataList[index].Levels + "/" + 80);
-        componentByLocalPath3.text = PLocalization.Localize("UIGiftPackBtn7").Replace("{0}", giftRankDataList[index].Levels.ToString());
+        UILabel labelName = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelName");
+        UILabel labelText = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText");
+        GameObject labelRmb = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelRmb").gameObject;
+        UILabel labelText1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText1");
+        UISprite spriteGet = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SepritGet");
+        UISprite spriteIcon = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon");
+        GameObject btnSpritePanel = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel").gameObject;
+        UISprite spriteIconQuality = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon/SpriteIconQulity");
+        UISprite btnSpritePanelSprite = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel");
+        labelName.enabled = true;
+        labelText.enabled = true;
+        labelRmb.SetActive(true);
+        labelText1.enabled = true;
+        spriteGet.enabled = true;
+        spriteIconQuality.enabled = true;
+        spriteIcon.enabled = true;
+        HRSceneManager.GetInstance().SetUISpriteName(btnSpritePanelSprite, "panel_list_1");
+        HRSceneManager.GetInstance().SetPublicIconImage(0, spriteIcon, 203021, spriteIconQuality, 4, true);
+        spriteGet.enabled = false;
+        labelName.text = PLocalization.Localize("UIGiftPackBtn6").Replace("{0}", giftRankDataList[index].Levels.ToString());
+        labelText.text = PLocalization.Localize("UIGiftPackBtn3").Replace("{0}", giftRankDataList[index].Levels + "/" + 80);
+        labelText1.text = PLocalization.Localize("UIGiftPackBtn7").Replace("{0}", giftRankDataList[index].Levels.ToString());
         if (giftRankDataList[index].GetGift == 1)
         {
-            gameObject1.SetActive(false);
-            componentByLocalPath4.enabled = true;
-            componentByLocalPath4.transform.localPosition = new Vector3(260f, 0.0f, 0.0f);
-            HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath4, "label_138_2");
-            gameObject2.GetComponent<BoxCollider>().enabled = false;
+            labelRmb.SetActive(false);
+            spriteGet.enabled = true;
+            spriteGet.transform.localPosition = new Vector3(260f, 0.0f, 0.0f);
+            HRSceneManager.GetInstance().SetUISpriteName(spriteGet, "label_138_2");
+            btnSpritePanel.GetComponent<BoxCollider>().enabled = false;
         }
         else if (giftRankDataList[index].GetGift == 2)
         {
-            gameObject1.SetActive(false);
-            componentByLocalPath4.enabled = true;
-            HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath4, "label_138_1");
-            gameObject2.GetComponent<BoxCollider>().enabled = true;
+            labelRmb.SetActive(false);
+            spriteGet.enabled = true;
+            HRSceneManager.GetInstance().SetUISpriteName(spriteGet, "label_138_1");
+            btnSpritePanel.GetComponent<BoxCollider>().enabled = true;
         }
         else
         {
             if (giftRankDataList[index].GetGift != 3)
                 return;
-            gameObject1.SetActive(true);
-            componentByLocalPath4.enabled = false;
-            gameObject2.GetComponent<BoxCollider>().enabled = true;
+            labelRmb.SetActive(true);
+            spriteGet.enabled = false;
+            btnSpritePanel.GetComponent<BoxCollider>().enabled = true;
         }
     }
 

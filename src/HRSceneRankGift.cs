@@ -273,19 +273,19 @@ public class HRSceneRankGift : GTScene
     {
         if (index != 0)
             return;
-        BoxCollider componentByLocalPath1 = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel");
-        BoxCollider componentByLocalPath2 = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel/SpriteIcon");
-        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, componentByLocalPath1.transform, componentByLocalPath1.size, false, true))
+        BoxCollider btnSpritePanel = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel");
+        BoxCollider spriteIcon = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel/SpriteIcon");
+        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, btnSpritePanel.transform, btnSpritePanel.size, false, true))
         {
             HRSceneManager.GetInstance().ShowWaitingScene(false);
-            componentByLocalPath2.enabled = false;
-            UIDragScrollView component = componentByLocalPath1.GetComponent<UIDragScrollView>();
-            if (component == null)
+            spriteIcon.enabled = false;
+            UIDragScrollView dragScrollView = btnSpritePanel.GetComponent<UIDragScrollView>();
+            if (dragScrollView == null)
                 return;
-            component.enabled = false;
+            dragScrollView.enabled = false;
         }
         else
-            componentByLocalPath2.enabled = true;
+            spriteIcon.enabled = true;
     }
 
     private void DealClickUIButtonLevel(GameObject clickBtn)

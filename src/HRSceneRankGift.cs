@@ -192,29 +192,28 @@ public class HRSceneRankGift : GTScene
     {
         List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
         giftRankDataList.Sort((a, b) => a.Levels.CompareTo(b.Levels));
-        int index1 = 0;
-        for (int index2 = 0; index2 < giftRankDataList.Count; ++index2)
+        int firstIndex = 0;
+        for (int index = 0; index < giftRankDataList.Count; ++index)
         {
-            GiftRankData giftRankData = giftRankDataList[index2];
+            GiftRankData giftRankData = giftRankDataList[index];
             if (giftRankData != null && giftRankData.GetGift != 1)
             {
-                index1 = index2;
+                firstIndex = index;
                 break;
             }
         }
-        bool flag = HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, null, Vector2.zero, false, false);
-        if (flag)
+        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, null, Vector2.zero, false, false))
             HRSceneManager.GetInstance().ShowWaitingScene(true, false);
-        PUIWrapContent component = this.mItems.GetComponent<PUIWrapContent>();
-        component.maxNum = HRLogicGiftPack.GetInstance().GetGiftRankDataList().Count;
-        component.first = index1;
-        component.updateItemCallback = new PUIWrapContent.Callback(this.InitLevelItemDatas);
-        component.clickCallback = new UIEventListener.VoidDelegate(DealClickUIButtonLevel);
-        component.moveEffectFinishCallback = new PUIWrapContent.Callback(LevelItemMoveFinishBack);
+        PUIWrapContent wrap = this.mItems.GetComponent<PUIWrapContent>();
+        wrap.maxNum = HRLogicGiftPack.GetInstance().GetGiftRankDataList().Count;
+        wrap.first = firstIndex;
+        wrap.updateItemCallback = new PUIWrapContent.Callback(this.InitLevelItemDatas);
+        wrap.clickCallback = new UIEventListener.VoidDelegate(DealClickUIButtonLevel);
+        wrap.moveEffectFinishCallback = new PUIWrapContent.Callback(LevelItemMoveFinishBack);
         if (this.mRankbol)
-            component.Reset(false);
+            wrap.Reset(false);
         else
-            component.Reset(true);
+            wrap.Reset(true);
     }
 
     private void InitLevelItemDatas(GameObject item, int index)

@@ -121,15 +121,15 @@ public class HRSceneRankGift : GTScene
         {
             int levelGiftGetLevel = HRLogicGiftPack.GetInstance().GetLevelGiftGetLevel();
             List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-            int index1 = 0;
-            for (int index2 = 0; index2 < giftRankDataList.Count; ++index2)
+            int getLevelIndex = 0;
+            for (int index = 0; index < giftRankDataList.Count; ++index)
             {
-                if (giftRankDataList[index2].Levels == levelGiftGetLevel)
+                if (giftRankDataList[index].Levels == levelGiftGetLevel)
                 {
-                    index1 = index2;
+                    getLevelIndex = index;
                 }
             }
-            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[index1].Levels);
+            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[getLevelIndex].Levels);
             List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
             publicRewardDataList.Clear();
             if (giftPackDataforLevels == null)
@@ -137,13 +137,13 @@ public class HRSceneRankGift : GTScene
                 Debug.LogError("mListGoodss=NULL");
                 return;
             }
-            for (int index2 = 0; index2 < giftPackDataforLevels.GiftList.Count; ++index2)
+            for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();
-                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
                 if (tipSforId == TIPSTYPE.Equipment)
                 {
-                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = equipmentDataforId.ImageID;
                     publicRewardData.Level = equipmentDataforId.Quality;
                     publicRewardData.ImageId = icon;
@@ -151,7 +151,7 @@ public class HRSceneRankGift : GTScene
                 }
                 else if (tipSforId == TIPSTYPE.Generals)
                 {
-                    MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = generalDataForId.IconImageID;
                     publicRewardData.Name = generalDataForId.Name;
                     publicRewardData.Level = generalDataForId.Quality;
@@ -159,7 +159,7 @@ public class HRSceneRankGift : GTScene
                 }
                 else if (tipSforId == TIPSTYPE.Props)
                 {
-                    PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Level = propsDataForId.Quality;
                     publicRewardData.ImageId = icon;
@@ -167,14 +167,14 @@ public class HRSceneRankGift : GTScene
                 }
                 else if (tipSforId == TIPSTYPE.Treasure)
                 {
-                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index2].GoodsId);
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = equipmentDataforId.IconID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                     publicRewardData.Level = equipmentDataforId.Quality;
                     publicRewardData.ImageId = icon;
                 }
-                publicRewardData.Id = giftPackDataforLevels.GiftList[index2].GoodsId;
-                publicRewardData.Num = giftPackDataforLevels.GiftList[index2].GoodsNum;
+                publicRewardData.Id = giftPackDataforLevels.GiftList[index].GoodsId;
+                publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;
                 publicRewardDataList.Add(publicRewardData);
             }
             if (!HRLogicNoviceGuide.GetInstance().CloseNoviceGuide())

@@ -299,12 +299,12 @@ public class HRSceneRankGift : GTScene
         }
         if (clickBtn.name.Equals("SpriteIcon"))
         {
-            int result = 0;
-            int.TryParse(clickBtn.transform.parent.parent.name, out result);
+            int iconItemIndex = 0;
+            int.TryParse(clickBtn.transform.parent.parent.name, out iconItemIndex);
             if (this.DebugLogSwitch)
-                Debug.Log("使用的物体ID = " + result.ToString() + "物体名字叫" + result.ToString());
+                Debug.Log("使用的物体ID = " + iconItemIndex.ToString() + "物体名字叫" + iconItemIndex.ToString());
             List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[result].Levels);
+            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[iconItemIndex].Levels);
             List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
             publicRewardDataList.Clear();
             if (giftPackDataforLevels == null)
@@ -352,22 +352,22 @@ public class HRSceneRankGift : GTScene
                 publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;
                 publicRewardDataList.Add(publicRewardData);
             }
-            HRSceneGetOpenGift component = GTSceneManager.GetInstance().ShowScene(typeof (HRSceneGetOpenGift), PANELTYPE.PanelBox).GetComponent<HRSceneGetOpenGift>();
-            component.mNum = giftPackDataforLevels.GiftList.Count;
-            component.mList = publicRewardDataList;
-            component.mLablebol = 2;
+            HRSceneGetOpenGift getOpenGift = GTSceneManager.GetInstance().ShowScene(typeof (HRSceneGetOpenGift), PANELTYPE.PanelBox).GetComponent<HRSceneGetOpenGift>();
+            getOpenGift.mNum = giftPackDataforLevels.GiftList.Count;
+            getOpenGift.mList = publicRewardDataList;
+            getOpenGift.mLablebol = 2;
         }
         if (!clickBtn.name.Equals("BtnSpritePanel"))
             return;
-        int result1 = 0;
-        int.TryParse(clickBtn.transform.parent.name, out result1);
+        int itemIndex = 0;
+        int.TryParse(clickBtn.transform.parent.name, out itemIndex);
         if (this.DebugLogSwitch)
-            Debug.Log("使用的物体ID = " + result1.ToString() + "物体名字叫" + result1.ToString());
+            Debug.Log("使用的物体ID = " + itemIndex.ToString() + "物体名字叫" + itemIndex.ToString());
         List<GiftRankData> giftRankDataList1 = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-        PublicClass.GiftRankData data = giftRankDataList1[result1];
+        PublicClass.GiftRankData data = giftRankDataList1[itemIndex];
         if (HRSceneManager.GetInstance().JudgeBagIfFullByData())
             return;
-        if (result1 == 0)
+        if (itemIndex == 0)
         {
             HRLogicGiftPack.GetInstance().SendLevelGiftGet("ReturnGetRankGift", data.Levels);
             HRSceneManager.GetInstance().ShowWaitingScene(true);

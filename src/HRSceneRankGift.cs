@@ -140,8 +140,8 @@ public class HRSceneRankGift : GTScene
             for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();
-                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                if (tipSforId == TIPSTYPE.Equipment)
+                TIPSTYPE tipsType = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                if (tipsType == TIPSTYPE.Equipment)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = equipmentDataforId.ImageID;
@@ -149,7 +149,7 @@ public class HRSceneRankGift : GTScene
                     publicRewardData.ImageId = icon;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                 }
-                else if (tipSforId == TIPSTYPE.Generals)
+                else if (tipsType == TIPSTYPE.Generals)
                 {
                     MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = generalDataForId.IconImageID;
@@ -157,7 +157,7 @@ public class HRSceneRankGift : GTScene
                     publicRewardData.Level = generalDataForId.Quality;
                     publicRewardData.ImageId = icon;
                 }
-                else if (tipSforId == TIPSTYPE.Props)
+                else if (tipsType == TIPSTYPE.Props)
                 {
                     PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
@@ -165,7 +165,7 @@ public class HRSceneRankGift : GTScene
                     publicRewardData.ImageId = icon;
                     publicRewardData.Name = propsDataForId.Name;
                 }
-                else if (tipSforId == TIPSTYPE.Treasure)
+                else if (tipsType == TIPSTYPE.Treasure)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = equipmentDataforId.IconID;
@@ -315,8 +315,8 @@ public class HRSceneRankGift : GTScene
             for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();
-                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                if (tipSforId == TIPSTYPE.Equipment)
+                TIPSTYPE tipsType = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                if (tipsType == TIPSTYPE.Equipment)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = equipmentDataforId.ImageID;
@@ -324,7 +324,7 @@ public class HRSceneRankGift : GTScene
                     publicRewardData.ImageId = icon;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                 }
-                else if (tipSforId == TIPSTYPE.Generals)
+                else if (tipsType == TIPSTYPE.Generals)
                 {
                     MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = generalDataForId.IconImageID;
@@ -332,7 +332,7 @@ public class HRSceneRankGift : GTScene
                     publicRewardData.Level = generalDataForId.Quality;
                     publicRewardData.ImageId = icon;
                 }
-                else if (tipSforId == TIPSTYPE.Props)
+                else if (tipsType == TIPSTYPE.Props)
                 {
                     PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
@@ -340,7 +340,7 @@ public class HRSceneRankGift : GTScene
                     publicRewardData.ImageId = icon;
                     publicRewardData.Name = propsDataForId.Name;
                 }
-                else if (tipSforId == TIPSTYPE.Treasure)
+                else if (tipsType == TIPSTYPE.Treasure)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     int icon = equipmentDataforId.IconID;

@@ -144,34 +144,30 @@ public class HRSceneRankGift : GTScene
                 if (tipsType == TIPSTYPE.Equipment)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = equipmentDataforId.ImageID;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.ImageID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                 }
                 else if (tipsType == TIPSTYPE.Generals)
                 {
                     MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = generalDataForId.IconImageID;
                     publicRewardData.Name = generalDataForId.Name;
                     publicRewardData.Level = generalDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = generalDataForId.IconImageID;
                 }
                 else if (tipsType == TIPSTYPE.Props)
                 {
                     PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Level = propsDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Name = propsDataForId.Name;
                 }
                 else if (tipsType == TIPSTYPE.Treasure)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = equipmentDataforId.IconID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.IconID;
                 }
                 publicRewardData.Id = giftPackDataforLevels.GiftList[index].GoodsId;
                 publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;
@@ -319,34 +315,30 @@ public class HRSceneRankGift : GTScene
                 if (tipsType == TIPSTYPE.Equipment)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = equipmentDataforId.ImageID;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.ImageID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                 }
                 else if (tipsType == TIPSTYPE.Generals)
                 {
                     MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = generalDataForId.IconImageID;
                     publicRewardData.Name = generalDataForId.Name;
                     publicRewardData.Level = generalDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = generalDataForId.IconImageID;
                 }
                 else if (tipsType == TIPSTYPE.Props)
                 {
                     PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Level = propsDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Name = propsDataForId.Name;
                 }
                 else if (tipsType == TIPSTYPE.Treasure)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = equipmentDataforId.IconID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.IconID;
                 }
                 publicRewardData.Id = giftPackDataforLevels.GiftList[index].GoodsId;
                 publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;

@@ -199,15 +199,15 @@ public class HRSceneOpenGift : GTScene {
             }
         }
 
-        PUIWrapContent curPath = mItems.GetComponent<PUIWrapContent>();
-        curPath.maxNum = HRLogicGiftPack.GetInstance().GetGiftOpenDataList().Count;
-        curPath.first = index;
-        curPath.updateItemCallback = InitItemOpenDatas;
-        curPath.clickCallback = DealClickUIButtonOpenGift;
+        PUIWrapContent wrap = mItems.GetComponent<PUIWrapContent>();
+        wrap.maxNum = HRLogicGiftPack.GetInstance().GetGiftOpenDataList().Count;
+        wrap.first = index;
+        wrap.updateItemCallback = InitItemOpenDatas;
+        wrap.clickCallback = DealClickUIButtonOpenGift;
 		if(mPanelBol){
-			curPath.Reset(false);
+			wrap.Reset(false);
 		}else{
-			curPath.Reset(true);
+			wrap.Reset(true);
 		}
     }
 	

@@ -488,24 +488,24 @@ public class HRLogicGiftPack : GTLogic
 			string[] arryString = functions.Split('-');
 			for (int i = 0; i < arryString.Length; i++)
 			{
-				int level = 0;
-				int.TryParse(arryString[i].Split('_')[0], out level);
+				int day = 0;
+				int.TryParse(arryString[i].Split('_')[0], out day);
 				int value = 0;
 				int.TryParse(arryString[i].Split('_')[1], out value);
-				if (mDicOpenGift.ContainsKey(level))
+				if (mDicOpenGift.ContainsKey(day))
 				{
-					mDicOpenGift[level].GetGift = value;
-					mDicOpenGift[level].Days =level;
-					if (mDicOpenGift[level].GetGift==1)
+					mDicOpenGift[day].GetGift = value;
+					mDicOpenGift[day].Days =day;
+					if (mDicOpenGift[day].GetGift==1)
 					{
-						mDayss = mDicOpenGift[level].Days;
+						mDayss = mDicOpenGift[day].Days;
 					}
 					
 				}
 				else
 				{
 					GiftRankData rankData = new GiftRankData();
-					rankData.Days= level;
+					rankData.Days= day;
 					rankData.GetGift = value;
 					if (rankData.GetGift==1)
 					{

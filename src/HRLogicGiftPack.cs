@@ -333,7 +333,7 @@ public class HRLogicGiftPack : GTLogic
 		{
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			PublicFunction.DecodeJson(resultData.JsonData, out temp);
-			string functions = PublicFunction.GetStringFromDic(temp, "a") as string;
+			string functions = PublicFunction.GetStringFromDic(temp, "a");
 			string[] arryString = functions.Split('-');
 			mDicRankGift.Clear();
 			for (int i = 0; i < arryString.Length; i++)
@@ -484,7 +484,7 @@ public class HRLogicGiftPack : GTLogic
 		{
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			PublicFunction.DecodeJson(resultData.JsonData, out temp);
-			string functions = PublicFunction.GetStringFromDic(temp, "a") as string;
+			string functions = PublicFunction.GetStringFromDic(temp, "a");
 			string[] arryString = functions.Split('-');
 			for (int i = 0; i < arryString.Length; i++)
 			{

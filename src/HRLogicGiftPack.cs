@@ -333,8 +333,8 @@ public class HRLogicGiftPack : GTLogic
 		{
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			PublicFunction.DecodeJson(resultData.JsonData, out temp);
-			string functions = PublicFunction.GetStringFromDic(temp, "a");
-			string[] arryString = functions.Split('-');
+			string giftStates = PublicFunction.GetStringFromDic(temp, "a");
+			string[] arryString = giftStates.Split('-');
 			mDicRankGift.Clear();
 			for (int i = 0; i < arryString.Length; i++)
 			{
@@ -484,8 +484,8 @@ public class HRLogicGiftPack : GTLogic
 		{
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			PublicFunction.DecodeJson(resultData.JsonData, out temp);
-			string functions = PublicFunction.GetStringFromDic(temp, "a");
-			string[] arryString = functions.Split('-');
+			string giftStates = PublicFunction.GetStringFromDic(temp, "a");
+			string[] arryString = giftStates.Split('-');
 			for (int i = 0; i < arryString.Length; i++)
 			{
 				int day = 0;

@@ -1655,7 +1655,7 @@ public class HRLogicGiftPack : GTLogic
 	private void ProcesskiceOutData(Notification ev)
 	{
 		ResultData resultData = (ResultData)ev.data;
-		bool bol = false;
+		bool isMyRank = false;
 		if (resultData.Result == 0)
 		{
 			Dictionary<string,string> temp=new Dictionary<string, string>();
@@ -1663,11 +1663,11 @@ public class HRLogicGiftPack : GTLogic
 			mKiceout=PublicFunction.GetIntFromDic(temp,"a");
 			if (mAddUpdataRankid==mKiceout)
 			{
-				bol= true;
+				isMyRank= true;
 			}
 			mDicArmyCorpDuplicateData.Remove(mKiceout);
 		}
-		if (mTrooRank!=0&&!bol)
+		if (mTrooRank!=0&&!isMyRank)
 		{
 			
 		}

@@ -247,10 +247,10 @@ public class HRLogicRwardCenter : GTLogic
                 {
                     PublicClass.GiftPackData giftPark = new PublicClass.GiftPackData();
                     string strreward = strgoodArr[i];
-                    string[] strGoodddArr = strreward.Split('-');
-                    if (strGoodddArr.Length < 2) break;
-                    int.TryParse(strGoodddArr[0], out giftPark.GoodsId);
-                    int.TryParse(strGoodddArr[1], out giftPark.GoodsNum);
+                    string[] strRewardArr = strreward.Split('-');
+                    if (strRewardArr.Length < 2) break;
+                    int.TryParse(strRewardArr[0], out giftPark.GoodsId);
+                    int.TryParse(strRewardArr[1], out giftPark.GoodsNum);
                     rwardCenter.GiftList.Add(giftPark);
                 }
                 string Time = PublicFunction.GetStringFromDic(reward, "e");

@@ -68,7 +68,7 @@ public class HRLogicRwardCenter : GTLogic
         return new List<PublicClass.GiftRankData>(listData);
     }
 
-    public Dictionary<int, PublicClass.GiftRankData> GetListOpenGift()
+    public Dictionary<int, PublicClass.GiftRankData> GetListRegistration()
     {
         return mDicRegistration;
     }

@@ -333,8 +333,8 @@ public class HRLogicGiftPack : GTLogic
 		{
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			PublicFunction.DecodeJson(resultData.JsonData, out temp);
-			string functions = PublicFunction.GetStringFromDic(temp, "a") as string;
-			string[] arryString = functions.Split('-');
+			string giftStates = PublicFunction.GetStringFromDic(temp, "a");
+			string[] arryString = giftStates.Split('-');
 			mDicRankGift.Clear();
 			for (int i = 0; i < arryString.Length; i++)
 			{
@@ -484,28 +484,28 @@ public class HRLogicGiftPack : GTLogic
 		{
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			PublicFunction.DecodeJson(resultData.JsonData, out temp);
-			string functions = PublicFunction.GetStringFromDic(temp, "a") as string;
-			string[] arryString = functions.Split('-');
+			string giftStates = PublicFunction.GetStringFromDic(temp, "a");
+			string[] arryString = giftStates.Split('-');
 			for (int i = 0; i < arryString.Length; i++)
 			{
-				int level = 0;
-				int.TryParse(arryString[i].Split('_')[0], out level);
+				int day = 0;
+				int.TryParse(arryString[i].Split('_')[0], out day);
 				int value = 0;
 				int.TryParse(arryString[i].Split('_')[1], out value);
-				if (mDicOpenGift.ContainsKey(level))
+				if (mDicOpenGift.ContainsKey(day))
 				{
-					mDicOpenGift[level].GetGift = value;
-					mDicOpenGift[level].Days =level;
-					if (mDicOpenGift[level].GetGift==1)
+					mDicOpenGift[day].GetGift = value;
+					mDicOpenGift[day].Days =day;
+					if (mDicOpenGift[day].GetGift==1)
 					{
-						mDayss = mDicOpenGift[level].Days;
+						mDayss = mDicOpenGift[day].Days;
 					}
 					
 				}
 				else
 				{
 					GiftRankData rankData = new GiftRankData();
-					rankData.Days= level;
+					rankData.Days= day;
 					rankData.GetGift = value;
 					if (rankData.GetGift==1)
 					{
@@ -1655,7 +1655,7 @@ public class HRLogicGiftPack : GTLogic
 	private void ProcesskiceOutData(Notification ev)
 	{
 		ResultData resultData = (ResultData)ev.data;
-		bool bol = false;
+		bool isMyRank = false;
 		if (resultData.Result == 0)
 		{
 			Dictionary<string,string> temp=new Dictionary<string, string>();
@@ -1663,11 +1663,11 @@ public class HRLogicGiftPack : GTLogic
 			mKiceout=PublicFunction.GetIntFromDic(temp,"a");
 			if (mAddUpdataRankid==mKiceout)
 			{
-				bol= true;
+				isMyRank= true;
 			}
 			mDicArmyCorpDuplicateData.Remove(mKiceout);
 		}
-		if (mTrooRank!=0&&!bol)
+		if (mTrooRank!=0&&!isMyRank)
 		{
 			
 		}

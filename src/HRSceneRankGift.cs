@@ -121,15 +121,15 @@ public class HRSceneRankGift : GTScene
         {
             int levelGiftGetLevel = HRLogicGiftPack.GetInstance().GetLevelGiftGetLevel();
             List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-            int index1 = 0;
-            for (int index2 = 0; index2 < giftRankDataList.Count; ++index2)
+            int getLevelIndex = 0;
+            for (int index = 0; index < giftRankDataList.Count; ++index)
             {
-                if (giftRankDataList[index2].Levels == levelGiftGetLevel)
+                if (giftRankDataList[index].Levels == levelGiftGetLevel)
                 {
-                    index1 = index2;
+                    getLevelIndex = index;
                 }
             }
-            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[index1].Levels);
+            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[getLevelIndex].Levels);
             List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
             publicRewardDataList.Clear();
             if (giftPackDataforLevels == null)
@@ -137,44 +137,40 @@ public class HRSceneRankGift : GTScene
                 Debug.LogError("mListGoodss=NULL");
                 return;
             }
-            for (int index2 = 0; index2 < giftPackDataforLevels.GiftList.Count; ++index2)
+            for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();
-                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index2].GoodsId);
-                if (tipSforId == TIPSTYPE.Equipment)
+                TIPSTYPE tipsType = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                if (tipsType == TIPSTYPE.Equipment)
                 {
-                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index2].GoodsId);
-                    int icon = equipmentDataforId.ImageID;
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.ImageID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                 }
-                else if (tipSforId == TIPSTYPE.Generals)
+                else if (tipsType == TIPSTYPE.Generals)
                 {
-                    MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index2].GoodsId);
-                    int icon = generalDataForId.IconImageID;
+                    MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     publicRewardData.Name = generalDataForId.Name;
                     publicRewardData.Level = generalDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = generalDataForId.IconImageID;
                 }
-                else if (tipSforId == TIPSTYPE.Props)
+                else if (tipsType == TIPSTYPE.Props)
                 {
-                    PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index2].GoodsId);
-                    int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
+                    PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
                     publicRewardData.Level = propsDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Name = propsDataForId.Name;
                 }
-                else if (tipSforId == TIPSTYPE.Treasure)
+                else if (tipsType == TIPSTYPE.Treasure)
                 {
-                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index2].GoodsId);
-                    int icon = equipmentDataforId.IconID;
+                    EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
                     publicRewardData.Name = equipmentDataforId.EquipName;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.IconID;
                 }
-                publicRewardData.Id = giftPackDataforLevels.GiftList[index2].GoodsId;
-                publicRewardData.Num = giftPackDataforLevels.GiftList[index2].GoodsNum;
+                publicRewardData.Id = giftPackDataforLevels.GiftList[index].GoodsId;
+                publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;
                 publicRewardDataList.Add(publicRewardData);
             }
             if (!HRLogicNoviceGuide.GetInstance().CloseNoviceGuide())
@@ -192,29 +188,28 @@ public class HRSceneRankGift : GTScene
     {
         List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
         giftRankDataList.Sort((a, b) => a.Levels.CompareTo(b.Levels));
-        int index1 = 0;
-        for (int index2 = 0; index2 < giftRankDataList.Count; ++index2)
+        int firstIndex = 0;
+        for (int index = 0; index < giftRankDataList.Count; ++index)
         {
-            GiftRankData giftRankData = giftRankDataList[index2];
+            GiftRankData giftRankData = giftRankDataList[index];
             if (giftRankData != null && giftRankData.GetGift != 1)
             {
-                index1 = index2;
+                firstIndex = index;
                 break;
             }
         }
-        bool flag = HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, null, Vector2.zero, false, false);
-        if (flag)
+        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, null, Vector2.zero, false, false))
             HRSceneManager.GetInstance().ShowWaitingScene(true, false);
-        PUIWrapContent component = this.mItems.GetComponent<PUIWrapContent>();
-        component.maxNum = HRLogicGiftPack.GetInstance().GetGiftRankDataList().Count;
-        component.first = index1;
-        component.updateItemCallback = new PUIWrapContent.Callback(this.InitLevelItemDatas);
-        component.clickCallback = new UIEventListener.VoidDelegate(DealClickUIButtonLevel);
-        component.moveEffectFinishCallback = new PUIWrapContent.Callback(LevelItemMoveFinishBack);
+        PUIWrapContent wrap = this.mItems.GetComponent<PUIWrapContent>();
+        wrap.maxNum = HRLogicGiftPack.GetInstance().GetGiftRankDataList().Count;
+        wrap.first = firstIndex;
+        wrap.updateItemCallback = new PUIWrapContent.Callback(this.InitLevelItemDatas);
+        wrap.clickCallback = new UIEventListener.VoidDelegate(DealClickUIButtonLevel);
+        wrap.moveEffectFinishCallback = new PUIWrapContent.Callback(LevelItemMoveFinishBack);
         if (this.mRankbol)
-            component.Reset(false);
+            wrap.Reset(false);
         else
-            component.Reset(true);
+            wrap.Reset(true);
     }
 
     private void InitLevelItemDatas(GameObject item, int index)
@@ -222,50 +217,50 @@ public class HRSceneRankGift : GTScene
         if (item == null)
             return;
         List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-        UILabel componentByLocalPath1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelName");
-        UILabel componentByLocalPath2 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText");
-        GameObject gameObject1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelRmb").gameObject;
-        UILabel componentByLocalPath3 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText1");
-        UISprite componentByLocalPath4 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SepritGet");
-        UISprite componentByLocalPath5 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon");
-        GameObject gameObject2 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel").gameObject;
-        UISprite componentByLocalPath6 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon/SpriteIconQulity");
-        UISprite componentByLocalPath7 = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel");
-        componentByLocalPath1.enabled = true;
-        componentByLocalPath2.enabled = true;
-        gameObject1.SetActive(true);
-        componentByLocalPath3.enabled = true;
-        componentByLocalPath4.enabled = true;
-        componentByLocalPath6.enabled = true;
-        componentByLocalPath5.enabled = true;
-        HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath7, "panel_list_1");
-        HRSceneManager.GetInstance().SetPublicIconImage(0, componentByLocalPath5, 203021, componentByLocalPath6, 4, true);
-        componentByLocalPath4.enabled = false;
-        componentByLocalPath1.text = PLocalization.Localize("UIGiftPackBtn6").Replace("{0}", giftRankDataList[index].Levels.ToString());
-        componentByLocalPath2.text = PLocalization.Localize("UIGiftPackBtn3").Replace("{0}", giftRankDataList[index].Levels + "/" + 80);
-        componentByLocalPath3.text = PLocalization.Localize("UIGiftPackBtn7").Replace("{0}", giftRankDataList[index].Levels.ToString());
+        UILabel labelName = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelName");
+        UILabel labelText = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText");
+        GameObject labelRmb = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelRmb").gameObject;
+        UILabel labelText1 = PublicFunction.GetComponentByLocalPath<UILabel>(item.gameObject, "BtnSpritePanel/LabelText1");
+        UISprite spriteGet = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SepritGet");
+        UISprite spriteIcon = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon");
+        GameObject btnSpritePanel = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel").gameObject;
+        UISprite spriteIconQuality = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel/SpriteIcon/SpriteIconQulity");
+        UISprite btnSpritePanelSprite = PublicFunction.GetComponentByLocalPath<UISprite>(item.gameObject, "BtnSpritePanel");
+        labelName.enabled = true;
+        labelText.enabled = true;
+        labelRmb.SetActive(true);
+        labelText1.enabled = true;
+        spriteGet.enabled = true;
+        spriteIconQuality.enabled = true;
+        spriteIcon.enabled = true;
+        HRSceneManager.GetInstance().SetUISpriteName(btnSpritePanelSprite, "panel_list_1");
+        HRSceneManager.GetInstance().SetPublicIconImage(0, spriteIcon, 203021, spriteIconQuality, 4, true);
+        spriteGet.enabled = false;
+        labelName.text = PLocalization.Localize("UIGiftPackBtn6").Replace("{0}", giftRankDataList[index].Levels.ToString());
+        labelText.text = PLocalization.Localize("UIGiftPackBtn3").Replace("{0}", giftRankDataList[index].Levels + "/" + 80);
+        labelText1.text = PLocalization.Localize("UIGiftPackBtn7").Replace("{0}", giftRankDataList[index].Levels.ToString());
         if (giftRankDataList[index].GetGift == 1)
         {
-            gameObject1.SetActive(false);
-            componentByLocalPath4.enabled = true;
-            componentByLocalPath4.transform.localPosition = new Vector3(260f, 0.0f, 0.0f);
-            HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath4, "label_138_2");
-            gameObject2.GetComponent<BoxCollider>().enabled = false;
+            labelRmb.SetActive(false);
+            spriteGet.enabled = true;
+            spriteGet.transform.localPosition = new Vector3(260f, 0.0f, 0.0f);
+            HRSceneManager.GetInstance().SetUISpriteName(spriteGet, "label_138_2");
+            btnSpritePanel.GetComponent<BoxCollider>().enabled = false;
         }
         else if (giftRankDataList[index].GetGift == 2)
         {
-            gameObject1.SetActive(false);
-            componentByLocalPath4.enabled = true;
-            HRSceneManager.GetInstance().SetUISpriteName(componentByLocalPath4, "label_138_1");
-            gameObject2.GetComponent<BoxCollider>().enabled = true;
+            labelRmb.SetActive(false);
+            spriteGet.enabled = true;
+            HRSceneManager.GetInstance().SetUISpriteName(spriteGet, "label_138_1");
+            btnSpritePanel.GetComponent<BoxCollider>().enabled = true;
         }
         else
         {
             if (giftRankDataList[index].GetGift != 3)
                 return;
-            gameObject1.SetActive(true);
-            componentByLocalPath4.enabled = false;
-            gameObject2.GetComponent<BoxCollider>().enabled = true;
+            labelRmb.SetActive(true);
+            spriteGet.enabled = false;
+            btnSpritePanel.GetComponent<BoxCollider>().enabled = true;
         }
     }
 
@@ -273,19 +268,19 @@ public class HRSceneRankGift : GTScene
     {
         if (index != 0)
             return;
-        BoxCollider componentByLocalPath1 = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel");
-        BoxCollider componentByLocalPath2 = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel/SpriteIcon");
-        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, componentByLocalPath1.transform, componentByLocalPath1.size, false, true))
+        BoxCollider btnSpritePanel = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel");
+        BoxCollider spriteIcon = PublicFunction.GetComponentByLocalPath<BoxCollider>(item.gameObject, "BtnSpritePanel/SpriteIcon");
+        if (HRLogicNoviceGuide.GetInstance().ShowNoviceGuide(1026, btnSpritePanel.transform, btnSpritePanel.size, false, true))
         {
             HRSceneManager.GetInstance().ShowWaitingScene(false);
-            componentByLocalPath2.enabled = false;
-            UIDragScrollView component = componentByLocalPath1.GetComponent<UIDragScrollView>();
-            if (component == null)
+            spriteIcon.enabled = false;
+            UIDragScrollView dragScrollView = btnSpritePanel.GetComponent<UIDragScrollView>();
+            if (dragScrollView == null)
                 return;
-            component.enabled = false;
+            dragScrollView.enabled = false;
         }
         else
-            componentByLocalPath2.enabled = true;
+            spriteIcon.enabled = true;
     }
 
     private void DealClickUIButtonLevel(GameObject clickBtn)
@@ -300,12 +295,12 @@ public class HRSceneRankGift : GTScene
         }
         if (clickBtn.name.Equals("SpriteIcon"))
         {
-            int result = 0;
-            int.TryParse(clickBtn.transform.parent.parent.name, out result);
+            int iconItemIndex = 0;
+            int.TryParse(clickBtn.transform.parent.parent.name, out iconItemIndex);
             if (this.DebugLogSwitch)
-                Debug.Log("使用的物体ID = " + result.ToString() + "物体名字叫" + result.ToString());
+                Debug.Log("使用的物体ID = " + iconItemIndex.ToString() + "物体名字叫" + iconItemIndex.ToString());
             List<GiftRankData> giftRankDataList = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[result].Levels);
+            GiftRankData giftPackDataforLevels = HRXmlGiftPack.GetInstance().GetGiftPackDataforLevels(giftRankDataList[iconItemIndex].Levels);
             List<PublicRewardData> publicRewardDataList = new List<PublicRewardData>();
             publicRewardDataList.Clear();
             if (giftPackDataforLevels == null)
@@ -316,59 +311,55 @@ public class HRSceneRankGift : GTScene
             for (int index = 0; index < giftPackDataforLevels.GiftList.Count; ++index)
             {
                 PublicRewardData publicRewardData = new PublicRewardData();
-                TIPSTYPE tipSforId = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                if (tipSforId == TIPSTYPE.Equipment)
+                TIPSTYPE tipsType = HRLogicTips.GetInstance().GetTipsTypeforID(giftPackDataforLevels.GiftList[index].GoodsId);
+                if (tipsType == TIPSTYPE.Equipment)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = equipmentDataforId.ImageID;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.ImageID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                 }
-                else if (tipSforId == TIPSTYPE.Generals)
+                else if (tipsType == TIPSTYPE.Generals)
                 {
                     MilitaryGeneralData generalDataForId = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = generalDataForId.IconImageID;
                     publicRewardData.Name = generalDataForId.Name;
                     publicRewardData.Level = generalDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = generalDataForId.IconImageID;
                 }
-                else if (tipSforId == TIPSTYPE.Props)
+                else if (tipsType == TIPSTYPE.Props)
                 {
                     PropsData propsDataForId = HRXmlProps.GetInstance().GetPropsDataForID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Level = propsDataForId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = HRLogicTips.GetInstance().GetPropsImageIDForID(propsDataForId.ItemID, 2);
                     publicRewardData.Name = propsDataForId.Name;
                 }
-                else if (tipSforId == TIPSTYPE.Treasure)
+                else if (tipsType == TIPSTYPE.Treasure)
                 {
                     EquipmentData equipmentDataforId = HRXmlEquipment.GetInstance().GetEquipmentDataforID(giftPackDataforLevels.GiftList[index].GoodsId);
-                    int icon = equipmentDataforId.IconID;
                     publicRewardData.Name = equipmentDataforId.EquipName;
                     publicRewardData.Level = equipmentDataforId.Quality;
-                    publicRewardData.ImageId = icon;
+                    publicRewardData.ImageId = equipmentDataforId.IconID;
                 }
                 publicRewardData.Id = giftPackDataforLevels.GiftList[index].GoodsId;
                 publicRewardData.Num = giftPackDataforLevels.GiftList[index].GoodsNum;
                 publicRewardDataList.Add(publicRewardData);
             }
-            HRSceneGetOpenGift component = GTSceneManager.GetInstance().ShowScene(typeof (HRSceneGetOpenGift), PANELTYPE.PanelBox).GetComponent<HRSceneGetOpenGift>();
-            component.mNum = giftPackDataforLevels.GiftList.Count;
-            component.mList = publicRewardDataList;
-            component.mLablebol = 2;
+            HRSceneGetOpenGift getOpenGift = GTSceneManager.GetInstance().ShowScene(typeof (HRSceneGetOpenGift), PANELTYPE.PanelBox).GetComponent<HRSceneGetOpenGift>();
+            getOpenGift.mNum = giftPackDataforLevels.GiftList.Count;
+            getOpenGift.mList = publicRewardDataList;
+            getOpenGift.mLablebol = 2;
         }
         if (!clickBtn.name.Equals("BtnSpritePanel"))
             return;
-        int result1 = 0;
-        int.TryParse(clickBtn.transform.parent.name, out result1);
+        int itemIndex = 0;
+        int.TryParse(clickBtn.transform.parent.name, out itemIndex);
         if (this.DebugLogSwitch)
-            Debug.Log("使用的物体ID = " + result1.ToString() + "物体名字叫" + result1.ToString());
+            Debug.Log("使用的物体ID = " + itemIndex.ToString() + "物体名字叫" + itemIndex.ToString());
         List<GiftRankData> giftRankDataList1 = HRLogicGiftPack.GetInstance().GetGiftRankDataList();
-        PublicClass.GiftRankData data = giftRankDataList1[result1];
+        PublicClass.GiftRankData data = giftRankDataList1[itemIndex];
         if (HRSceneManager.GetInstance().JudgeBagIfFullByData())
             return;
-        if (result1 == 0)
+        if (itemIndex == 0)
         {
             HRLogicGiftPack.GetInstance().SendLevelGiftGet("ReturnGetRankGift", data.Levels);
             HRSceneManager.GetInstance().ShowWaitingScene(true);

@@ -213,8 +213,8 @@ public class HRSceneRegistration : GTScene {
 		List<PublicClass.GiftRankData> mListregistrations = HRLogicRwardCenter.GetInstance().GetGiftRegistrationDataList();
 		PublicClass.GiftRankData mItemDatas = HRXmlGiftPack.GetInstance().GetRegistrationDataforDay(mListregistrations[index-1].Days);
 		
-		List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
-		eqdatalist.Clear();
+		List<PublicClass.PublicRewardData>rewardList=new List<PublicClass.PublicRewardData>();
+		rewardList.Clear();
 		if(mItemDatas==null)
 		{
 			Debug.LogError("mListGoodss=NULL");
@@ -222,49 +222,45 @@ public class HRSceneRegistration : GTScene {
 		}
 		for(int j=0;j<mItemDatas.GiftList.Count;j++)
 		{
-			PublicClass.PublicRewardData mevdata=new PublicClass.PublicRewardData();
+			PublicClass.PublicRewardData reward=new PublicClass.PublicRewardData();
 			PublicClass.TIPSTYPE mType=HRLogicTips.GetInstance().GetTipsTypeforID(mItemDatas.GiftList[j].GoodsId);
 			if(mType==PublicClass.TIPSTYPE.Equipment)
 			{
 				PublicClass.EquipmentData mEquipment=HRXmlEquipment.GetInstance().GetEquipmentDataforID(mItemDatas.GiftList[j].GoodsId);
-				int reiamgids=mEquipment.ImageID;
-				mevdata.Level=mEquipment.Quality;
-				mevdata.ImageId =reiamgids;
-				mevdata.Name=mEquipment.EquipName;
+				reward.Level=mEquipment.Quality;
+				reward.ImageId =mEquipment.ImageID;
+				reward.Name=mEquipment.EquipName;
 			}
 			else if(mType == PublicClass.TIPSTYPE.Generals)
 			{
 				PublicClass.MilitaryGeneralData mMilitaryGeneralData = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(mItemDatas.GiftList[j].GoodsId);
 				
-				int reiamgids = mMilitaryGeneralData.IconImageID;
-				mevdata.Name=mMilitaryGeneralData.Name;
-				mevdata.Level=mMilitaryGeneralData.Quality;
-				mevdata.ImageId =reiamgids;
+				reward.Name=mMilitaryGeneralData.Name;
+				reward.Level=mMilitaryGeneralData.Quality;
+				reward.ImageId =mMilitaryGeneralData.IconImageID;
 				
 			}
 			else if(mType == PublicClass.TIPSTYPE.Props)
 			{
 				PublicClass.PropsData mPropsData = HRXmlProps.GetInstance().GetPropsDataForID(mItemDatas.GiftList[j].GoodsId);
-				int reiamgids = HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
-				mevdata.Level=mPropsData.Quality;
-				mevdata.ImageId =reiamgids;
-				mevdata.Name=mPropsData.Name;
+				reward.Level=mPropsData.Quality;
+				reward.ImageId =HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
+				reward.Name=mPropsData.Name;
 			}
 			else if(mType == PublicClass.TIPSTYPE.Treasure)
 			{
 				PublicClass.EquipmentData mTreasureData = HRXmlEquipment.GetInstance().GetEquipmentDataforID(mItemDatas.GiftList[j].GoodsId);
-				int reiamgids = mTreasureData.IconID;
-				mevdata.Name=mTreasureData.EquipName;
-				mevdata.Level=mTreasureData.Quality;
-				mevdata.ImageId =reiamgids;
+				reward.Name=mTreasureData.EquipName;
+				reward.Level=mTreasureData.Quality;
+				reward.ImageId =mTreasureData.IconID;
 			}
-			mevdata.Id=mItemDatas.GiftList[j].GoodsId;
-			mevdata.Num = mItemDatas.GiftList[j].GoodsNum;
-			eqdatalist.Add(mevdata);
+			reward.Id=mItemDatas.GiftList[j].GoodsId;
+			reward.Num = mItemDatas.GiftList[j].GoodsNum;
+			rewardList.Add(reward);
 		}
-		HRSceneManager.GetInstance().ShowSceneGetRewardList(eqdatalist, "ReturnRegistrationEnterGetRewardListBack");
-		PUIWrapContent mLnitemstrap = mItems.GetComponent<PUIWrapContent> ();
-		mLnitemstrap.RefreshList();
+		HRSceneManager.GetInstance().ShowSceneGetRewardList(rewardList, "ReturnRegistrationEnterGetRewardListBack");
+		PUIWrapContent wrap = mItems.GetComponent<PUIWrapContent> ();
+		wrap.RefreshList();
         panelbol = true;
 	}
 
@@ -284,8 +280,8 @@ public class HRSceneRegistration : GTScene {
 		int num = HRLogicGiftPack.GetInstance().GetGiftPackNum();
 		
 		PublicClass.GiftRankData mData=HRXmlGiftPack.GetInstance().GetRwardDataeDicnums(num-1);
-		List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
-		eqdatalist.Clear();
+		List<PublicClass.PublicRewardData>rewardList=new List<PublicClass.PublicRewardData>();
+		rewardList.Clear();
 		if(mData==null)
 		{
 			Debug.LogError("mListGoodss=NULL");
@@ -293,47 +289,43 @@ public class HRSceneRegistration : GTScene {
 		}
 		for(int j=0;j<mData.GiftList.Count;j++)
 		{
-			PublicClass.PublicRewardData mevdata=new PublicClass.PublicRewardData();
+			PublicClass.PublicRewardData reward=new PublicClass.PublicRewardData();
 			PublicClass.TIPSTYPE mType=HRLogicTips.GetInstance().GetTipsTypeforID(mData.GiftList[j].GoodsId);
 			if(mType==PublicClass.TIPSTYPE.Equipment)
 			{
 				PublicClass.EquipmentData mEquipment=HRXmlEquipment.GetInstance().GetEquipmentDataforID(mData.GiftList[j].GoodsId);
-				int reiamgids=mEquipment.ImageID;
-				mevdata.Level=mEquipment.EquipQuaLevel;
-				mevdata.ImageId =reiamgids;
-				mevdata.Name=mEquipment.EquipName;
+				reward.Level=mEquipment.EquipQuaLevel;
+				reward.ImageId =mEquipment.ImageID;
+				reward.Name=mEquipment.EquipName;
 			}
 			else if(mType == PublicClass.TIPSTYPE.Generals)
 			{
 				PublicClass.MilitaryGeneralData mMilitaryGeneralData = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(mData.GiftList[j].GoodsId);
 				
-				int reiamgids = mMilitaryGeneralData.IconImageID;
-				mevdata.Name=mMilitaryGeneralData.Name;
-				mevdata.Level=mMilitaryGeneralData.Quality;
-				mevdata.ImageId =reiamgids;
+				reward.Name=mMilitaryGeneralData.Name;
+				reward.Level=mMilitaryGeneralData.Quality;
+				reward.ImageId =mMilitaryGeneralData.IconImageID;
 				
 			}
 			else if(mType == PublicClass.TIPSTYPE.Props)
 			{
 				PublicClass.PropsData mPropsData = HRXmlProps.GetInstance().GetPropsDataForID(mData.GiftList[j].GoodsId);
-				int reiamgids = HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
-				mevdata.Level=mPropsData.Quality;
-				mevdata.ImageId =reiamgids;
-				mevdata.Name=mPropsData.Name;
+				reward.Level=mPropsData.Quality;
+				reward.ImageId =HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
+				reward.Name=mPropsData.Name;
 			}
 			else if(mType == PublicClass.TIPSTYPE.Treasure)
 			{
 				PublicClass.EquipmentData mTreasureData = HRXmlEquipment.GetInstance().GetEquipmentDataforID(mData.GiftList[j].GoodsId);
-				int reiamgids = mTreasureData.IconID;
-				mevdata.Name=mTreasureData.EquipName;
-				mevdata.Level=mTreasureData.Quality;
-				mevdata.ImageId =reiamgids;
+				reward.Name=mTreasureData.EquipName;
+				reward.Level=mTreasureData.Quality;
+				reward.ImageId =mTreasureData.IconID;
 			}
-			mevdata.Id=mData.GiftList[j].GoodsId;
-			mevdata.Num = mData.GiftList[j].GoodsNum;
-			eqdatalist.Add(mevdata);
+			reward.Id=mData.GiftList[j].GoodsId;
+			reward.Num = mData.GiftList[j].GoodsNum;
+			rewardList.Add(reward);
 		}
-		HRSceneManager.GetInstance().ShowSceneGetRewardList(eqdatalist, "ReturnRegistrationEnterGetRewardListBack");
+		HRSceneManager.GetInstance().ShowSceneGetRewardList(rewardList, "ReturnRegistrationEnterGetRewardListBack");
 		InitData();
         panelbol = true;
 	}
@@ -347,8 +339,8 @@ public class HRSceneRegistration : GTScene {
 	private void ReturnNetworkErrorRoastChickenInit(Notification ev)
 	{
 		HRSceneManager.GetInstance().ShowWaitingScene(false);
-		PUIWrapContent mLnitemstrap = mItems.GetComponent<PUIWrapContent> ();
-		mLnitemstrap.RefreshList();
+		PUIWrapContent wrap = mItems.GetComponent<PUIWrapContent> ();
+		wrap.RefreshList();
         panelbol = true;
 		
 	}
@@ -363,8 +355,8 @@ public class HRSceneRegistration : GTScene {
 			return;
 		}
 		PublicClass.GiftRankData mData=HRXmlVip.GetInstance().GetVipWelfareForLevel(HRLogicVip.GetInstance().GetVIPLevel());
-		List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
-		eqdatalist.Clear();
+		List<PublicClass.PublicRewardData>rewardList=new List<PublicClass.PublicRewardData>();
+		rewardList.Clear();
 		if(mData==null)
 		{
 			Debug.LogError("mListGoodss=NULL");
@@ -372,52 +364,48 @@ public class HRSceneRegistration : GTScene {
 		}
 		for(int j=0;j<mData.GiftList.Count;j++)
 		{
-			PublicClass.PublicRewardData mevdata=new PublicClass.PublicRewardData();
+			PublicClass.PublicRewardData reward=new PublicClass.PublicRewardData();
 			PublicClass.TIPSTYPE mType=HRLogicTips.GetInstance().GetTipsTypeforID(mData.GiftList[j].GoodsId);
 			if(mType==PublicClass.TIPSTYPE.Equipment)
 			{
 				PublicClass.EquipmentData mEquipment=HRXmlEquipment.GetInstance().GetEquipmentDataforID(mData.GiftList[j].GoodsId);
-				int reiamgids=mEquipment.ImageID;
-				mevdata.Level=mEquipment.Quality;
-				mevdata.ImageId =reiamgids;
-				mevdata.Name=mEquipment.EquipName;
+				reward.Level=mEquipment.Quality;
+				reward.ImageId =mEquipment.ImageID;
+				reward.Name=mEquipment.EquipName;
 			}
 			else if(mType == PublicClass.TIPSTYPE.Generals)
 			{
 				PublicClass.MilitaryGeneralData mMilitaryGeneralData = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(mData.GiftList[j].GoodsId);
 				
-				int reiamgids = mMilitaryGeneralData.IconImageID;
-				mevdata.Name=mMilitaryGeneralData.Name;
-				mevdata.Level=mMilitaryGeneralData.Quality;
-				mevdata.ImageId =reiamgids;
+				reward.Name=mMilitaryGeneralData.Name;
+				reward.Level=mMilitaryGeneralData.Quality;
+				reward.ImageId =mMilitaryGeneralData.IconImageID;
 				
 			}
 			else if(mType == PublicClass.TIPSTYPE.Props)
 			{
 				PublicClass.PropsData mPropsData = HRXmlProps.GetInstance().GetPropsDataForID(mData.GiftList[j].GoodsId);
-				int reiamgids = HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
-				mevdata.Level=mPropsData.Quality;
-				mevdata.ImageId =reiamgids;
-				mevdata.Name=mPropsData.Name;
+				reward.Level=mPropsData.Quality;
+				reward.ImageId =HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
+				reward.Name=mPropsData.Name;
 			}
 			else if(mType == PublicClass.TIPSTYPE.Treasure)
 			{
 				PublicClass.EquipmentData mTreasureData = HRXmlEquipment.GetInstance().GetEquipmentDataforID(mData.GiftList[j].GoodsId);
-				int reiamgids = mTreasureData.IconID;
-				mevdata.Name=mTreasureData.EquipName;
-				mevdata.Level=mTreasureData.Quality;
-				mevdata.ImageId =reiamgids;
+				reward.Name=mTreasureData.EquipName;
+				reward.Level=mTreasureData.Quality;
+				reward.ImageId =mTreasureData.IconID;
 			}
-			mevdata.Id=mData.GiftList[j].GoodsId;
-			mevdata.Num = mData.GiftList[j].GoodsNum;
-			eqdatalist.Add(mevdata);
+			reward.Id=mData.GiftList[j].GoodsId;
+			reward.Num = mData.GiftList[j].GoodsNum;
+			rewardList.Add(reward);
 		}
-		HRSceneManager.GetInstance().ShowSceneGetRewardList(eqdatalist, string.Empty);
+		HRSceneManager.GetInstance().ShowSceneGetRewardList(rewardList, string.Empty);
 		HRLogicGiftPack.GetInstance().SetWelFareType(1);
         panelbol = true;
 
-		PUIWrapContent mLnitemstrap = mItems.GetComponent<PUIWrapContent> ();
-		mLnitemstrap.RefreshList();
+		PUIWrapContent wrap = mItems.GetComponent<PUIWrapContent> ();
+		wrap.RefreshList();
 		return;
 	}
 	
@@ -432,8 +420,8 @@ public class HRSceneRegistration : GTScene {
 		{
 			return;
 		}
-		PUIWrapContent mLnitemstrap = mItems.GetComponent<PUIWrapContent>();
-		mLnitemstrap.RefreshList();
+		PUIWrapContent wrap = mItems.GetComponent<PUIWrapContent>();
+		wrap.RefreshList();
 	}
 	#endregion
 	
@@ -447,13 +435,13 @@ public class HRSceneRegistration : GTScene {
 	{
 		if(mIsRegustration)
 		{
-			PUIWrapContent mLnitemstrap = mItems.GetComponent<PUIWrapContent> ();
+			PUIWrapContent wrap = mItems.GetComponent<PUIWrapContent> ();
 			mNums=HRLogicGiftPack.GetInstance().GetGiftPackNum();
 			if(mNums>7)
 			{
-				mLnitemstrap.maxNum =HRLogicRwardCenter.GetInstance().GetGiftRegistrationDataList().Count+3;
+				wrap.maxNum =HRLogicRwardCenter.GetInstance().GetGiftRegistrationDataList().Count+3;
 			}else{
-				mLnitemstrap.maxNum =HRLogicRwardCenter.GetInstance().GetGiftRegistrationDataList().Count+4;
+				wrap.maxNum =HRLogicRwardCenter.GetInstance().GetGiftRegistrationDataList().Count+4;
 			}
 			
 			
@@ -461,23 +449,23 @@ public class HRSceneRegistration : GTScene {
 			if(HRLogicNoviceGuide.GetInstance().ShowNoviceGuide((int)NoviceGuideType.USETYPE_REGISTRATION_GUIDE, null,Vector2.zero,false,false))
 			{
 				HRSceneManager.GetInstance().ShowWaitingScene(true, false);
-				mLnitemstrap.first=3f;
+				wrap.first=3f;
 				
 			}else{
-				mLnitemstrap.first=0f;
+				wrap.first=0f;
 				
 			}
 
 			
-			mLnitemstrap.updateItemCallback =InitItemDatas;
-			mLnitemstrap.clickCallback =DealClickUIButton;
-			mLnitemstrap.moveEffectFinishCallback = ItemMoveFinishBack;
+			wrap.updateItemCallback =InitItemDatas;
+			wrap.clickCallback =DealClickUIButton;
+			wrap.moveEffectFinishCallback = ItemMoveFinishBack;
 			
 			if(panelbol)
 			{
-				mLnitemstrap.Reset(false);
+				wrap.Reset(false);
 			}else{
-				mLnitemstrap.Reset(true);
+				wrap.Reset(true);
 			}
             panelbol = true;
 			return;
@@ -757,8 +745,8 @@ public class HRSceneRegistration : GTScene {
 				List<PublicClass.GiftRankData> mListregistration = HRLogicRwardCenter.GetInstance().GetGiftRegistrationDataList();
 				PublicClass.GiftRankData mItemData = HRXmlGiftPack.GetInstance().GetRegistrationDataforDay(mListregistration[mNums-3].Days);
 				
-				List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
-				eqdatalist.Clear();
+				List<PublicClass.PublicRewardData>rewardList=new List<PublicClass.PublicRewardData>();
+				rewardList.Clear();
 				if(mItemData==null)
 				{
 					Debug.LogError("mListGoodss=NULL");
@@ -766,56 +754,52 @@ public class HRSceneRegistration : GTScene {
 				}
 				for(int j=0;j<mItemData.GiftList.Count;j++)
 				{
-					PublicClass.PublicRewardData mevdata=new PublicClass.PublicRewardData();
+					PublicClass.PublicRewardData reward=new PublicClass.PublicRewardData();
 					PublicClass.TIPSTYPE mType=HRLogicTips.GetInstance().GetTipsTypeforID(mItemData.GiftList[j].GoodsId);
 					if(mType==PublicClass.TIPSTYPE.Equipment)
 					{
 						PublicClass.EquipmentData mEquipment=HRXmlEquipment.GetInstance().GetEquipmentDataforID(mItemData.GiftList[j].GoodsId);
-						int reiamgids=mEquipment.ImageID;
-						mevdata.Level=mEquipment.Quality;
-						mevdata.ImageId =reiamgids;
-						mevdata.Name=mEquipment.EquipName;
+						reward.Level=mEquipment.Quality;
+						reward.ImageId =mEquipment.ImageID;
+						reward.Name=mEquipment.EquipName;
 					}
 					else if(mType == PublicClass.TIPSTYPE.Generals)
 					{
 						PublicClass.MilitaryGeneralData mMilitaryGeneralData = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(mItemData.GiftList[j].GoodsId);
 						
-						int reiamgids = mMilitaryGeneralData.IconImageID;
-						mevdata.Name=mMilitaryGeneralData.Name;
-						mevdata.Level=mMilitaryGeneralData.Quality;
-						mevdata.ImageId =reiamgids;
+						reward.Name=mMilitaryGeneralData.Name;
+						reward.Level=mMilitaryGeneralData.Quality;
+						reward.ImageId =mMilitaryGeneralData.IconImageID;
 						
 					}
 					else if(mType == PublicClass.TIPSTYPE.Props)
 					{
 						PublicClass.PropsData mPropsData = HRXmlProps.GetInstance().GetPropsDataForID(mItemData.GiftList[j].GoodsId);
-						int reiamgids = HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
-						mevdata.Level=mPropsData.Quality;
-						mevdata.ImageId =reiamgids;
-						mevdata.Name=mPropsData.Name;
+						reward.Level=mPropsData.Quality;
+						reward.ImageId =HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
+						reward.Name=mPropsData.Name;
 					}
 					else if(mType == PublicClass.TIPSTYPE.Treasure)
 					{
 						PublicClass.EquipmentData mTreasureData = HRXmlEquipment.GetInstance().GetEquipmentDataforID(mItemData.GiftList[j].GoodsId);
-						int reiamgids = mTreasureData.IconID;
-						mevdata.Name=mTreasureData.EquipName;
-						mevdata.Level=mTreasureData.Quality;
-						mevdata.ImageId =reiamgids;
+						reward.Name=mTreasureData.EquipName;
+						reward.Level=mTreasureData.Quality;
+						reward.ImageId =mTreasureData.IconID;
 					}
-					mevdata.Id=mItemData.GiftList[j].GoodsId;
-					mevdata.Num = mItemData.GiftList[j].GoodsNum;
-					eqdatalist.Add(mevdata);
+					reward.Id=mItemData.GiftList[j].GoodsId;
+					reward.Num = mItemData.GiftList[j].GoodsNum;
+					rewardList.Add(reward);
 				}
 				
 				GTScene scene = ZalveFen.GTSceneManager.GetInstance().ShowScene(typeof(HRSceneGetOpenGift), ZalveFen.PANELTYPE.PanelBox);
 				HRSceneGetOpenGift mhRSceneGetOpenGift = scene.GetComponent<HRSceneGetOpenGift>();
 				mhRSceneGetOpenGift.mNum=mItemData.GiftList.Count;
-				mhRSceneGetOpenGift.mList=eqdatalist;
+				mhRSceneGetOpenGift.mList=rewardList;
 				mhRSceneGetOpenGift.mLablebol = 2;
 			}else if(mNums==0){
 				PublicClass.GiftRankData mData=HRXmlVip.GetInstance().GetVipWelfareForLevel(HRLogicVip.GetInstance().GetVIPLevel());
-				List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
-				eqdatalist.Clear();
+				List<PublicClass.PublicRewardData>rewardList=new List<PublicClass.PublicRewardData>();
+				rewardList.Clear();
 				if(mData==null)
 				{
 					Debug.LogError("mListGoodss=NULL");
@@ -823,56 +807,52 @@ public class HRSceneRegistration : GTScene {
 				}
 				for(int j=0;j<mData.GiftList.Count;j++)
 				{
-					PublicClass.PublicRewardData mevdata=new PublicClass.PublicRewardData();
+					PublicClass.PublicRewardData reward=new PublicClass.PublicRewardData();
 					PublicClass.TIPSTYPE mType=HRLogicTips.GetInstance().GetTipsTypeforID(mData.GiftList[j].GoodsId);
 					if(mType==PublicClass.TIPSTYPE.Equipment)
 					{
 						PublicClass.EquipmentData mEquipment=HRXmlEquipment.GetInstance().GetEquipmentDataforID(mData.GiftList[j].GoodsId);
-						int reiamgids=mEquipment.ImageID;
-						mevdata.Level=mEquipment.Quality;
-						mevdata.ImageId =reiamgids;
-						mevdata.Name=mEquipment.EquipName;
+						reward.Level=mEquipment.Quality;
+						reward.ImageId =mEquipment.ImageID;
+						reward.Name=mEquipment.EquipName;
 					}
 					else if(mType == PublicClass.TIPSTYPE.Generals)
 					{
 						PublicClass.MilitaryGeneralData mMilitaryGeneralData = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(mData.GiftList[j].GoodsId);
 						
-						int reiamgids = mMilitaryGeneralData.IconImageID;
-						mevdata.Name=mMilitaryGeneralData.Name;
-						mevdata.Level=mMilitaryGeneralData.Quality;
-						mevdata.ImageId =reiamgids;
+						reward.Name=mMilitaryGeneralData.Name;
+						reward.Level=mMilitaryGeneralData.Quality;
+						reward.ImageId =mMilitaryGeneralData.IconImageID;
 						
 					}
 					else if(mType == PublicClass.TIPSTYPE.Props)
 					{
 						PublicClass.PropsData mPropsData = HRXmlProps.GetInstance().GetPropsDataForID(mData.GiftList[j].GoodsId);
-						int reiamgids = HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
-						mevdata.Level=mPropsData.Quality;
-						mevdata.ImageId =reiamgids;
-						mevdata.Name=mPropsData.Name;
+						reward.Level=mPropsData.Quality;
+						reward.ImageId =HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
+						reward.Name=mPropsData.Name;
 					}
 					else if(mType == PublicClass.TIPSTYPE.Treasure)
 					{
 						PublicClass.EquipmentData mTreasureData = HRXmlEquipment.GetInstance().GetEquipmentDataforID(mData.GiftList[j].GoodsId);
-						int reiamgids = mTreasureData.IconID;
-						mevdata.Name=mTreasureData.EquipName;
-						mevdata.Level=mTreasureData.Quality;
-						mevdata.ImageId =reiamgids;
+						reward.Name=mTreasureData.EquipName;
+						reward.Level=mTreasureData.Quality;
+						reward.ImageId =mTreasureData.IconID;
 					}
-					mevdata.Id=mData.GiftList[j].GoodsId;
-					mevdata.Num = mData.GiftList[j].GoodsNum;
-					eqdatalist.Add(mevdata);
+					reward.Id=mData.GiftList[j].GoodsId;
+					reward.Num = mData.GiftList[j].GoodsNum;
+					rewardList.Add(reward);
 				}
 				
 				GTScene scene = ZalveFen.GTSceneManager.GetInstance().ShowScene(typeof(HRSceneGetOpenGift), ZalveFen.PANELTYPE.PanelBox);
 				HRSceneGetOpenGift mhRSceneGetOpenGift = scene.GetComponent<HRSceneGetOpenGift>();
 				mhRSceneGetOpenGift.mNum=mData.GiftList.Count;
-				mhRSceneGetOpenGift.mList=eqdatalist;
+				mhRSceneGetOpenGift.mList=rewardList;
 				mhRSceneGetOpenGift.mLablebol = 2;
 			}else if(mNums==10){
 				PublicClass.GiftRankData mItemData=HRXmlGiftPack.GetInstance().GetRwardDataeDicnums(this.mNums);
-				List<PublicClass.PublicRewardData>eqdatalist=new List<PublicClass.PublicRewardData>();
-				eqdatalist.Clear();
+				List<PublicClass.PublicRewardData>rewardList=new List<PublicClass.PublicRewardData>();
+				rewardList.Clear();
 				if(mItemData==null)
 				{
 					Debug.LogError("mListGoodss=NULL");
@@ -880,51 +860,47 @@ public class HRSceneRegistration : GTScene {
 				}
 				for(int j=0;j<mItemData.GiftList.Count;j++)
 				{
-					PublicClass.PublicRewardData mevdata=new PublicClass.PublicRewardData();
+					PublicClass.PublicRewardData reward=new PublicClass.PublicRewardData();
 					PublicClass.TIPSTYPE mType=HRLogicTips.GetInstance().GetTipsTypeforID(mItemData.GiftList[j].GoodsId);
 					if(mType==PublicClass.TIPSTYPE.Equipment)
 					{
 						PublicClass.EquipmentData mEquipment=HRXmlEquipment.GetInstance().GetEquipmentDataforID(mItemData.GiftList[j].GoodsId);
-						int reiamgids=mEquipment.ImageID;
-						mevdata.Level=mEquipment.Quality;
-						mevdata.ImageId =reiamgids;
-						mevdata.Name=mEquipment.EquipName;
+						reward.Level=mEquipment.Quality;
+						reward.ImageId =mEquipment.ImageID;
+						reward.Name=mEquipment.EquipName;
 					}
 					else if(mType == PublicClass.TIPSTYPE.Generals)
 					{
 						PublicClass.MilitaryGeneralData mMilitaryGeneralData = HRXmlMilitaryGeneral.GetInstance().GetGeneralDataForID(mItemData.GiftList[j].GoodsId);
 						
-						int reiamgids = mMilitaryGeneralData.IconImageID;
-						mevdata.Name=mMilitaryGeneralData.Name;
-						mevdata.Level=mMilitaryGeneralData.Quality;
-						mevdata.ImageId =reiamgids;
+						reward.Name=mMilitaryGeneralData.Name;
+						reward.Level=mMilitaryGeneralData.Quality;
+						reward.ImageId =mMilitaryGeneralData.IconImageID;
 						
 					}
 					else if(mType == PublicClass.TIPSTYPE.Props)
 					{
 						PublicClass.PropsData mPropsData = HRXmlProps.GetInstance().GetPropsDataForID(mItemData.GiftList[j].GoodsId);
-						int reiamgids = HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
-						mevdata.Level=mPropsData.Quality;
-						mevdata.ImageId =reiamgids;
-						mevdata.Name=mPropsData.Name;
+						reward.Level=mPropsData.Quality;
+						reward.ImageId =HRLogicTips.GetInstance().GetPropsImageIDForID(mPropsData.ItemID,2);
+						reward.Name=mPropsData.Name;
 					}
 					else if(mType == PublicClass.TIPSTYPE.Treasure)
 					{
 						PublicClass.EquipmentData mTreasureData = HRXmlEquipment.GetInstance().GetEquipmentDataforID(mItemData.GiftList[j].GoodsId);
-						int reiamgids = mTreasureData.IconID;
-						mevdata.Name=mTreasureData.EquipName;
-						mevdata.Level=mTreasureData.Quality;
-						mevdata.ImageId =reiamgids;
+						reward.Name=mTreasureData.EquipName;
+						reward.Level=mTreasureData.Quality;
+						reward.ImageId =mTreasureData.IconID;
 					}
-					mevdata.Id=mItemData.GiftList[j].GoodsId;
-					mevdata.Num = mItemData.GiftList[j].GoodsNum;
-					eqdatalist.Add(mevdata);
+					reward.Id=mItemData.GiftList[j].GoodsId;
+					reward.Num = mItemData.GiftList[j].GoodsNum;
+					rewardList.Add(reward);
 				}
 				
 				GTScene scene = ZalveFen.GTSceneManager.GetInstance().ShowScene(typeof(HRSceneGetOpenGift), ZalveFen.PANELTYPE.PanelBox);
 				HRSceneGetOpenGift mhRSceneGetOpenGift = scene.GetComponent<HRSceneGetOpenGift>();
 				mhRSceneGetOpenGift.mNum=mItemData.GiftList.Count;
-				mhRSceneGetOpenGift.mList=eqdatalist;
+				mhRSceneGetOpenGift.mList=rewardList;
 				mhRSceneGetOpenGift.mLablebol = 2;
 			}
 		}

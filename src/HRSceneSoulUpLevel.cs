@@ -163,11 +163,11 @@ public class HRSceneSoulUpLevel : GTScene
         HRLogicSoulSystem.GetInstance().GetSelectedRulesList = mSelectedRulesList;
         mSoulSystemDataList = HRLogicSoulSystem.GetInstance().GetAllListSoulSystemData(false);
 
-        foreach (PublicClass.SoulSystemData user in mSoulSystemDataList)
+        foreach (PublicClass.SoulSystemData rule in mSoulSystemDataList)
         {
-            if (HRLogicSoulSystem.GetInstance().GetIdOnly == user.Id)
+            if (HRLogicSoulSystem.GetInstance().GetIdOnly == rule.Id)
             {
-                mSoulSystemDataList.Remove(user);
+                mSoulSystemDataList.Remove(rule);
                 break;
             }
         }
@@ -189,11 +189,11 @@ public class HRSceneSoulUpLevel : GTScene
         mSoulSystemDataList = HRLogicSoulSystem.GetInstance().GetAllListSoulSystemData(false);
         mDataMySelf = HRXmlSoulSystem.GetInstance().GetRuleAttriDataByIdOnly(HRLogicSoulSystem.GetInstance().GetIdOnly);
 
-        foreach (PublicClass.SoulSystemData user in mSoulSystemDataList)
+        foreach (PublicClass.SoulSystemData rule in mSoulSystemDataList)
         {
-            if (HRLogicSoulSystem.GetInstance().GetIdOnly == user.Id)
+            if (HRLogicSoulSystem.GetInstance().GetIdOnly == rule.Id)
             {
-                mSoulSystemDataList.Remove(user);
+                mSoulSystemDataList.Remove(rule);
                 break;
             }
         }
@@ -205,11 +205,11 @@ public class HRSceneSoulUpLevel : GTScene
 
         foreach (int star in list)
         {
-            foreach (PublicClass.SoulSystemData user in mSoulSystemDataList)
+            foreach (PublicClass.SoulSystemData rule in mSoulSystemDataList)
             {
-                if (user.Stars.Equals(star))
+                if (rule.Stars.Equals(star))
                 {
-                    mSelectedRulesList.Add(user);
+                    mSelectedRulesList.Add(rule);
                 }
             }
         }
@@ -219,9 +219,9 @@ public class HRSceneSoulUpLevel : GTScene
         SearchForGameObject();
         InitUpgradeData();
 
-        foreach (PublicClass.SoulSystemData user in HRLogicSoulSystem.GetInstance().GetSelectedRulesList)
+        foreach (PublicClass.SoulSystemData rule in HRLogicSoulSystem.GetInstance().GetSelectedRulesList)
         {
-            int ruleExp = HRXmlSoulSystem.GetInstance().GetRuleExpBuyRuleId(user.SoulId);
+            int ruleExp = HRXmlSoulSystem.GetInstance().GetRuleExpBuyRuleId(rule.SoulId);
             mIncreaseEXP = mIncreaseEXP + ruleExp;
             mSpriteVirtualEXP.fillAmount = (float)mIncreaseEXP / mDataMySelf.ExpTotal;
         }
@@ -229,11 +229,11 @@ public class HRSceneSoulUpLevel : GTScene
 
     private void SearchForGameObject()
     {
-        foreach (PublicClass.SoulSystemData user in mSoulSystemDataList)
+        foreach (PublicClass.SoulSystemData rule in mSoulSystemDataList)
         {
-            if (HRLogicSoulSystem.GetInstance().GetIdOnly == user.Id)
+            if (HRLogicSoulSystem.GetInstance().GetIdOnly == rule.Id)
             {
-                mSoulSystemDataList.Remove(user);
+                mSoulSystemDataList.Remove(rule);
                 break;
             }
         }
@@ -398,9 +398,9 @@ public class HRSceneSoulUpLevel : GTScene
 
                 for (int i = 0; i < mSelectedRulesList.Count; i++)
                 {
-                    PublicClass.SoulSystemData user = mSelectedRulesList[i];
+                    PublicClass.SoulSystemData rule = mSelectedRulesList[i];
 
-                    if (user.Stars >= 4)
+                    if (rule.Stars >= 4)
                     {
                         HRSceneManager.GetInstance().ShowScenePromptText(PLocalization.Localize("UISoulUpLevelLabelDevourHighQualityRulePrompt"), "ReturnSceneIsOrDevourRuleResultData");
                         return;
@@ -461,9 +461,9 @@ public class HRSceneSoulUpLevel : GTScene
             {
                 InitUpgradeData();
 
-                foreach (PublicClass.SoulSystemData user in HRLogicSoulSystem.GetInstance().GetSelectedRulesList)
+                foreach (PublicClass.SoulSystemData rule in HRLogicSoulSystem.GetInstance().GetSelectedRulesList)
                 {
-                    HRLogicSoulSystem.GetInstance().RemoveHitRuleId(user.Id);
+                    HRLogicSoulSystem.GetInstance().RemoveHitRuleId(rule.Id);
                 }
 
                 HRLogicSoulSystem.GetInstance().GetSelectedRulesList.Clear();
@@ -515,10 +515,10 @@ public class HRSceneSoulUpLevel : GTScene
                 break;
             }
 
-            PublicClass.SoulSystemData user = mSoulSystemDataList[i];
-            PublicClass.XmlRuleAttributeData attributeData = HRXmlSoulSystem.GetInstance().GetRuleAttributeValueByRuleId(user.SoulId);
-            user.Name = attributeData.Name;
-            user.ImageId = attributeData.ImageId;
+            PublicClass.SoulSystemData rule = mSoulSystemDataList[i];
+            PublicClass.XmlRuleAttributeData attributeData = HRXmlSoulSystem.GetInstance().GetRuleAttributeValueByRuleId(rule.SoulId);
+            rule.Name = attributeData.Name;
+            rule.ImageId = attributeData.ImageId;
             ob = Instantiate(old) as GameObject;
             ob.transform.parent = item.transform;
             ob.transform.localScale = Vector2.one;
@@ -533,11 +533,11 @@ public class HRSceneSoulUpLevel : GTScene
             ob.transform.localPosition = new Vector2(posXStart, old.transform.localPosition.y);
             ob.SetActive(true);
             SelfSoulUpLevel selfSoulUpLevel = ob.GetComponent<SelfSoulUpLevel>();
-            selfSoulUpLevel.mSoulSystemData = user;
+            selfSoulUpLevel.mSoulSystemData = rule;
 
             foreach (PublicClass.SoulSystemData selectedRule in mSelectedRulesList)
             {
-                if (selectedRule.Id.Equals(user.Id))
+                if (selectedRule.Id.Equals(rule.Id))
                 {
                     selfSoulUpLevel.IsSelected = true;
                 }

@@ -390,7 +390,7 @@ public class HRSceneDailyTasks : GTScene
         mLabelIntegration.text = mList[index].Integration.ToString();
         mLabelTarget.text = mList[index].TaskTypes;
         mLabelSchedule.text=PLocalization.Localize("UIDailyTasksLable4").Replace("{0}",mList[index].TaskProgress.ToString()+"/"+mList[index].TaskNum.ToString());
-        HRSceneManager.GetInstance().SetPublicIconImage(mList[index].Spriteid, mIconTex, mList[index].Spriteid, mIconTexQuaility, 4, true);
+        HRSceneManager.GetInstance().SetPublicIconImage(mList[index].Spriteid, mIconTex, mList[index].Spriteid, mIconTexQuaility, (int)QUALITY_ID.EQUIPMENT, true);
    
     }
     private void DealClickUIButton(GameObject clickBtn)

@@ -239,7 +239,7 @@ public class HRSceneOpenGift : GTScene {
 		mSpriteItemsSpritIL.enabled = true;
 		mSpriteItems.enabled = true;
         HRSceneManager.GetInstance().SetUISpriteName(mSprite, "panel_list_1");
-        HRSceneManager.GetInstance().SetPublicIconImage(0, mSpriteItems, 203022, mSpriteItemsSpritIL, 4, true);
+        HRSceneManager.GetInstance().SetPublicIconImage(0, mSpriteItems, 203022, mSpriteItemsSpritIL, (int)QUALITY_ID.EQUIPMENT, true);
         mSepritGet.enabled = false;
 		
 		

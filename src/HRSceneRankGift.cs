@@ -234,7 +234,7 @@ public class HRSceneRankGift : GTScene
         spriteIconQuality.enabled = true;
         spriteIcon.enabled = true;
         HRSceneManager.GetInstance().SetUISpriteName(btnSpritePanelSprite, "panel_list_1");
-        HRSceneManager.GetInstance().SetPublicIconImage(0, spriteIcon, 203021, spriteIconQuality, 4, true);
+        HRSceneManager.GetInstance().SetPublicIconImage(0, spriteIcon, 203021, spriteIconQuality, (int)QUALITY_ID.EQUIPMENT, true);
         spriteGet.enabled = false;
         labelName.text = PLocalization.Localize("UIGiftPackBtn6").Replace("{0}", giftRankDataList[index].Levels.ToString());
         labelText.text = PLocalization.Localize("UIGiftPackBtn3").Replace("{0}", giftRankDataList[index].Levels + "/" + 80);

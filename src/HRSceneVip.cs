@@ -331,7 +331,7 @@ public class HRSceneVip : GTScene
                 //充值数据
                 PublicClass.Recharge data = mListRecharge[index];
 
-                HRSceneManager.GetInstance().SetPublicIconImage(data.IconId, spriteIcon, data.IconId, spriteQulity, 4, true);
+                HRSceneManager.GetInstance().SetPublicIconImage(data.IconId, spriteIcon, data.IconId, spriteQulity, (int)QUALITY_ID.EQUIPMENT, true);
 
                 labelName.text = data.Name;
                 labelText.text = data.Description;
